@@ -1,0 +1,17 @@
+using Microsoft.Xna.Framework;
+namespace XMLTypes
+{
+    public struct RigidBodyInfo
+    {
+        public Vector2 Position;
+        public string type;
+        /// <summary>
+        /// Integer placement is widened to a float Vector2 for serialization.
+        /// </summary>
+        public RigidBodyInfo(int x, int y,string type)
+        {
+            this.type = type;
+            Position = new Vector2(x, y);
+        }
+    }
+}
