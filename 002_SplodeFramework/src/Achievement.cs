@@ -61,7 +61,7 @@ namespace SplodeFramework
 
             timeShown = new TimeSpan(0, 0, 0);
             // 384 by 96 surface that holds the achievement's image.
-            achTarget = new RenderTarget2D(game.GraphicsDevice, 384, 96, 1, SurfaceFormat.Color);
+            achTarget = new RenderTarget2D(game.GraphicsDevice, 384, 96, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
 
             achThreadStart = new ThreadStart(Present);
             // The thread is created but not started here.

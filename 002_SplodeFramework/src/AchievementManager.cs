@@ -20,6 +20,18 @@ namespace SplodeFramework
     public class AchievementManager : GameObject
     {
         /// <summary>
+        /// The IDs in Content/Achievements.xml. Each enemy names the shared kill achievements in
+        /// its own words, so several names stand for one ID.
+        /// </summary>
+        public enum Achievements
+        {
+            Airstrike = 0, Superman_Punch = 0, Aerialist = 0,
+            Profile_Taking = 1, Meatball = 1,
+            CatByTheNuts = 2, Die_Trying = 2, FirstCut = 2,
+            RunForYourLife = 6, _1UP = 6, FreeRunner = 6
+        }
+
+        /// <summary>
         /// Dictionary of the achievements that are being managed.
         /// </summary>
         public Dictionary<int, Achievement> achievements;

@@ -1,7 +1,7 @@
 namespace SplodeFramework {
     public class AcidGlowParticleSystem : ParticleSystem {
 
-        public AcidGlowParticleSystem(DinoSplode game, int howManyEffects, string textureFilename, byte numOfImageFilesToChooseFrom, Microsoft.Xna.Framework.Graphics.Color color)
+        public AcidGlowParticleSystem(DinoSplode game, int howManyEffects, string textureFilename, byte numOfImageFilesToChooseFrom, Microsoft.Xna.Framework.Color color)
             : base(game, howManyEffects, textureFilename, numOfImageFilesToChooseFrom, color) {
         }
 

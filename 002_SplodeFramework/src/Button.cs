@@ -222,13 +222,15 @@ namespace SplodeFramework
             }
             // This draws the resolved frame onto screenshotTarget and then restores the default
             // target before its texture is read.
-            game.GraphicsDevice.ResolveBackBuffer(game.transitionbuffer);
-            game.GraphicsDevice.SetRenderTarget(0, game.screenshotTarget);
+            Color[] backBuffer = new Color[DinoSplode.SCREEN_WIDTH * DinoSplode.SCREEN_HEIGHT];
+            game.GraphicsDevice.GetBackBufferData(backBuffer);
+            game.transitionbuffer.SetData(backBuffer);
+            game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);
             game.SpriteBatch.Begin();
             game.SpriteBatch.Draw(game.transitionbuffer, Vector2.Zero, Color.White);
             game.SpriteBatch.End();
-            game.GraphicsDevice.SetRenderTarget(0, null);
-            game.TransitionTexture = game.screenshotTarget.GetTexture();
+            game.GraphicsDevice.SetRenderTarget(null);
+            game.TransitionTexture = game.screenshotTarget;
         }
     }
 }

@@ -33,7 +33,7 @@ namespace SplodeFramework
             // bottom vertex per column.
             texMap = new VertexPositionTexture[(int)(Segments.X * (Segments.Y - 1))];
             texture = game.Content.Load<Texture2D>(texturename);
-            clothEffect = new BasicEffect(game.GraphicsDevice, null);
+            clothEffect = new BasicEffect(game.GraphicsDevice);
             clothEffect.View = game.viewMatrix;
             clothEffect.Projection = game.proj;
             clothEffect.World = Matrix.Identity;
@@ -111,11 +111,9 @@ namespace SplodeFramework
                 // vertex to place the cloth on screen.
                 Vector3 startUVdisplace = new Vector3(game.worldRef, 0);
 
-                game.GraphicsDevice.VertexDeclaration = new VertexDeclaration(game.GraphicsDevice, VertexPositionTexture.VertexElements);
-                game.GraphicsDevice.RenderState.AlphaBlendEnable = false;
-                game.GraphicsDevice.RenderState.CullMode = CullMode.None;
-                clothEffect.Begin();
-                clothEffect.CurrentTechnique.Passes[0].Begin();
+                game.GraphicsDevice.BlendState = BlendState.Opaque;
+                game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
+                clothEffect.CurrentTechnique.Passes[0].Apply();
                 // One strip is drawn per pair of adjacent rows. V runs from 0 at the top row to 1
                 // at the bottom row.
                 for (int i = 0; i < (Segments.Y - 1); i++)
@@ -139,8 +137,6 @@ namespace SplodeFramework
                     // A strip of 2 * Segments.X vertices gives (Segments.X - 1) * 2 triangles.
                     game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, texMap, 0, (int)((Segments.X - 1) * 2));
                 }
-                clothEffect.CurrentTechnique.Passes[0].End();
-                clothEffect.End();
             }
         }
         /// <summary>

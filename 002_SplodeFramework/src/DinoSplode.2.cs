@@ -638,7 +638,7 @@ namespace SplodeFramework
                                     enemyList[e].Health -= (short)(projectileList[i].power * fMod);
                                     enemyList[e].Slowed = true;
                                 }
-                                else if (thePlayer.currentAttack.type == ProjectileAttackType.Fireball)
+                                else if (thePlayer.currentAttack.type == ProjectileAttackType.FireBall)
                                 {
                                     if (!(enemyList[e] is ScourgeRobotron) && !(enemyList[e] is Parallox) && !(enemyList[e] is ParalloxRight) && !(enemyList[e] is ParalloxLeft))
                                     {
@@ -945,13 +945,13 @@ namespace SplodeFramework
                         // The logo is drawn once into an offscreen target that becomes the menu
                         // background. The render target is then reset to null so later drawing
                         // goes to the back buffer.
-                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(logo, new Vector2(WORLD_WIDTH / 2, (WORLD_HEIGHT / 2) - 30), new Rectangle(0, 0, logo.Width, logo.Height - 100), Color.White, 0, new Vector2(logo.Width, logo.Height - 100) / 2, 1, SpriteEffects.None, 0);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         startScreen = new Menu(ref tempButtons, menuTarget, this);
                         startScreen.transitionTimer = 0;
                     }
@@ -1027,13 +1027,13 @@ namespace SplodeFramework
                         }
                         // The current frame is captured into screenshotTarget when the sky
                         // changes.
-                        GraphicsDevice.ResolveBackBuffer(buffer);
-                        GraphicsDevice.SetRenderTarget(0, screenshotTarget);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
+                        GraphicsDevice.SetRenderTarget(screenshotTarget);
                         GraphicsDevice.Clear(Color.White);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(buffer, Vector2.Zero, Color.White);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                     }
                     #endregion
                     startScreen.GetInput();
@@ -1107,11 +1107,11 @@ namespace SplodeFramework
                             tempButtons.Add(new Button("QUIT", new Vector2(SCREEN_WIDTH / 2, 760 * SCALE_AMOUNT), selectmenuFont, Color.White, GameState.Exit, false, this));
                         }
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
-                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(hLogo, new Vector2(SCREEN_WIDTH / 2, 260), null, Color.White, 0, new Vector2(hLogo.Width, hLogo.Height) / 2, 1, SpriteEffects.None, 0);
                         if (trialMode == false)
@@ -1123,7 +1123,7 @@ namespace SplodeFramework
                             SpriteBatch.Draw(backing, new Vector2(816 * SCALE_AMOUNT, 509 * SCALE_AMOUNT), null, Color.White, 0, new Vector2(backing.Width, backing.Height) / 2, new Vector2(0.9f, 1.15f + 0.23f * SCALE_AMOUNT), SpriteEffects.None, 1);
                         }
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         mainMenu = new Menu(ref tempButtons, menuTarget, this);
                         mainMenu.transitionTimer = globalTransitionTime;
                         #endregion
@@ -1153,13 +1153,13 @@ namespace SplodeFramework
                                 break;
                         }
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
-                        GraphicsDevice.SetRenderTarget(0, screenshotTarget);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
+                        GraphicsDevice.SetRenderTarget(screenshotTarget);
                         GraphicsDevice.Clear(Color.White);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(buffer, Vector2.Zero, Color.White);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                     }
                     #endregion
                     menuYeti.activated = true;
@@ -1253,16 +1253,16 @@ namespace SplodeFramework
                         tempButtons.Add(new Button("SOUND", new Vector2(WORLD_WIDTH / 2, 472 * SCALE_AMOUNT), selectmenuFont, Color.White, GameState.EditSelect, true, this));
                         tempButtons.Add(new Button("BACK", new Vector2(WORLD_WIDTH / 2, 578 * SCALE_AMOUNT), selectmenuFont, Color.White, GameState.MainMenu, true, this));
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
-                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(hLogo, new Vector2(WORLD_WIDTH / 2, 260), null, Color.White, 0, new Vector2(hLogo.Width, hLogo.Height) / 2, 1, SpriteEffects.None, 0);
                         SpriteBatch.Draw(backing, new Vector2(WORLD_WIDTH / 2, 472 * SCALE_AMOUNT), null, Color.White, 0, new Vector2(backing.Width, backing.Height) / 2, new Vector2(GRAVITY, 1.15f + 0.23f * SCALE_AMOUNT), SpriteEffects.None, 1);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         optionsMenu = new Menu(ref tempButtons, menuTarget, this);
                         optionsMenu.transitionTimer = globalTransitionTime;
                         #endregion
@@ -1290,13 +1290,13 @@ namespace SplodeFramework
                                 break;
                         }
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
-                        GraphicsDevice.SetRenderTarget(0, screenshotTarget);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
+                        GraphicsDevice.SetRenderTarget(screenshotTarget);
                         GraphicsDevice.Clear(Color.White);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(buffer, Vector2.Zero, Color.White);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                     }
                     #endregion
                     optionsMenu.GetInput();
@@ -1347,7 +1347,7 @@ namespace SplodeFramework
                             tempButtons.Add(new Button("EXIT", new Vector2((STAGE_WIDTH) / 2, 472 * SCALE_AMOUNT), selectmenuFont, Color.White, GameState.Exit, true, this));
                         }
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
                         
                         Color[] pixel = new Color[1];
                         buffer.GetData(0, new Rectangle(0,0,1,1), pixel, 0, 1);
@@ -1369,16 +1369,16 @@ namespace SplodeFramework
                         {
                         // The render target uses 0 mip levels here. If creating it throws, the
                         // previous menuTarget is reused.
-                        menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, 0, SurfaceFormat.Color);
+                        menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, true, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         }
                         catch
                         {}
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         #endregion
                         mBox = new MessageBox(tempButtons, menuTarget, new Rectangle((SCREEN_WIDTH - pauseRect.Width) / 2, (SCREEN_HEIGHT - pauseRect.Height) / 2, pauseRect.Width, pauseRect.Height), this);
                         mBox.Selection = 0;
@@ -1479,15 +1479,15 @@ namespace SplodeFramework
                                     }
                                 }
                                 needsRefresh = false;
-                                GraphicsDevice.ResolveBackBuffer(buffer);
+                                GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
-                                menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                                GraphicsDevice.SetRenderTarget(0, menuTarget);
+                                menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                                GraphicsDevice.SetRenderTarget(menuTarget);
                                 GraphicsDevice.Clear(Color.White);
                                 SpriteBatch.Begin();
                                 SpriteBatch.Draw(editLevelSelect, Vector2.Zero, Color.White);
                                 SpriteBatch.End();
-                                GraphicsDevice.SetRenderTarget(0, null);
+                                GraphicsDevice.SetRenderTarget(null);
                                 levelloadMenu = new Menu(ref tempButtons, menuTarget, this);
                                 levelloadMenu.transitionTimer = globalTransitionTime;
                             }
@@ -1513,15 +1513,15 @@ namespace SplodeFramework
                                 {
                                     tempButtons.Add(new Button("Back", new Vector2(WORLD_WIDTH / 2, 354 * SCALE_AMOUNT), menuFont, Color.White, prevGameState, true, this));
                                 }
-                                GraphicsDevice.ResolveBackBuffer(buffer);
+                                GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
-                                menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                                GraphicsDevice.SetRenderTarget(0, menuTarget);
+                                menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                                GraphicsDevice.SetRenderTarget(menuTarget);
                                 GraphicsDevice.Clear(Color.White);
                                 SpriteBatch.Begin();
                                 SpriteBatch.Draw(menuBack, Vector2.Zero, Color.White);
                                 SpriteBatch.End();
-                                GraphicsDevice.SetRenderTarget(0, null);
+                                GraphicsDevice.SetRenderTarget(null);
                                 levelloadMenu = new Menu(ref tempButtons, menuTarget, this);
                                 levelloadMenu.transitionTimer = globalTransitionTime;
                             }
@@ -1547,7 +1547,7 @@ namespace SplodeFramework
                         }
                         tempButtons.Add(new Button("NO", new Vector2(WORLD_WIDTH / 2, 465), menuFont, Color.White, prevGameState, true, this));
                         
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
                         Color[] pixel = new Color[1];
                         buffer.GetData(0, new Rectangle(0, 0, 1, 1), pixel, 0, 1);
@@ -1564,18 +1564,18 @@ namespace SplodeFramework
 
                         try
                         {
-                            menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, 0, SurfaceFormat.Color);
+                            menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, true, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         }
                         catch
                         { }
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "ARE YOU SURE YOU", new Vector2(384 * SCALE_AMOUNT, 277 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("ARE YOU SURE YOU") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "WANT TO QUIT?", new Vector2(384 * SCALE_AMOUNT, 315 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("WANT TO QUIT?") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         #endregion
                         mBox = new MessageBox(tempButtons, menuTarget, new Rectangle((SCREEN_WIDTH - pauseRect.Width) / 2, (SCREEN_HEIGHT - pauseRect.Height) / 2, pauseRect.Width, pauseRect.Height), this);
                         mBox.transitionTimer = TRANSITION_WAIT;
@@ -1760,13 +1760,13 @@ namespace SplodeFramework
                         {
                             ResetMenus();
                             tempButtons.Add(new Button("BACK", new Vector2(WORLD_WIDTH / 2, 640), menuFont, Color.Black, prevGameState, true, this));
-                            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                            GraphicsDevice.SetRenderTarget(0, menuTarget);
+                            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                            GraphicsDevice.SetRenderTarget(menuTarget);
                             GraphicsDevice.Clear(Color.Black);
                             SpriteBatch.Begin();
                             SpriteBatch.Draw(Content.Load<Texture2D>("editorSell"), Vector2.Zero, Color.White);
                             SpriteBatch.End();
-                            GraphicsDevice.SetRenderTarget(0, null);
+                            GraphicsDevice.SetRenderTarget(null);
                             editselectMenu = new Menu(ref tempButtons, menuTarget, this);
                             editselectMenu.transitionTimer = globalTransitionTime;
                         }
@@ -1783,13 +1783,13 @@ namespace SplodeFramework
                             tempButtons.Add(new Button("LOAD", new Vector2(175 * SCALE_AMOUNT, 428 * SCALE_AMOUNT), selectmenuFont, Color.Black, GameState.LevelLoad, false, this));
                             tempButtons.Add(new Button("CREATE NEW...", new Vector2(175 * SCALE_AMOUNT, 508 * SCALE_AMOUNT), selectmenuFont, Color.Black, GameState.CreateNew, false, this));
                             tempButtons.Add(new Button("BACK", new Vector2(175 * SCALE_AMOUNT, 588 * SCALE_AMOUNT), selectmenuFont, Color.Black, GameState.MainMenu, false, this));
-                            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-                            GraphicsDevice.SetRenderTarget(0, menuTarget);
+                            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+                            GraphicsDevice.SetRenderTarget(menuTarget);
                             GraphicsDevice.Clear(Color.White);
                             SpriteBatch.Begin();
                             SpriteBatch.Draw(editorMenu, Vector2.Zero, Color.White);
                             SpriteBatch.End();
-                            GraphicsDevice.SetRenderTarget(0, null);
+                            GraphicsDevice.SetRenderTarget(null);
                             editselectMenu = new Menu(ref tempButtons, menuTarget, this);
                             editselectMenu.transitionTimer = globalTransitionTime;
                         }
@@ -1924,7 +1924,7 @@ namespace SplodeFramework
                     {
                         soundBank.PlayCue("levelComplete");
                         ResetMenus();
-                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
+                        menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         // worldID 999 marks a custom level. Continuing returns to editor select
                         // instead of the next campaign level.
                         if (currentLevel.worldID != 999)
@@ -1932,17 +1932,17 @@ namespace SplodeFramework
                         else
                             tempButtons.Add(new Button("Press      to Continue...", new Vector2(WORLD_WIDTH / 2, 550 + 50 * (SCALE_AMOUNT - 1)), selectmenuFont, Color.White, GameState.EditSelect, true, this));
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
                         BlurScreenShot();
 
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
                         GraphicsDevice.Clear(Color.White);
                         SpriteBatch.Begin();
                         // The blurred screenshot is dimmed to 75% behind the results.
                         SpriteBatch.Draw(screenShot, Vector2.Zero, new Color(0.75f, 0.75f, 0.75f, 1.0f));
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         betweenLevelMenu = new Menu(ref tempButtons, menuTarget, this);
                         betweenLevelMenu.transitionTimer = 0;
                         killDisplay = 0;
@@ -2021,23 +2021,23 @@ namespace SplodeFramework
                         tempButtons.Add(new Button("CONTINUE", new Vector2(WORLD_WIDTH / 2, 426 * SCALE_AMOUNT), selectmenuFont, Color.White, mainCampaign.Items[0].value[0], true, this));
                         tempButtons.Add(new Button("RETURN", new Vector2(WORLD_WIDTH / 2, 494 * SCALE_AMOUNT), selectmenuFont, Color.White, prevGameState, true, this));
 
-                        GraphicsDevice.ResolveBackBuffer(buffer);
+                        GraphicsDevice.GetBackBufferData(shadowData); buffer.SetData(shadowData);
 
                         try
                         {
-                            menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, 0, SurfaceFormat.Color);
+                            menuTarget = new RenderTarget2D(GraphicsDevice, pauseRect.Width, pauseRect.Height, true, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         }
                         catch
                         { }
-                        GraphicsDevice.SetRenderTarget(0, menuTarget);
-                        GraphicsDevice.Clear(Color.TransparentWhite);
+                        GraphicsDevice.SetRenderTarget(menuTarget);
+                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "Starting a new game", new Vector2(384 * SCALE_AMOUNT, 247 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("Starting a new game") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "will overwrite your ", new Vector2(384 * SCALE_AMOUNT, 285 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("will overwrite your ") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "previous savegame.", new Vector2(384 * SCALE_AMOUNT, 323 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("previous savegame.") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
                         SpriteBatch.End();
-                        GraphicsDevice.SetRenderTarget(0, null);
+                        GraphicsDevice.SetRenderTarget(null);
                         #endregion
                         mBox = new MessageBox(tempButtons, menuTarget, new Rectangle((SCREEN_WIDTH - pauseRect.Width) / 2, (SCREEN_HEIGHT - pauseRect.Height) / 2, pauseRect.Width, pauseRect.Height), this);
                         mBox.Selection = 0;

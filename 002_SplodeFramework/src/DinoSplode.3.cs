@@ -311,7 +311,7 @@ namespace SplodeFramework
                     SpriteBatch.Begin();
 
                     if (worldRef.X + 120 > 0)
-                        SpriteBatch.Draw(screenshotTarget.GetTexture(), Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
+                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
 
                     SpriteBatch.End();
 
@@ -336,7 +336,7 @@ namespace SplodeFramework
                     SpriteBatch.Begin();
 
                     if (worldRef.X + 120 > 0)
-                        SpriteBatch.Draw(screenshotTarget.GetTexture(), Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
+                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
                     
                     startScreen.Draw();
                     SpriteBatch.End();
@@ -575,6 +575,8 @@ namespace SplodeFramework
             Window.Title = "Dino Splode | FPS : " + fps.ToString() + " | " + splodePointsRotator.ToString();
         }
 
+        static readonly BlendState lightBlend = new BlendState { ColorSourceBlend = Blend.DestinationColor, AlphaSourceBlend = Blend.DestinationColor, ColorDestinationBlend = Blend.One, AlphaDestinationBlend = Blend.One };
+
         private void DrawLights()
         {
 
@@ -582,10 +584,8 @@ namespace SplodeFramework
             // DestinationColor. The result is light times scene plus scene, so lit areas get
             // brighter and unlit areas stay as they are. SaveState puts the previous render state
             // back at End, so the changed blend does not carry over to later batches.
-            SpriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-
-            GraphicsDevice.RenderState.SourceBlend = Blend.DestinationColor;
-            SpriteBatch.Draw(lightTarget.GetTexture(), Vector2.Zero, Color.White);
+            SpriteBatch.Begin(SpriteSortMode.Deferred, lightBlend);
+            SpriteBatch.Draw(lightTarget, Vector2.Zero, Color.White);
 
             SpriteBatch.End();
 

@@ -17,7 +17,7 @@ using System.Linq.Expressions;
 
 namespace SplodeFramework
 {
-    public class DinoSplode : Game
+    public partial class DinoSplode : Game
     {
         //checks our bounding boxes for collision, performs SAT algorithm to determine overlap distance and axis.
         public CollisionInfo CheckCollision(Vector2[] collision1, Vector2[] collision2, float friction, bool IsPlayer)

@@ -226,44 +226,36 @@ namespace SplodeFramework
         public void BlurScreenShot()
         {
             // Puts the scene into a texture 
-            GraphicsDevice.SetRenderTarget(0,screenshotTarget);
+            GraphicsDevice.SetRenderTarget(screenshotTarget);
             GraphicsDevice.Clear(Color.Black);
             SpriteBatch.Begin();
             SpriteBatch.Draw(buffer, Vector2.Zero, Color.White);
             SpriteBatch.End();
 
             // Apply Horizontal blur 
-            GraphicsDevice.SetRenderTarget(0,blurTarget);
+            GraphicsDevice.SetRenderTarget(blurTarget);
             GraphicsDevice.Clear(Color.Black);
             // The horizontal pass steps one texel across a 1280-wide target; the vertical pass
             // further down steps one texel over 720 rows.
             SetBlurEffectParameters(1.0f / 1280, 0);
-            // SpriteBlendMode.None overwrites the target so the blurred result does not blend with
+            // BlendState.Opaque overwrites the target so the blurred result does not blend with
             // the cleared black.
-            SpriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.None);
-            blurEffect.Begin();
-            blurEffect.CurrentTechnique.Passes[0].Begin();
-            SpriteBatch.Draw(screenshotTarget.GetTexture(), new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
+            SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, blurEffect);
+            SpriteBatch.Draw(screenshotTarget, new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
             SpriteBatch.End();
-            blurEffect.CurrentTechnique.Passes[0].End();
-            blurEffect.End();
 
             // Apply Vertical blur
-            GraphicsDevice.SetRenderTarget(0, screenshotTarget);
+            GraphicsDevice.SetRenderTarget(screenshotTarget);
             GraphicsDevice.Clear(Color.Black);
             SetBlurEffectParameters(0, 1.0f / 720);
-            SpriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.None);
-            blurEffect.Begin();
-            blurEffect.CurrentTechnique.Passes[0].Begin();
-            SpriteBatch.Draw(blurTarget.GetTexture(), new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
+            SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, blurEffect);
+            SpriteBatch.Draw(blurTarget, new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
             SpriteBatch.End();
-            blurEffect.CurrentTechnique.Passes[0].End();
-            blurEffect.End();
 
             // Resolve the scene into a texture
-            GraphicsDevice.SetRenderTarget(0, null);
+            GraphicsDevice.SetRenderTarget(null);
             
-            screenShot = screenshotTarget.GetTexture();
+            screenShot = screenshotTarget;
         }
 
         //Locks camera in specific locations

@@ -34,6 +34,27 @@ namespace SplodeFramework
                 public const float LOWGRAVITY = 0.65f;
                 public const int SCREEN_WIDTH = 1280;
                 public const int SCREEN_HEIGHT = 720;
+                /// <summary>
+                /// Layout is written for 1280x720, so the world and stage are the screen, and
+                /// menu positions and text are scaled by 1.
+                /// </summary>
+                public const float SCALE_AMOUNT = 1.0f;
+                public const float TEXT_SCALE_AMOUNT = 1.0f;
+                public const int WORLD_WIDTH = SCREEN_WIDTH;
+                public const int WORLD_HEIGHT = SCREEN_HEIGHT;
+                public const int STAGE_WIDTH = SCREEN_WIDTH;
+                public const int STAGE_HEIGHT = SCREEN_HEIGHT;
+                public const int TRANSITION_WAIT = 20;
+                public const bool TURBO = false;
+                /// <summary>
+                /// XACT category volume per soundLevel step: soundLevel 5 plays at 1.0.
+                /// </summary>
+                public const float NORMAL_VOLUME = 0.2f;
+                /// <summary>
+                /// The colour Draw clears every frame to, and the colour of the level list's buttons.
+                /// </summary>
+                static readonly Color clearColor = Color.Black;
+                static readonly Color selectCol = Color.White;
             #endregion
 
             // Graphics attributes
@@ -216,8 +237,8 @@ namespace SplodeFramework
                 public RenderTarget2D screenshotTarget;
 
                 public RenderTarget2D blurTarget;
-                public ResolveTexture2D buffer;
-                public ResolveTexture2D transitionbuffer;
+                public Texture2D buffer;
+                public Texture2D transitionbuffer;
                 public int transitionTimer;
 
                 public int prevSelection;
@@ -272,7 +293,7 @@ namespace SplodeFramework
 
             #region Level Editor
                 public Microsoft.Xna.Framework.Vector2 mouseEdit;
-                public Microsoft.Xna.Framework.Graphics.Color[,] groundEdit;
+                public Microsoft.Xna.Framework.Color[,] groundEdit;
 
                 public ToolBox toolBox;
 
@@ -342,8 +363,8 @@ namespace SplodeFramework
             //movie stuff
             TimeSpan demoTimeout = new TimeSpan(0, 1, 0);
             TimeSpan timepassed = new TimeSpan();
-            Microsoft.Xna.Framework.Media.Video titleVideo;
-            Microsoft.Xna.Framework.Media.VideoPlayer videoPlayer = new Microsoft.Xna.Framework.Media.VideoPlayer();
+            Stubs.Media.Video titleVideo;
+            Stubs.Media.VideoPlayer videoPlayer = new Stubs.Media.VideoPlayer();
             bool introVid = true;
             public FakeDino fakeDino;
         #endregion
@@ -487,7 +508,7 @@ namespace SplodeFramework
             theMenagerie = new Menagerie(this);
 
             //basic stuff for arbitrary drawing
-            lightEffect = new BasicEffect(GraphicsDevice, null);
+            lightEffect = new BasicEffect(GraphicsDevice);
             lightEffect.VertexColorEnabled = true;
             lightEffect.LightingEnabled = false;
             lightEffect.Alpha = 1.0f;
@@ -503,8 +524,8 @@ namespace SplodeFramework
             MediaPlayer.IsRepeating = true;
 
             //make lighting rendertarget and data
-            lightTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-            renderTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);            
+            lightTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            renderTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);            
             shadowMap = new Texture2D(GraphicsDevice, SCREEN_WIDTH, SCREEN_HEIGHT);
 
             // Holds one Color per screen pixel: 1280 * 720 = 921,600 entries, matching shadowMap
@@ -512,7 +533,7 @@ namespace SplodeFramework
             shadowData = new Color[SCREEN_WIDTH * SCREEN_HEIGHT]; //creat empty color data
 
             //basic stuff for arbitrary drawing
-            drawEffect = new BasicEffect(GraphicsDevice, null);
+            drawEffect = new BasicEffect(GraphicsDevice);
             drawEffect.TextureEnabled = false;
             drawEffect.VertexColorEnabled = true;
             drawEffect.LightingEnabled = false;
@@ -522,7 +543,6 @@ namespace SplodeFramework
             drawEffect.View = this.viewMatrix;
 
             //set drawing
-            GraphicsDevice.VertexDeclaration = new VertexDeclaration(GraphicsDevice, VertexPositionColor.VertexElements);
 
             //both effects are interchangeable. If I use a matrix effect then I can get rid of many
             //calculations
@@ -530,16 +550,16 @@ namespace SplodeFramework
 
 
             //create screenshot texture and target
-            screenshotTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-            blurTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
+            screenshotTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            blurTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
 
-            screenShot = new Texture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, TextureUsage.None, SurfaceFormat.Color);
+            screenShot = new Texture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color);
 
 
             //buffer for transitions
-            buffer = new ResolveTexture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Bgr32);
-            transitionbuffer = new ResolveTexture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
-            groundTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
+            buffer = new Texture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color);
+            transitionbuffer = new Texture2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color);
+            groundTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
 
 
             
@@ -554,7 +574,7 @@ namespace SplodeFramework
             // newGameState starts equal to gameState so that no state change is pending on the
             // first update.
             newGameState = gameState;
-            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, 1, SurfaceFormat.Color);
+            menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
 
             tempButtons = new List<Button>();
 
@@ -612,7 +632,7 @@ namespace SplodeFramework
             achTexture = new Texture2D(GraphicsDevice, 384, 96);
             achTexture = null;
 
-            titleVideo = Content.Load<Microsoft.Xna.Framework.Media.Video>("title_logo");
+            titleVideo = Content.Load<Stubs.Media.Video>("title_logo");
             videoPlayer.IsLooped = false;
 
             loader = Content.Load<Texture2D>("loadingAnim");

@@ -44,9 +44,4 @@ namespace SplodeFramework
         Fire,
         Lightning
     }
-
-    public enum BreakableType
-    {
-        Simple
-    }
 }

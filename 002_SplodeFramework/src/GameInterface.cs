@@ -88,7 +88,7 @@ namespace SplodeFramework
                 int exptimes, i;
                 // The circle holds 24 dots, each 15 degrees apart, starting at the bottom. Half
                 // the experience needed to level draws 12 dots.
-                for (exptimes = (int)Math.Floor((game.thePlayer.CurrentExperience * 24) / game.thePlayer.ExperienceBeforeLevelling),
+                for (exptimes = (game.thePlayer.CurrentExperience * 24) / game.thePlayer.ExperienceBeforeLevelling,
                     i = 0; i < exptimes; ++i)
                 {
                     drawspot.X = (float)(Position.X + 60 + Math.Cos(MathHelper.ToRadians(90) + ((i * Math.PI * 2) / 24)) * xpRadius);

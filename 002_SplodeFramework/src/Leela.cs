@@ -32,7 +32,7 @@ namespace SplodeFramework
         /// With health 800 the phase thresholds fall at 640 (80%), 528 (66%), 320 (40%) and 240
         /// (30%).
         /// </summary>
-        public Leela(Vector2 pos, Enemy.CurrentCycle currentCycle, Random random, DinoSplode game)
+        public Leela(Vector2 pos, CurrentCycle currentCycle, Random random, DinoSplode game)
             : base(pos, currentCycle, random, game, Enemy.EnemyType.Leela)
         {
             currentAttack = new AimedRocket(game);

@@ -80,7 +80,6 @@ namespace SplodeFramework
 
             // Sets the device's vertex format to VertexPositionColor when the light is created.
             // This affects everything drawn later with the same device.
-            game.GraphicsDevice.VertexDeclaration = new VertexDeclaration(game.GraphicsDevice, VertexPositionColor.VertexElements);
 
             drawEffect.World = Matrix.Identity;
         }
@@ -192,9 +191,8 @@ namespace SplodeFramework
             // the effect. The vertices are built but not submitted to the device here.
             int pass = 0;
             int circleAccuracy = 32;
-            game.GraphicsDevice.SetRenderTarget(0, game.renderTarget);
-            drawEffect.Begin();
-            drawEffect.CurrentTechnique.Passes[0].Begin();
+            game.GraphicsDevice.SetRenderTarget(game.renderTarget);
+            drawEffect.CurrentTechnique.Passes[0].Apply();
 
             VertexPositionColor[] lightVerts = new VertexPositionColor[circleAccuracy];
 
@@ -206,10 +204,8 @@ namespace SplodeFramework
                 pass++;
             }
 
-            drawEffect.CurrentTechnique.Passes[0].End();
-            drawEffect.End();
             // Puts rendering back on the back buffer.
-            game.GraphicsDevice.SetRenderTarget(0, null);
+            game.GraphicsDevice.SetRenderTarget(null);
         }
 
         /// <summary>

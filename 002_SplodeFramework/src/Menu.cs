@@ -63,38 +63,28 @@ namespace SplodeFramework
             transitionTimer = 0;
             // The first step copies the last frame buffer into screenshotTarget so the blur has a
             // source that differs from its destination.
-            game.GraphicsDevice.SetRenderTarget(0, game.screenshotTarget);
+            game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);
             game.SpriteBatch.Begin();
             game.SpriteBatch.Draw(game.buffer, new Vector2(0, 0), Color.White);
             game.SpriteBatch.End();
-            game.GraphicsDevice.SetRenderTarget(0, game.blurTarget);
+            game.GraphicsDevice.SetRenderTarget(game.blurTarget);
             // Separable blur. The horizontal pass goes into blurTarget with a step of 1/1280, then
             // the vertical pass goes back into screenshotTarget with a step of 1/720.
             game.SetBlurEffectParameters(1.0f / 1280f, 0);            
-            game.SpriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.None);
-            // Begin the custom effect.
-            game.blurEffect.Begin();
-            game.blurEffect.CurrentTechnique.Passes[0].Begin();
-            game.SpriteBatch.Draw(game.screenshotTarget.GetTexture(),
+            game.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Opaque, null, null, null, game.blurEffect);
+            game.SpriteBatch.Draw(game.screenshotTarget,
                         new Rectangle(0, 0, 1280, 720), Color.White);
             game.SpriteBatch.End();
-            game.blurEffect.CurrentTechnique.Passes[0].End();
-            game.blurEffect.End();
-            game.GraphicsDevice.SetRenderTarget(0, game.screenshotTarget);
+            game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);
             game.SetBlurEffectParameters(0, 1.0f / 720f);
-            game.SpriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Immediate, SaveStateMode.None);
-            // Begin the custom effect.
-            game.blurEffect.Begin();
-            game.blurEffect.CurrentTechnique.Passes[0].Begin();
-            game.SpriteBatch.Draw(game.blurTarget.GetTexture(),
+            game.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Opaque, null, null, null, game.blurEffect);
+            game.SpriteBatch.Draw(game.blurTarget,
                         new Rectangle(0, 0, 1280, 720), Color.White);
             game.SpriteBatch.End();
-            game.blurEffect.CurrentTechnique.Passes[0].End();
-            game.blurEffect.End();
             // Resets to the back buffer before the texture is read, because a render target's
             // texture cannot be fetched while that target is bound.
-            game.GraphicsDevice.SetRenderTarget(0, (RenderTarget2D)null);
-            game.TransitionTexture = game.screenshotTarget.GetTexture();
+            game.GraphicsDevice.SetRenderTarget((RenderTarget2D)null);
+            game.TransitionTexture = game.screenshotTarget;
         }
         #endregion
 
@@ -177,7 +167,7 @@ namespace SplodeFramework
             scale = (float)Math.Sin(time * .005) + 1;
             scale *= .025f;
 
-            game.SpriteBatch.Draw(Background.GetTexture(), new Vector2(0, 0), Color.White);
+            game.SpriteBatch.Draw(Background, new Vector2(0, 0), Color.White);
             foreach (Button button in buttonList)
             {
                 if (buttonList[selection] == button)

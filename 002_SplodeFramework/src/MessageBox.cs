@@ -110,7 +110,7 @@ namespace SplodeFramework {
             this.scale *= .025f;
             // The background is drawn centred on (640, 360), cropped to the box size from the top
             // left of the render target.
-            this.game.SpriteBatch.Draw(this.Background.GetTexture(), new Microsoft.Xna.Framework.Vector2(640, 360), new Microsoft.Xna.Framework.Rectangle(0, 0, box.Width, box.Height), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Microsoft.Xna.Framework.Vector2(box.Width / 2, box.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
+            this.game.SpriteBatch.Draw(this.Background, new Microsoft.Xna.Framework.Vector2(640, 360), new Microsoft.Xna.Framework.Rectangle(0, 0, box.Width, box.Height), Microsoft.Xna.Framework.Color.White, 0, new Microsoft.Xna.Framework.Vector2(box.Width / 2, box.Height / 2), 1, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0);
             foreach (Button btn in buttonList) {
                 if (this.buttonList[this.selection] == btn)
                     btn.Draw(true, scale);
@@ -121,7 +121,7 @@ namespace SplodeFramework {
             // The overlay alpha is 255 * transitionTimer / 25. Starting the timer at 25 gives full
             // cover that fades to 0 over 25 draws. Drawing stops once the timer reaches -1.
             if (this.transitionTimer >= 0) { // Transition box
-                this.game.SpriteBatch.Draw(this.game.TransitionTexture, Microsoft.Xna.Framework.Vector2.Zero, new Microsoft.Xna.Framework.Graphics.Color(Microsoft.Xna.Framework.Graphics.Color.White, (byte)(255 * transitionTimer / 25)));
+                this.game.SpriteBatch.Draw(this.game.TransitionTexture, Microsoft.Xna.Framework.Vector2.Zero, new Microsoft.Xna.Framework.Color(Microsoft.Xna.Framework.Color.White, (byte)(255 * transitionTimer / 25)));
                 transitionTimer--;
             }
         }

@@ -217,18 +217,18 @@ namespace SplodeFramework
 
             if (!game.thePlayer.IsOnGround)
             {
-                game.achManager.achievements[(int)AchievementManager.Achievement.Airstrike].Achieve();
+                game.achManager.achievements[(int)AchievementManager.Achievements.Airstrike].Achieve();
             }
 
             // RunForYourLife requires the player to be alive with 1 to 10 health.
             if (game.thePlayer.Health <= 10 && game.thePlayer.Health > 0)
             {
-                game.achManager.achievements[(int)AchievementManager.Achievement.RunForYourLife].Achieve();
+                game.achManager.achievements[(int)AchievementManager.Achievements.RunForYourLife].Achieve();
             }
 
             if (attacksTaken == 1)
             {
-                game.achManager.achievements[(int)AchievementManager.Achievement.CatByTheNuts].Achieve();
+                game.achManager.achievements[(int)AchievementManager.Achievements.CatByTheNuts].Achieve();
             }
         }
     }

@@ -34,6 +34,13 @@ namespace SplodeFramework
         private short specialCounter;
         #endregion
 
+        /// <summary>
+        /// NukLuk's moves on the Yeti archetype it is drawn with (see Yeti.CurrentAnimation):
+        /// moving between spots walks, the stance at a spot strikes, the throw is the second
+        /// attack and the flail is the death.
+        /// </summary>
+        public enum CurrentAnimation { Idle = 1, IdleToWalk = 2, Walk = 3, Throw = 4, Flail = 5 }
+
         #region Prerequisites
         public NukLuk(Vector2 pos, CurrentCycle currentCycle, Random random, DinoSplode game)
             : base(pos, currentCycle, random, game, EnemyType.NukLuk)

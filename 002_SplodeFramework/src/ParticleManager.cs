@@ -1,5 +1,6 @@
 namespace SplodeFramework
 {
+  using Microsoft.Xna.Framework;
   using Microsoft.Xna.Framework.Graphics;
 
   /// <summary>
@@ -159,7 +160,7 @@ namespace SplodeFramework
     public void Draw()
     {
       /// Particle Systems set to SpriteBlendMode.AlphaBlend --------------------
-      game.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+      game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
       // These smoke, dust, blood and splat systems use alpha blending, so they hide what is behind
       // them and are drawn first, underneath the glowing effects.
@@ -179,7 +180,7 @@ namespace SplodeFramework
 
 
       /// Particle Systems set to SpriteBlendMode.Additive -----------------------
-      game.SpriteBatch.Begin(SpriteBlendMode.Additive);
+      game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
 
       // Additive blending adds light to what is already drawn, so the fire, flash, spark, acid and

@@ -885,7 +885,7 @@ namespace SplodeFramework
                                 fireBreathing = true;
                                 game.projectileList.Add(proj2);
                             }
-                            else if (currentAttack.type == ProjectileAttackType.Fire)
+                            else if (currentAttack.type == ProjectileAttackType.FireBall)
                             {
                                 game.soundBank.PlayCue("fire");
                                 Projectile proj2 = currentAttack.CreateProjectile(addvector, randSpeed, distVector, (int)currentAttack.power + fireDamage);

@@ -92,9 +92,9 @@ namespace SplodeFramework
             if (tag == 25)
                 return;
             if (additive)
-                game.SpriteBatch.Begin(SpriteBlendMode.Additive);
+                game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
             else
-                game.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             if (useWorldRef)
             {
                 // Projectiles fired by the player mirror their sprite whenever the player

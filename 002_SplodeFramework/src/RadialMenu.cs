@@ -40,7 +40,7 @@ namespace SplodeFramework
             Matrix projectionMatrix = Matrix.CreateOrthographicOffCenter(0, game.graphics.PreferredBackBufferWidth, game.graphics.PreferredBackBufferHeight, 0, 1, 50);
             Matrix viewMatrix = Matrix.CreateLookAt(new Vector3(0, 0, 5), new Vector3(0, 0, 0), new Vector3(0, 1, 0));
 
-            drawEffect = new BasicEffect(game.GraphicsDevice, null);
+            drawEffect = new BasicEffect(game.GraphicsDevice);
             drawEffect.TextureEnabled = false;
             drawEffect.VertexColorEnabled = true;
             drawEffect.LightingEnabled = false;
@@ -51,7 +51,7 @@ namespace SplodeFramework
 
             inactiveTexture = game.Content.Load<Texture2D>("Projectiles//attack_inactive");
 
-            decl = new VertexDeclaration(game.GraphicsDevice, VertexPositionColor.VertexElements);
+            decl = VertexPositionColor.VertexDeclaration;
         }
 
         public override void Draw()
@@ -81,16 +81,14 @@ namespace SplodeFramework
                 pointList[circleEdges + 1] = pointList[1];			// just mark the edge of the circle the same as its first actual edge
                 // pointList is now ready to render using the DrawPrimitive method
 
-                drawEffect.Begin();
-                drawEffect.CurrentTechnique.Passes[0].Begin();
-                game.GraphicsDevice.VertexDeclaration = decl;
+                drawEffect.CurrentTechnique.Passes[0].Apply();
 
                 // A triangle fan of n triangles needs n + 2 vertices, which is exactly pointList's
                 // length.
-                game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleFan, pointList, 0, circleEdges);
+                VertexPositionColor[] triangles = new VertexPositionColor[circleEdges * 3];
+                for (int t = 0; t < circleEdges; t++) { triangles[t * 3] = pointList[0]; triangles[t * 3 + 1] = pointList[t + 1]; triangles[t * 3 + 2] = pointList[t + 2]; }
+                game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleList, triangles, 0, circleEdges);
 
-                drawEffect.CurrentTechnique.Passes[0].End();
-                drawEffect.End();
 
                 // Sprites start a separate batch only after the effect has ended, so the icons
                 // draw over the disc.

@@ -195,24 +195,24 @@ namespace SplodeFramework {
 
             if (!this.game.thePlayer.IsOnGround) // Superman Punch achievement
             {
-                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievement.Superman_Punch].Achieve();
+                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievements.Superman_Punch].Achieve();
             }
 
             // The player must still be alive and at 10 health or less.
             if (this.game.thePlayer.Health <= 10 && this.game.thePlayer.Health > 0) // 1 UP achievement
             {
-                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievement._1UP].Achieve();
+                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievements._1UP].Achieve();
             }
 
             // This holds when the caveman died from exactly one hit taken.
             if (this.attacksTaken == 1) // Die Trying achievement
             {
-                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievement.Die_Trying].Achieve();
+                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievements.Die_Trying].Achieve();
             }
 
             if (this.game.thePlayer.EnemiesKilled >= 100) // Profile Taking
             {
-                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievement.Profile_Taking].Achieve();
+                this.game.achManager.achievements[(int)SplodeFramework.AchievementManager.Achievements.Profile_Taking].Achieve();
             }
         }
 

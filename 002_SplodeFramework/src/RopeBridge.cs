@@ -78,7 +78,7 @@ namespace SplodeFramework {
                 this.game.SpriteBatch.Draw(this.game.bridgeSection,
                                             new Microsoft.Xna.Framework.Vector2(this.game.worldRef.X + this.massArray[this.springArray[i].StartNode].Position.X + this.game.bridgeSection.Width / 2f, this.game.worldRef.Y + this.massArray[this.springArray[i].StartNode].Position.Y),
                                             null,
-                                            Microsoft.Xna.Framework.Graphics.Color.White,
+                                            Microsoft.Xna.Framework.Color.White,
                                             (float)(System.Math.Atan2(targetVec.Y, targetVec.X) + System.Math.PI),
                                             new Microsoft.Xna.Framework.Vector2(this.game.bridgeSection.Width / 2f, this.game.bridgeSection.Height / 2f),
                                             1,

@@ -21,21 +21,19 @@ namespace SplodeFramework
         public ShadowManager(DinoSplode game)
         {
             this.game = game;
-            decl = new VertexDeclaration(game.GraphicsDevice, VertexPositionColor.VertexElements);
+            decl = VertexPositionColor.VertexDeclaration;
         }
         #endregion
 
         #region Functionality
         public void ApplyShadows()
         {
-            game.GraphicsDevice.SetRenderTarget(0, game.renderTarget);
+            game.GraphicsDevice.SetRenderTarget(game.renderTarget);
             // Cleared to transparent so uncovered areas add nothing when overlaid.
-            game.GraphicsDevice.Clear(Color.TransparentWhite);
+            game.GraphicsDevice.Clear(new Color(255, 255, 255, 0));
 
-            game.drawEffect.Begin();
-            game.drawEffect.CurrentTechnique.Passes[0].Begin();
+            game.drawEffect.CurrentTechnique.Passes[0].Apply();
 
-            game.GraphicsDevice.VertexDeclaration = decl;
             for (int i = 0; i < game.shadowList.Count; i++)
             {
                 if (game.shadowList[i].active == true)
@@ -47,17 +45,15 @@ namespace SplodeFramework
                     game.shadowList[i].active = false;
                 }
             }
-            game.drawEffect.CurrentTechnique.Passes[0].End();
-            game.drawEffect.End();
-            game.GraphicsDevice.SetRenderTarget(0, null);
+            game.GraphicsDevice.SetRenderTarget(null);
             // The texture is read only after the target is unbound from the device.
-            shadows = game.renderTarget.GetTexture();
+            shadows = game.renderTarget;
 
-            game.GraphicsDevice.SetRenderTarget(0, game.lightTarget);
-            game.GraphicsDevice.Clear(Color.TransparentBlack);
+            game.GraphicsDevice.SetRenderTarget(game.lightTarget);
+            game.GraphicsDevice.Clear(Color.Transparent);
             game.drawEffect.TextureEnabled = false;
             game.drawEffect.VertexColorEnabled = true;
-            game.GraphicsDevice.RenderState.AlphaBlendEnable = true;
+            game.GraphicsDevice.BlendState = BlendState.AlphaBlend;
 
             // Create a light volume by drawing a circle of lights.
 
@@ -89,19 +85,18 @@ namespace SplodeFramework
                     // Reconnect last point at end of render
                     VertexList[VertexList.Length - 1] = new VertexPositionColor(new Vector3(location.X + radius + game.worldRef.X, location.Y + game.worldRef.Y, 0), new Color(game.lightList[j].Color, 0));
 
-                    game.drawEffect.Begin();
-                    game.drawEffect.CurrentTechnique.Passes[0].Begin();
+                    game.drawEffect.CurrentTechnique.Passes[0].Apply();
 
-                    // Draws 31 triangles out of the fan.
-                    game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleFan, VertexList, 0, VertexCount - 1);
+                    // Draws 31 triangles out of the fan, each the centre and two rim points.
+                    VertexPositionColor[] triangles = new VertexPositionColor[(VertexCount - 1) * 3];
+                    for (int t = 0; t < VertexCount - 1; t++) { triangles[t * 3] = VertexList[0]; triangles[t * 3 + 1] = VertexList[t + 1]; triangles[t * 3 + 2] = VertexList[t + 2]; }
+                    game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleList, triangles, 0, VertexCount - 1);
 
-                    game.drawEffect.CurrentTechnique.Passes[0].End();
-                    game.drawEffect.End();
                 }
             }
 
-            game.GraphicsDevice.SetRenderTarget(0, null);
-            lights = game.lightTarget.GetTexture();
+            game.GraphicsDevice.SetRenderTarget(null);
+            lights = game.lightTarget;
         }
 
         public void DrawShadows()
@@ -109,7 +104,7 @@ namespace SplodeFramework
             game.SpriteBatch.Begin();
 
             // Draw the scene from the rendertargets
-            game.SpriteBatch.Draw(game.renderTarget.GetTexture(), Vector2.Zero, new Color(0.5f, 1, 0.5f, 0.3f));
+            game.SpriteBatch.Draw(game.renderTarget, Vector2.Zero, new Color(0.5f, 1, 0.5f, 0.3f));
             game.SpriteBatch.End();
         }
         #endregion

@@ -292,8 +292,6 @@ namespace SplodeFramework
         RenderTarget2D groundTargetPrimary;
         RenderTarget2D groundTargetSecondary;
 
-        Texture2D groundBlendPrimary;
-        Texture2D groundBlendSecondary;
 
         Texture2D excavator;
 
@@ -309,13 +307,11 @@ namespace SplodeFramework
         public Ground(DinoSplode game)
         {
             this.game = game;
-            decl = new VertexDeclaration(game.GraphicsDevice, VertexPositionTexture.VertexElements);
+            decl = VertexPositionTexture.VertexDeclaration;
             // These sizes match the orthographic projection set up in LoadGround and the 1280 and
             // 720 bounds used when culling excavators.
-            groundTargetPrimary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, 1, SurfaceFormat.Color);
-            groundTargetSecondary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, 1, SurfaceFormat.Color);
-            groundBlendPrimary = new Texture2D(game.GraphicsDevice, 1280, 720);
-            groundBlendSecondary = new Texture2D(game.GraphicsDevice, 1280, 720);
+            groundTargetPrimary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            groundTargetSecondary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
         }
 
         public void LoadGround(string filename)
@@ -327,7 +323,7 @@ namespace SplodeFramework
             ground1 = new VertexPositionTexture[4];
             ground2 = new VertexPositionTexture[4];
 
-            drawEffect = new BasicEffect(game.GraphicsDevice, null);
+            drawEffect = new BasicEffect(game.GraphicsDevice);
             drawEffect.TextureEnabled = true;
             drawEffect.Texture = groundTexturePrimary;
             drawEffect.VertexColorEnabled = false;
@@ -343,14 +339,12 @@ namespace SplodeFramework
             drawEffect.Projection = projection;
             drawEffect.View = view;
 
-            game.GraphicsDevice.VertexDeclaration = new VertexDeclaration(game.GraphicsDevice, VertexPositionTexture.VertexElements);
 
             drawEffect.World = Matrix.Identity;
 
             // Wrap addressing is what makes texture coordinates above 1 repeat the tile instead of
             // stretching it.
-            game.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            game.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
             #region Secondary
             ground2[0].TextureCoordinate.X = 0;
@@ -423,40 +417,22 @@ namespace SplodeFramework
             #endregion
 
             #region Primary
-            game.GraphicsDevice.SetRenderTarget(0, groundTargetPrimary);
-            game.GraphicsDevice.Clear(Color.TransparentBlack);
+            game.GraphicsDevice.SetRenderTarget(groundTargetPrimary);
+            game.GraphicsDevice.Clear(Color.Transparent);
 
-            game.GraphicsDevice.VertexDeclaration = decl;
 
             // The sampler state is set again before each pass because the SpriteBatch calls in
             // between can change it.
-            game.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            game.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
-            drawEffect.Begin();
-            drawEffect.CurrentTechnique.Passes[0].Begin();
+            drawEffect.CurrentTechnique.Passes[0].Apply();
 
             game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, ground1, 0, 2);
 
-            drawEffect.CurrentTechnique.Passes[0].End();
-            drawEffect.End();
-
-            // The target is unset before GetTexture so that the rendered quad is resolved into a
-            // readable texture.
-            game.GraphicsDevice.SetRenderTarget(0, null);
-
-            groundBlendPrimary = groundTargetPrimary.GetTexture();
-
-            // Setting the target again discards its contents, so the resolved ground is copied
-            // back in and the excavators are drawn over it.
-            game.GraphicsDevice.SetRenderTarget(0, groundTargetPrimary);
-            game.GraphicsDevice.Clear(Color.TransparentBlack);
-
-            // SpriteBlendMode.None overwrites instead of blending, so the excavator's transparent
+            // The target keeps the rendered quad, and the excavators are drawn over it.
+            // BlendState.Opaque overwrites instead of blending, so the excavator's transparent
             // pixels become transparent ground.
-            game.SpriteBatch.Begin(SpriteBlendMode.None);
-
-            game.SpriteBatch.Draw(groundBlendPrimary, Vector2.Zero, Color.White);
+            game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
 
             for (int i = 0; i < game.excavatorList2.Count; i++)
             {
@@ -476,32 +452,17 @@ namespace SplodeFramework
 
             #region Secondary
             drawEffect.Texture = groundTextureSecondary;
-            game.GraphicsDevice.SetRenderTarget(0, groundTargetSecondary);
-            game.GraphicsDevice.Clear(Color.TransparentBlack);
+            game.GraphicsDevice.SetRenderTarget(groundTargetSecondary);
+            game.GraphicsDevice.Clear(Color.Transparent);
 
-            game.GraphicsDevice.VertexDeclaration = decl;
 
-            game.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            game.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
-            drawEffect.Begin();
-            drawEffect.CurrentTechnique.Passes[0].Begin();
+            drawEffect.CurrentTechnique.Passes[0].Apply();
 
             game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, ground2, 0, 2);
 
-            drawEffect.CurrentTechnique.Passes[0].End();
-            drawEffect.End();
-
-            game.GraphicsDevice.SetRenderTarget(0, null);
-
-            groundBlendSecondary = groundTargetSecondary.GetTexture();
-
-            game.GraphicsDevice.SetRenderTarget(0, groundTargetSecondary);
-            game.GraphicsDevice.Clear(Color.TransparentBlack);
-
-            game.SpriteBatch.Begin(SpriteBlendMode.None);
-
-            game.SpriteBatch.Draw(groundBlendSecondary, Vector2.Zero, Color.White);
+            game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
 
             // The primary ground is cut with excavatorList2 and the secondary with excavatorList1.
             for (int i = 0; i < game.excavatorList1.Count; i++)
@@ -521,7 +482,7 @@ namespace SplodeFramework
 
             game.SpriteBatch.End();
 
-            game.GraphicsDevice.SetRenderTarget(0, null);
+            game.GraphicsDevice.SetRenderTarget(null);
             #endregion
         }
 
@@ -530,14 +491,14 @@ namespace SplodeFramework
             game.SpriteBatch.Begin();
             // Shows the result of the last RenderGround call, so RenderGround must run first each
             // frame.
-            game.SpriteBatch.Draw(groundTargetPrimary.GetTexture(), Vector2.Zero, Color.White);
+            game.SpriteBatch.Draw(groundTargetPrimary, Vector2.Zero, Color.White);
             game.SpriteBatch.End();
         }
 
         public void DrawSecondary()
         {
             game.SpriteBatch.Begin();
-            game.SpriteBatch.Draw(groundTargetSecondary.GetTexture(), Vector2.Zero, Color.White);
+            game.SpriteBatch.Draw(groundTargetSecondary, Vector2.Zero, Color.White);
             game.SpriteBatch.End();
         }
     }

@@ -119,38 +119,12 @@ namespace SplodeFramework
         side
     }
 
-    public enum ButtonUsed
-    {
-        Start,
-        Select,
-        A,
-        B,
-        X,
-        Y,
-        DpadUp,
-        DpadDown,
-        DpadLeft,
-        DpadRight,
-        RB,
-        LB,
-        RT,
-        LT,
-        RStick,
-        LStick
-    }
-
-    public enum InstructionType
-    {
-        Press,
-        Hold,
-        Move
-    }
-
     public enum CheckpointType
     {
         Start,
         End,
-        Midpoint
+        Midpoint,
+        Tunnel
     }
 
     public enum ButtonType
@@ -176,7 +150,13 @@ namespace SplodeFramework
         Chasing,
         OnFire,
         Dead,
-        Attacking
+        Attacking,
+        Apathetic,
+        Dormant,
+        Idle,
+        Idling,
+        Patrolling,
+        Sentry
     }
 
     /// <summary>
