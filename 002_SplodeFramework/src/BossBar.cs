@@ -53,7 +53,7 @@ namespace SplodeFramework
                                 new Rectangle(0, 0, // position inside source rec, draw all area source rec
                                               (int)(displayValue * (((float)status.Width / (float)maxValue))),
                                               status.Height),
-                                    new Color(Color.White, totalOpacity));
+                                    Color.White * totalOpacity);
 
 
             // The name is centred on its measured midpoint and drawn at half scale.

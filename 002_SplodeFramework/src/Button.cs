@@ -120,13 +120,13 @@ namespace SplodeFramework
             {
                 if (selected)
                 {
-                    game.SpriteBatch.DrawString(font, text, position + new Vector2(3), new Color(Color.Black, 0.75f), 0f, font.MeasureString(text) / 2, 1f + scale, SpriteEffects.None, 0);
+                    game.SpriteBatch.DrawString(font, text, position + new Vector2(3), Color.Black * 0.75f, 0f, font.MeasureString(text) / 2, 1f + scale, SpriteEffects.None, 0);
                     //COOL IDEA: DRAW TWICE TO MAKE THINGS SUPER READABLE
                     game.SpriteBatch.DrawString(font, text, position, stringColor, 0f, font.MeasureString(text) / 2, 1f + scale, SpriteEffects.None, 0);
                 }
                 else
                 {
-                    game.SpriteBatch.DrawString(font, text, position + new Vector2(1), new Color(Color.Black, 0.75f), 0f, font.MeasureString(text) / 2, 0.5f, SpriteEffects.None, 0);
+                    game.SpriteBatch.DrawString(font, text, position + new Vector2(1), Color.Black * 0.75f, 0f, font.MeasureString(text) / 2, 0.5f, SpriteEffects.None, 0);
                     game.SpriteBatch.DrawString(font, text, position, stringColor, 0f, font.MeasureString(text) / 2, 0.5f, SpriteEffects.None, 0);
                 }
             }
@@ -134,13 +134,13 @@ namespace SplodeFramework
             {
                 if (selected)
                 {
-                    game.SpriteBatch.DrawString(font, text, position + new Vector2(3), new Color(Color.Black, 0.75f), 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 1f + scale, SpriteEffects.None, 0);
+                    game.SpriteBatch.DrawString(font, text, position + new Vector2(3), Color.Black * 0.75f, 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 1f + scale, SpriteEffects.None, 0);
                     //COOL IDEA: DRAW TWICE TO MAKE THINGS SUPER READABLE
                     game.SpriteBatch.DrawString(font, text, position, stringColor, 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 1f + scale, SpriteEffects.None, 0);
                 }
                 else
                 {
-                    game.SpriteBatch.DrawString(font, text, position + new Vector2(1), new Color(Color.Black, 0.75f), 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 0.5f, SpriteEffects.None, 0);
+                    game.SpriteBatch.DrawString(font, text, position + new Vector2(1), Color.Black * 0.75f, 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 0.5f, SpriteEffects.None, 0);
                     game.SpriteBatch.DrawString(font, text, position, stringColor, 0f, new Vector2(0f, font.MeasureString(text).Y / 2), 0.5f, SpriteEffects.None, 0);
                 }
             }

@@ -947,7 +947,7 @@ namespace SplodeFramework
                         // goes to the back buffer.
                         menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(logo, new Vector2(WORLD_WIDTH / 2, (WORLD_HEIGHT / 2) - 30), new Rectangle(0, 0, logo.Width, logo.Height - 100), Color.White, 0, new Vector2(logo.Width, logo.Height - 100) / 2, 1, SpriteEffects.None, 0);
                         SpriteBatch.End();
@@ -1111,7 +1111,7 @@ namespace SplodeFramework
 
                         menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(hLogo, new Vector2(SCREEN_WIDTH / 2, 260), null, Color.White, 0, new Vector2(hLogo.Width, hLogo.Height) / 2, 1, SpriteEffects.None, 0);
                         if (trialMode == false)
@@ -1257,7 +1257,7 @@ namespace SplodeFramework
 
                         menuTarget = new RenderTarget2D(GraphicsDevice, graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(hLogo, new Vector2(WORLD_WIDTH / 2, 260), null, Color.White, 0, new Vector2(hLogo.Width, hLogo.Height) / 2, 1, SpriteEffects.None, 0);
                         SpriteBatch.Draw(backing, new Vector2(WORLD_WIDTH / 2, 472 * SCALE_AMOUNT), null, Color.White, 0, new Vector2(backing.Width, backing.Height) / 2, new Vector2(GRAVITY, 1.15f + 0.23f * SCALE_AMOUNT), SpriteEffects.None, 1);
@@ -1374,7 +1374,7 @@ namespace SplodeFramework
                         catch
                         {}
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.End();
@@ -1569,7 +1569,7 @@ namespace SplodeFramework
                         catch
                         { }
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "ARE YOU SURE YOU", new Vector2(384 * SCALE_AMOUNT, 277 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("ARE YOU SURE YOU") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
@@ -2030,7 +2030,7 @@ namespace SplodeFramework
                         catch
                         { }
                         GraphicsDevice.SetRenderTarget(menuTarget);
-                        GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+                        GraphicsDevice.Clear(Color.Transparent);
                         SpriteBatch.Begin();
                         SpriteBatch.Draw(splat, new Vector2(pauseRect.Width / 2, pauseRect.Height / 2), pauseRect, Color.White, 0, new Vector2(splat.Width / 2, splat.Height / 2), 1, SpriteEffects.None, 0);
                         SpriteBatch.DrawString(menuFont, "Starting a new game", new Vector2(384 * SCALE_AMOUNT, 247 * SCALE_AMOUNT), Color.White, 0, menuFont.MeasureString("Starting a new game") / 2.0f, TEXT_SCALE_AMOUNT, SpriteEffects.None, 0);
@@ -2090,21 +2090,16 @@ namespace SplodeFramework
                 #region SaveLevel
                 case GameState.SaveLevel:
 
-                    // Saving runs on this thread while a second thread draws the loading
-                    // animation. Clearing loading and then joining the thread ensures the
-                    // animation stops before editing resumes.
+                    // The loading screen is presented first and stays on screen while the
+                    // level saves on this thread.
                     loading = true;
-
-                    /// Deploy the thread for drawing the loading animation.
-                    this.loadAnimThread = new Thread(new ThreadStart(DrawLoading));
-                    loadAnimThread.Start();
+                    DrawLoading();
                     
                     /// Save the level.
                     this.SaveCustomLevel();
 
-                    /// All done - stop the animation.
+                    /// All done.
                     loading = false;
-                    loadAnimThread.Join();
 
                     /// Back to editing.
                     newGameState = GameState.Editor;

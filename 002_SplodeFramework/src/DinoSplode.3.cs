@@ -238,7 +238,7 @@ namespace SplodeFramework
                         SpriteBatch.Begin();
                         // Overlay alpha grows from 0 above a heat of 6000 to full at 10000. With
                         // fractional division, a heat of 8000 gives (8000 - 6000) / 4000 = 0.5.
-                        SpriteBatch.Draw(heatOverlay, Vector2.Zero, new Color(Color.White, (thePlayer.Heat - 6000) / 4000));
+                        SpriteBatch.Draw(heatOverlay, Vector2.Zero, Color.White * ((thePlayer.Heat - 6000) / 4000));
                         SpriteBatch.End();
                     }
 
@@ -292,7 +292,7 @@ namespace SplodeFramework
                     // The white fade follows worldRef.X as it moves from -120 to 0. At -120 the
                     // alpha is 0, at -60 it is 0.5 and at 0 it is fully white.
                     if (worldRef.X + 120 > 0)
-                        SpriteBatch.Draw(pixel, new Rectangle(0,0,SCREEN_WIDTH,SCREEN_HEIGHT), new Color(Color.White, (worldRef.X + 120) / 120));
+                        SpriteBatch.Draw(pixel, new Rectangle(0,0,SCREEN_WIDTH,SCREEN_HEIGHT), Color.White * ((worldRef.X + 120) / 120));
                     SpriteBatch.End();
 
                     SpriteBatch.Begin();
@@ -311,7 +311,7 @@ namespace SplodeFramework
                     SpriteBatch.Begin();
 
                     if (worldRef.X + 120 > 0)
-                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
+                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, Color.White * ((worldRef.X + 120) / 120));
 
                     SpriteBatch.End();
 
@@ -336,7 +336,7 @@ namespace SplodeFramework
                     SpriteBatch.Begin();
 
                     if (worldRef.X + 120 > 0)
-                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, new Color(Color.White, (worldRef.X + 120) / 120));
+                        SpriteBatch.Draw(screenshotTarget, Vector2.Zero, Color.White * ((worldRef.X + 120) / 120));
                     
                     startScreen.Draw();
                     SpriteBatch.End();
@@ -415,7 +415,7 @@ namespace SplodeFramework
                     // Editor cells are 64 pixels square and mouseEdit holds a cell index. The
                     // selected tool icon is drawn half-transparent over the cell under the cursor,
                     // pulled 5 pixels up and left.
-                    SpriteBatch.Draw(toolBox.Panels[toolBox.Panel].tools[toolBox.Panels[toolBox.Panel].Selection].Icon, new Vector2(worldRef.X + mouseEdit.X * 64, worldRef.Y + mouseEdit.Y * 64) - new Vector2(5,5), new Color(Color.Lime, (byte)128));
+                    SpriteBatch.Draw(toolBox.Panels[toolBox.Panel].tools[toolBox.Panels[toolBox.Panel].Selection].Icon, new Vector2(worldRef.X + mouseEdit.X * 64, worldRef.Y + mouseEdit.Y * 64) - new Vector2(5,5), Color.Lime * (128 / 255f));
                     SpriteBatch.DrawString(controllerFont, "'", new Vector2(worldRef.X + mouseEdit.X * 64, worldRef.Y + mouseEdit.Y * 64) + new Vector2(33, 83), Color.White, 0, controllerFont.MeasureString("'") / 2, 0.5f, SpriteEffects.None, 0);
                     
                     SpriteBatch.End();
@@ -428,16 +428,16 @@ namespace SplodeFramework
                     // The arrows show which way the view scrolled since the last frame. This only
                     // works because prevWorldRef is updated after these checks.
                     if (worldRef.X > prevWorldRef.X)
-                        SpriteBatch.Draw(arrow, new Vector2(45, 360), null, new Color(Color.Red,(byte)96), MathHelper.ToRadians(-90), new Vector2(32), 1, SpriteEffects.None, 0);
+                        SpriteBatch.Draw(arrow, new Vector2(45, 360), null, Color.Red * (96 / 255f), MathHelper.ToRadians(-90), new Vector2(32), 1, SpriteEffects.None, 0);
 
                     if (worldRef.X < prevWorldRef.X)
-                        SpriteBatch.Draw(arrow, new Vector2(1235, 360), null, new Color(Color.Red, (byte)96), MathHelper.ToRadians(90), new Vector2(32), 1, SpriteEffects.None, 0);
+                        SpriteBatch.Draw(arrow, new Vector2(1235, 360), null, Color.Red * (96 / 255f), MathHelper.ToRadians(90), new Vector2(32), 1, SpriteEffects.None, 0);
 
                     if (worldRef.Y > prevWorldRef.Y)
-                        SpriteBatch.Draw(arrow, new Vector2(640, 45), null, new Color(Color.Red, (byte)96), 0, new Vector2(32), 1, SpriteEffects.None, 0);
+                        SpriteBatch.Draw(arrow, new Vector2(640, 45), null, Color.Red * (96 / 255f), 0, new Vector2(32), 1, SpriteEffects.None, 0);
 
                     if (worldRef.Y < prevWorldRef.Y)
-                        SpriteBatch.Draw(arrow, new Vector2(640, 540), null, new Color(Color.Red, (byte)96), MathHelper.ToRadians(180), new Vector2(32), 1, SpriteEffects.None, 0);
+                        SpriteBatch.Draw(arrow, new Vector2(640, 540), null, Color.Red * (96 / 255f), MathHelper.ToRadians(180), new Vector2(32), 1, SpriteEffects.None, 0);
 
                     SpriteBatch.End();
                     toolBox.Draw(); 

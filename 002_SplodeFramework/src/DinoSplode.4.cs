@@ -919,11 +919,10 @@ namespace SplodeFramework
         //draw loading screen
         public void DrawLoading()
         {
-            // Loops on the calling thread until loading becomes false, so something else must
-            // clear it. It draws and presents directly, outside the normal Draw call. Each pass
-            // turns the spinner 0.5 radians and sleeps 32 ms.
+            // Draws and presents one frame of the spinner directly, outside the normal Draw call,
+            // on the game thread that owns the graphics device.
             float rotation = 0;
-            while (loading)
+            if (loading)
             {
                 GraphicsDevice.Clear(Color.White);
 
@@ -934,8 +933,6 @@ namespace SplodeFramework
                 SpriteBatch.Draw(background, Vector2.Zero, Color.White);
                 SpriteBatch.End();
                 GraphicsDevice.Present();
-                rotation += .5f;
-                Thread.Sleep(32);
             }
         }
 
@@ -1005,7 +1002,7 @@ namespace SplodeFramework
                 if (arcadePoints[i].Active)
                 {
                     // Alpha is Timer / 100: full at 100, half at 50, gone at 0.
-                    Color drawColor = new Color(Color.White, MathHelper.Lerp(0, 1, ((float)arcadePoints[i].Timer / 100)));
+                    Color drawColor = Color.White * (MathHelper.Lerp(0, 1, ((float)arcadePoints[i].Timer / 100)));
 
                     // Position is in level coordinates, so worldRef is added to place it where it
                     // is drawn.

@@ -94,7 +94,7 @@ namespace SplodeFramework
             // ExperienceCounter, then StillDrawingExp and the counter are both reset.
             if (thePlayer.StillDrawingExp && thePlayer.ExperienceHolder > 0)
             {
-                Color exp = new Color(Color.Black, 1f);
+                Color exp = Color.Black * 1f;
                 SpriteBatch.DrawString(menuFont, "+" + thePlayer.ExperienceHolder + "exp", new Vector2(640, 400), exp);
                 thePlayer.ExperienceCounter += 1;
             }

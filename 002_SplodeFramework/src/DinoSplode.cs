@@ -443,6 +443,10 @@ namespace SplodeFramework
             this.graphics = new GraphicsDeviceManager(this);
             this.graphics.PreferredBackBufferWidth = SCREEN_WIDTH;
             this.graphics.PreferredBackBufferHeight = SCREEN_HEIGHT;
+            // HiDef for the archetype sheets wider than 2048; the back buffer keeps what was drawn
+            // when a render target is set and unset mid-frame.
+            this.graphics.GraphicsProfile = GraphicsProfile.HiDef;
+            this.graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.RenderTargetUsage = RenderTargetUsage.PreserveContents;
             Content.RootDirectory = "Content";
 
             // fullscreen is still false when the constructor runs, because nothing has set it yet,

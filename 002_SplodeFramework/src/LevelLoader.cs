@@ -15,7 +15,7 @@ using XMLTypes;
 
 namespace SplodeFramework
 {
-    public class LevelLoader : DinoSplode
+    public class LevelLoader
     {
         DinoSplode game;
         Dictionary<Vector2, int> matchList;
@@ -38,15 +38,14 @@ namespace SplodeFramework
             if (filename.Contains("slide"))
             {
                 game.newGameState = GameState.Slideshow;
-                game.currentSlideshow = new Slideshow(game.mainCampaign.Items[campaignPosition].value.ToArray(), "", game);
+                game.currentSlideshow = new Slideshow(game.mainCampaign.Items[game.campaignPosition].value.ToArray(), "", game);
             }
             else
             {
-                // The loading animation runs on its own thread while the level is built on this
-                // one. loading is cleared before Join at the end, so the flag must be set first.
+                // The loading screen is presented before the level is built on this thread, and
+                // stays on screen until the next frame is drawn.
                 game.loading = true;
-                game.loadAnimThread = new Thread(new ThreadStart(game.DrawLoading));
-                game.loadAnimThread.Start();
+                game.DrawLoading();
                 // Everything from the previous level is removed before the new one is added,
                 // because the loaders only append to the game's lists.
                 ClearLevel();
@@ -109,8 +108,6 @@ namespace SplodeFramework
 
                 game.livesThisLevel = 5;
                 game.loading = false;
-                // Blocks until the loading-animation thread has ended.
-                game.loadAnimThread.Join();
             }
         }
 

@@ -183,7 +183,7 @@ namespace SplodeFramework
             // opacity. It fades out one step per Draw call and stops once the timer drops below 0.
             if (transitionTimer >= 0)
             {
-                game.SpriteBatch.Draw(game.TransitionTexture, new Vector2(0, 0), new Color(Color.White, (byte)(transitionTimer * 255 / 25)));
+                game.SpriteBatch.Draw(game.TransitionTexture, new Vector2(0, 0), Color.White * ((byte)(transitionTimer * 255 / 25) / 255f));
                 transitionTimer--;
             }
         }

@@ -121,7 +121,7 @@ namespace SplodeFramework {
             // The overlay alpha is 255 * transitionTimer / 25. Starting the timer at 25 gives full
             // cover that fades to 0 over 25 draws. Drawing stops once the timer reaches -1.
             if (this.transitionTimer >= 0) { // Transition box
-                this.game.SpriteBatch.Draw(this.game.TransitionTexture, Microsoft.Xna.Framework.Vector2.Zero, new Microsoft.Xna.Framework.Color(Microsoft.Xna.Framework.Color.White, (byte)(255 * transitionTimer / 25)));
+                this.game.SpriteBatch.Draw(this.game.TransitionTexture, Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Color.White * ((byte)(255 * transitionTimer / 25) / 255f));
                 transitionTimer--;
             }
         }

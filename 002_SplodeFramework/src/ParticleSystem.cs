@@ -128,7 +128,7 @@ namespace SplodeFramework
                 float alpha = 4 * life * (1 - life);
                 float scale = p.scale * (0.75f + 0.25f * life);
                 Texture2D texture = textures[p.textureRef];
-                game.SpriteBatch.Draw(texture, p.position + game.worldRef, null, new Color(color, color.A / 255f * alpha), p.rotation,
+                game.SpriteBatch.Draw(texture, p.position + game.worldRef, null, color * alpha, p.rotation,
                     new Vector2(texture.Width, texture.Height) / 2, scale, SpriteEffects.None, 0);
             }
         }

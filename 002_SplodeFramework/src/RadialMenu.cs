@@ -66,7 +66,7 @@ namespace SplodeFramework
                 // One centre vertex plus circleEdges + 1 rim points. With 32 edges that is 34
                 // vertices for 32 triangles.
                 VertexPositionColor[] pointList = new VertexPositionColor[circleEdges + 2]; //this is the array that will hold the points of the circle
-                pointList[0] = new VertexPositionColor(new Vector3(640, 360, 0), new Color(Color.Black, 0.9f * scaleCounter));
+                pointList[0] = new VertexPositionColor(new Vector3(640, 360, 0), Color.Black * (0.9f * scaleCounter));
 
                 for (int i = 1; i < circleEdges + 2; i++)
                 {
@@ -74,7 +74,7 @@ namespace SplodeFramework
                     float x = (float)(Radius * scaleCounter * Math.Cos(angle) + 640);		//calculate the X part of the coordinate based on the angle and radius
                     float y = (float)(Radius * scaleCounter * Math.Sin(angle) + 360);		//calculate the Y part of the coordinate based on the angle and radius
                     Vector3 temp = new Vector3(x, y, 0);				//store the coordinate in a vector3 temporarily
-                    pointList[i] = new VertexPositionColor(temp, new Color(Color.Black, 0.25f * scaleCounter));
+                    pointList[i] = new VertexPositionColor(temp, Color.Black * (0.25f * scaleCounter));
                 }
 
                 // Repeating the first rim vertex closes the fan with no gap.

@@ -30,7 +30,7 @@ namespace SplodeFramework
         {
             game.GraphicsDevice.SetRenderTarget(game.renderTarget);
             // Cleared to transparent so uncovered areas add nothing when overlaid.
-            game.GraphicsDevice.Clear(new Color(255, 255, 255, 0));
+            game.GraphicsDevice.Clear(Color.Transparent);
 
             game.drawEffect.CurrentTechnique.Passes[0].Apply();
 
@@ -78,12 +78,12 @@ namespace SplodeFramework
                         VertexList[i] = new VertexPositionColor(
                             new Vector3(radius * (float)Math.Cos(theta) + location.X + game.worldRef.X, // x
                                         radius * (float)Math.Sin(theta) + location.Y + game.worldRef.Y, 0), //y
-                            new Color(game.lightList[j].Color, 0)); // color
+                            game.lightList[j].Color * 0); // color
                         i++;
                     }
 
                     // Reconnect last point at end of render
-                    VertexList[VertexList.Length - 1] = new VertexPositionColor(new Vector3(location.X + radius + game.worldRef.X, location.Y + game.worldRef.Y, 0), new Color(game.lightList[j].Color, 0));
+                    VertexList[VertexList.Length - 1] = new VertexPositionColor(new Vector3(location.X + radius + game.worldRef.X, location.Y + game.worldRef.Y, 0), game.lightList[j].Color * 0);
 
                     game.drawEffect.CurrentTechnique.Passes[0].Apply();
 

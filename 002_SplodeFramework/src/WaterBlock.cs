@@ -32,7 +32,7 @@ namespace SplodeFramework
         {
             // Source frames sit side by side in a strip 64 pixels wide and are drawn at half
             // alpha.
-            game.SpriteBatch.Draw(game.water64, ((new Vector2(this.collision.X, this.collision.Y) - new Vector2(this.bufferPixels)) + game.worldRef), new Rectangle(CurrentFrame * 64, 0, 64, 64), new Color(Color.White, .5f));
+            game.SpriteBatch.Draw(game.water64, ((new Vector2(this.collision.X, this.collision.Y) - new Vector2(this.bufferPixels)) + game.worldRef), new Rectangle(CurrentFrame * 64, 0, 64, 64), Color.White * .5f);
         }
       
         public override void Update()
