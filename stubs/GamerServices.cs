@@ -1,7 +1,7 @@
 // Stand-in for Microsoft.Xna.Framework.GamerServices (XNA 3.1), which MonoGame does not have.
 // Sign-in, the Guide's dialogs and the marketplace are services these machines lack: this gives
 // the game's own code what it calls, with no art. The title is always the unpaid trial; only a
-// test's own call (MarkTitleBought) sets it as bought.
+// test's own call (TitleBought) sets it as bought.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -54,19 +54,17 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public static class Guide
     {
-        static bool bought;
+        /// <summary>For tests only: set by a test's own call to play the bought title.</summary>
+        internal static bool TitleBought;
         static GuideResult pending;
 
         /// <summary>True while a dialog is open; it stays true on the frame its answer completes.</summary>
         public static bool IsVisible { get; private set; }
 
-        public static bool IsTrialMode { get { return !bought; } }
+        public static bool IsTrialMode { get { return !TitleBought; } }
 
         /// <summary>Ignored: the marketplace stand-in always answers unpaid.</summary>
         public static bool SimulateTrialMode { get; set; }
-
-        /// <summary>For tests only: sets the title as bought.</summary>
-        internal static void MarkTitleBought() { bought = true; }
 
         public static IAsyncResult BeginShowStorageDeviceSelector(PlayerIndex player, AsyncCallback callback, object state)
         {

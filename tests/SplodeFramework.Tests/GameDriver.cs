@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using SplodeFramework;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SplodeFramework.Tests
+{
+    /// <summary>
+    /// Runs the game one frame at a time on the test's thread, in its real window on the X display,
+    /// with a storage root of the test's own. Keys are pressed through MonoGame's keyboard state,
+    /// the list that Keyboard.GetState reads.
+    /// </summary>
+    public sealed class GameDriver : IDisposable
+    {
+        [DllImport("libSDL2-2.0.so.0")]
+        static extern void SDL_ShowWindow(IntPtr window);
+
+        public readonly DinoSplode Game;
+        public readonly string StorageRoot;
+
+        public GameDriver(bool bought = false)
+        {
+            Guide.TitleBought = bought;
+            StorageRoot = Path.Combine(Path.GetTempPath(), "splode-test-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("SPLODE_STORAGE_ROOT", StorageRoot);
+            Game = new DinoSplode();
+            Game.RunOneFrame();
+            SDL_ShowWindow(Game.Window.Handle);
+        }
+
+        public string Container { get { return Path.Combine(StorageRoot, "SplodeFramework"); } }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Game.RunOneFrame();
+        }
+
+        /// <summary>Runs frames until the condition holds; fails after maxFrames.</summary>
+        public void RunUntil(Func<bool> condition, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition())
+                    return;
+                Game.RunOneFrame();
+            }
+            Assert.True(condition(), "condition not reached in " + maxFrames + " frames; state " + Game.gameState);
+        }
+
+        static List<Keys> PressedKeys
+        {
+            get { return (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
+        }
+
+        public void Hold(Keys key) { if (!PressedKeys.Contains(key)) PressedKeys.Add(key); }
+
+        public void Release(Keys key) { PressedKeys.Remove(key); }
+
+        /// <summary>Holds the key for one frame, then releases it for one.</summary>
+        public void Press(Keys key)
+        {
+            Hold(key);
+            Frames(1);
+            Release(key);
+            Frames(1);
+        }
+
+        /// <summary>From start-up to the main menu: the intro plays out, then Enter on the start screen.</summary>
+        public void ToMainMenu()
+        {
+            RunUntil(() => Game.gameState == GameState.StartScreen);
+            Frames(2);
+            Press(Keys.Enter);
+            RunUntil(() => Game.gameState == GameState.MainMenu);
+            Frames(2);
+        }
+
+        public void Dispose()
+        {
+            PressedKeys.Clear();
+            Game.Dispose();
+            Guide.TitleBought = false;
+            if (Directory.Exists(StorageRoot))
+                Directory.Delete(StorageRoot, true);
+        }
+    }
+}
