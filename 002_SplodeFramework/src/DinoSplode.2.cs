@@ -1195,10 +1195,9 @@ namespace SplodeFramework
                             container.Dispose();
                         }
 
-                        // Load the campaign level at the appropriate level position. (position noted in savegame.world and savegame.level)
-                        levelLoader.StartLevel(mainCampaign.Items[savegame.World].value[savegame.Level], false);
-
-                        // Load the player's current data, such as health, attack levels, etc.
+                        // Load the player's current data, such as health, attack levels, etc., before
+                        // the level starts, so the level starts with them and saves them.
+                        if (thePlayer == null) thePlayer = new Player(new Vector2(640, 360), this);
                         thePlayer.AcidDamageCounter = savegame.acidDamage;
                         thePlayer.CurrentExperience = savegame.currentXP;
                         thePlayer.FireDamageCounter = savegame.fireDamage;
@@ -1208,13 +1207,16 @@ namespace SplodeFramework
                         thePlayer.MaxHealth = savegame.maxHealth;
                         thePlayer.CurrentLevel = savegame.playerLevel;
                         thePlayer.ExperienceBeforeLevelling = savegame.xpBeforeLeveling;
+
+                        // Load the campaign level at the appropriate level position. (position noted in savegame.world and savegame.level)
+                        levelLoader.StartLevel(mainCampaign.Items[savegame.World].value[savegame.Level], false);
                     }
                     catch (Exception)
                     {
                         // If loading fails, the level starts from the SaveGame defaults, which are
                         // campaign world and level indices 0 unless the constructor sets
                         // otherwise.
-                        levelLoader.StartLevel(mainCampaign.Items[savegame.World].value[savegame.Level], false);
+                        if (thePlayer == null) thePlayer = new Player(new Vector2(640, 360), this);
                         thePlayer.AcidDamageCounter = savegame.acidDamage;
                         thePlayer.CurrentExperience = savegame.currentXP;
                         thePlayer.FireDamageCounter = savegame.fireDamage;
@@ -1224,6 +1226,7 @@ namespace SplodeFramework
                         thePlayer.MaxHealth = savegame.maxHealth;
                         thePlayer.CurrentLevel = savegame.playerLevel;
                         thePlayer.ExperienceBeforeLevelling = savegame.xpBeforeLeveling;
+                        levelLoader.StartLevel(mainCampaign.Items[savegame.World].value[savegame.Level], false);
                     }
                     // Load game always moves on to gameplay after one frame.
                     newGameState = GameState.Gameplay;
@@ -1450,23 +1453,22 @@ namespace SplodeFramework
                                         spaces = 70;
                                     }
                                     // When the list was reached from PLAY, the spacing is 90 and
-                                    // buttons are built in play mode. prevSelection is cleared
-                                    // after the first button, so every later button is built in
-                                    // edit mode.
+                                    // every button plays its user level; from LOAD every button
+                                    // opens its level in the editor.
                                     if (prevSelection == 1) spaces = 90;
                                     foreach (string i in levelNames)
                                     {
                                         if (prevSelection == 1)
                                         {
-                                            tempButtons.Add(new Button(i, new Vector2(WORLD_WIDTH / 2, index * spaces * SCALE_AMOUNT), menuFont, Color.Black, i, true, false, true, device, this));
+                                            tempButtons.Add(new Button(i, new Vector2(WORLD_WIDTH / 2, index * spaces * SCALE_AMOUNT), menuFont, Color.Black, i, false, true, true, device, this));
                                         }
                                         else
                                         {
-                                            tempButtons.Add(new Button(i, new Vector2(WORLD_WIDTH / 2, index * spaces * SCALE_AMOUNT), menuFont, Color.Black, i, false, false, true, device, this));
+                                            tempButtons.Add(new Button(i, new Vector2(WORLD_WIDTH / 2, index * spaces * SCALE_AMOUNT), menuFont, Color.Black, i, true, true, true, device, this));
                                         }
                                         index++;
-                                        prevSelection = 0;
                                     }
+                                    prevSelection = 0;
                                     // An empty list has index still equal to 1, so Back is placed
                                     // at a fixed 354 instead of below the list.
                                     if (index != 1)
@@ -1659,11 +1661,11 @@ namespace SplodeFramework
                     #region Edit Mode View Control
 
                     
-                    // This converts the mouse position to a 32 * SCALE_AMOUNT tile grid, rounding
-                    // down and clamped at 0. For example, mouse X 100 with worldRef.X -60 at scale
-                    // 1 gives 160 / 32 = 5.
-                    mouseEdit.X = (int)Math.Max((0.0f), ((Mouse.GetState().X - worldRef.X)*1.0f) / (32.0f * SCALE_AMOUNT) - ((Mouse.GetState().X - worldRef.X)*1.0f) / (32.0f * SCALE_AMOUNT) % 1);
-                    mouseEdit.Y = (int)Math.Max((0.0f), ((Mouse.GetState().Y - worldRef.Y)*1.0f) / (32.0f * SCALE_AMOUNT) - ((Mouse.GetState().Y - worldRef.Y)*1.0f) / (32.0f * SCALE_AMOUNT) % 1);
+                    // This converts the mouse position to the 64 * SCALE_AMOUNT tile grid that objects
+                    // are placed on, rounding down and clamped at 0. For example, mouse X 100 with
+                    // worldRef.X -60 at scale 1 gives 160 / 64 = 2.
+                    mouseEdit.X = (int)Math.Max((0.0f), ((Mouse.GetState().X - worldRef.X)*1.0f) / (64.0f * SCALE_AMOUNT) - ((Mouse.GetState().X - worldRef.X)*1.0f) / (64.0f * SCALE_AMOUNT) % 1);
+                    mouseEdit.Y = (int)Math.Max((0.0f), ((Mouse.GetState().Y - worldRef.Y)*1.0f) / (64.0f * SCALE_AMOUNT) - ((Mouse.GetState().Y - worldRef.Y)*1.0f) / (64.0f * SCALE_AMOUNT) % 1);
                     if (mouseEdit.X >= currentLevel.Dimensions.X - 1)
                     {
                         mouseEdit.X = currentLevel.Dimensions.X - 1;

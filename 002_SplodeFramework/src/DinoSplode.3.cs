@@ -575,7 +575,7 @@ namespace SplodeFramework
             Window.Title = "Dino Splode | FPS : " + fps.ToString() + " | " + splodePointsRotator.ToString();
         }
 
-        static readonly BlendState lightBlend = new BlendState { ColorSourceBlend = Blend.DestinationColor, AlphaSourceBlend = Blend.DestinationColor, ColorDestinationBlend = Blend.One, AlphaDestinationBlend = Blend.One };
+        readonly BlendState lightBlend = new BlendState { ColorSourceBlend = Blend.DestinationColor, AlphaSourceBlend = Blend.DestinationColor, ColorDestinationBlend = Blend.One, AlphaDestinationBlend = Blend.One };
 
         private void DrawLights()
         {

@@ -361,11 +361,25 @@ namespace SplodeFramework
 
 
 
-            // Only the first collision point of each death block is saved. DeathBlocks is not
-            // cleared here, so it relies on the fresh Level above.
+            // Only the first collision point of each death block is saved. DeathBlocks, sand,
+            // water and the button-gate pairs are not cleared here, so they rely on the fresh
+            // Level above.
             for (int i = 0; i < deathBlockList.Count; i++)
             {
                 currentLevel.DeathBlocks.Add(deathBlockList[i].Collision[0]);
+            }
+            for (int i = 0; i < sandBlockList.Count; i++)
+            {
+                currentLevel.SandBlocks.Add(sandBlockList[i].Collision);
+            }
+            for (int i = 0; i < waterBlockList.Count; i++)
+            {
+                currentLevel.WaterBlocks.Add(waterBlockList[i].Collision);
+            }
+            // A button and its gate share the index they were made with.
+            for (int i = 0; i < gateList.Count; i++)
+            {
+                currentLevel.buttongateList.Add(new ButtonGateInfo(buttonList[i].Position, gateList[i].start, gateList[i].end, gateList[i].Rotation != 0));
             }
 
             currentLevel.Bridges.Clear();

@@ -12,10 +12,10 @@ namespace SplodeFramework
     /// </summary>
     public class Gate : GameObject
     {
-        Vector2 start;
-        Vector2 end;
+        public Vector2 start;
+        public Vector2 end;
         public Vector2 Position;
-        float Rotation;
+        public float Rotation;
         bool Activated;
 
         Texture2D Texture;

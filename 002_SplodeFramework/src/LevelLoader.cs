@@ -62,7 +62,7 @@ namespace SplodeFramework
                 }
                 else
                 {
-                    game.PlayerStart = LoadCustomLevel(filename, true);                    
+                    game.PlayerStart = LoadCustomLevel(filename, false);
                 }
                 // The world offset is the negated start, so the start point lands at the player's
                 // screen position.

@@ -654,9 +654,9 @@ namespace SplodeFramework
 
                     #region Coolant Pills
                     // press right shoulder button, or X on the keyboard
-                    if (Keyboard.GetState().IsKeyDown(Keys.X) ||
+                    if ((Keyboard.GetState().IsKeyDown(Keys.X) && game.prevKey.IsKeyUp(Keys.X) ||
                         (GamePad.GetState(game.controllerIndex).IsButtonDown(Buttons.RightShoulder)) &&
-                        game.prevPad.Buttons.X == ButtonState.Released && coolantCount > 0)
+                        game.prevPad.Buttons.RightShoulder == ButtonState.Released) && coolantCount > 0)
                     {
                         // decrement, reduce heat
                         coolantCount--;
@@ -676,8 +676,9 @@ namespace SplodeFramework
                     {
                         flipped = SpriteEffects.None;
                         // The stick's X is subtracted because the world reference moves opposite
-                        // to the player. Speed is capped at 5 in each direction.
-                        velocity.X -= 3.25f * GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X;
+                        // to the player; the key and the D-pad push as the stick at full tilt.
+                        // Speed is capped at 5 in each direction.
+                        velocity.X -= 3.25f * (GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X > 0 ? GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X : 1);
                         if (velocity.X < -5f / 1f)
                         {
                             velocity.X = -5f / 1f;
@@ -689,7 +690,7 @@ namespace SplodeFramework
                         GamePad.GetState(game.controllerIndex).DPad.Left == ButtonState.Pressed)
                     {
                         flipped = SpriteEffects.FlipHorizontally;
-                        velocity.X -= 3.25f * GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X;
+                        velocity.X -= 3.25f * (GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X < 0 ? GamePad.GetState(game.controllerIndex).ThumbSticks.Left.X : -1);
                         if (velocity.X > 5f / 1f)
                         {
                             velocity.X = 5f / 1f;

@@ -152,12 +152,12 @@ namespace SplodeFramework
         {
             Drawing = true;
             // Uses the right thumbstick, or the mouse's offset from (640, 360) when no pad is
-            // connected.
+            // connected, with Y turned up like the stick's.
             Vector2 controllerPos = new Vector2(GamePad.GetState(game.controllerIndex).ThumbSticks.Right.X, GamePad.GetState(game.controllerIndex).ThumbSticks.Right.Y);
             if (!GamePad.GetCapabilities(game.controllerIndex).IsConnected)
             {
                 MouseState mouseState = Mouse.GetState();
-                controllerPos = new Vector2(mouseState.X - 640, Mouse.GetState().Y - 360);
+                controllerPos = new Vector2(mouseState.X - 640, 360 - Mouse.GetState().Y);
             }
             // A zero offset normalizes to NaN. Every distance test then fails, attack 0 is chosen
             // and no icon is enlarged.

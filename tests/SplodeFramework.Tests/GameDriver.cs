@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using SplodeFramework;
@@ -13,8 +14,8 @@ using Xunit;
 namespace SplodeFramework.Tests
 {
     /// <summary>
-    /// Runs the game one frame at a time on the test's thread, in its real window on the X display,
-    /// with a storage root of the test's own. Keys are pressed through MonoGame's keyboard state,
+    /// Runs the game one frame (one Update and one Draw) at a time on the test's thread, in its
+    /// real window on the X display, with a storage root of the test's own. Keys are pressed through MonoGame's keyboard state,
     /// the list that Keyboard.GetState reads.
     /// </summary>
     public sealed class GameDriver : IDisposable
@@ -31,6 +32,7 @@ namespace SplodeFramework.Tests
             StorageRoot = Path.Combine(Path.GetTempPath(), "splode-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("SPLODE_STORAGE_ROOT", StorageRoot);
             Game = new DinoSplode();
+            Game.IsFixedTimeStep = false;
             Game.RunOneFrame();
             SDL_ShowWindow(Game.Window.Handle);
         }
@@ -71,6 +73,33 @@ namespace SplodeFramework.Tests
             Frames(1);
             Release(key);
             Frames(1);
+        }
+
+        /// <summary>A private field of the game, read the way the game reads it.</summary>
+        public T Field<T>(string name)
+        {
+            return (T)typeof(DinoSplode).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Game);
+        }
+
+        /// <summary>Types into the game window: what the Guide's dialogs read.</summary>
+        public void Type(string text)
+        {
+            foreach (char c in text)
+                Guide.OnTextInput(Game.Window, new TextInputEventArgs(c, c == '\r' ? Keys.Enter : Keys.None));
+        }
+
+        /// <summary>Plays a bundled level the way a level button does, and waits out the walk-in.</summary>
+        public void PlayLevel(string name)
+        {
+            new Button("", Microsoft.Xna.Framework.Vector2.Zero, Game.menuFont, Microsoft.Xna.Framework.Color.White, name, true, Game).Activate();
+            RunUntil(() => Game.gameState == GameState.Gameplay && Game.fakeDino.xSpeed == 0, 900);
+        }
+
+        /// <summary>Moves the view so the player stands at the world position.</summary>
+        public void StandAt(Microsoft.Xna.Framework.Vector2 world)
+        {
+            Game.worldRef = new Microsoft.Xna.Framework.Vector2(640, 360) - world;
+            Game.thePlayer.PreviousPosition = Game.worldRef;
         }
 
         /// <summary>From start-up to the main menu: the intro plays out, then Enter on the start screen.</summary>
