@@ -50,7 +50,7 @@ namespace SplodeFramework.Tests
             using (GameDriver driver = new GameDriver(bought: true))
             {
                 driver.ToMainMenu();
-                driver.PlayLevel("Babi");
+                driver.PlayLevel("Babi", walkIn: false);
                 driver.Game.newGameState = GameState.Next;
                 driver.RunUntil(() => driver.Game.gameState == GameState.Credits);
                 float top = driver.Game.worldRef.Y;
@@ -62,7 +62,7 @@ namespace SplodeFramework.Tests
             using (GameDriver driver = new GameDriver())
             {
                 driver.ToMainMenu();
-                driver.PlayLevel("Nuk-Luk");
+                driver.PlayLevel("Nuk-Luk", walkIn: false);
                 driver.Game.newGameState = GameState.Next;
                 driver.RunUntil(() => driver.Game.gameState == GameState.MainMenu);
                 Assert.Equal(GameState.Credits, driver.Game.prevGameState);
@@ -78,7 +78,7 @@ namespace SplodeFramework.Tests
                 foreach (var level in new[] { ("Nuk-Luk", typeof(NukLuk)), ("Leela", typeof(Leela)), ("Magnus", typeof(Sphinctor)),
                     ("Scourge Robotron", typeof(ScourgeRobotron)), ("Parallox", typeof(Parallox)), ("Babi", typeof(Babi)) })
                 {
-                    driver.PlayLevel(level.Item1);
+                    driver.PlayLevel(level.Item1, walkIn: false);
                     driver.Frames(30);
                     Assert.Equal(GameState.Gameplay, driver.Game.gameState);
                     Assert.Contains(driver.Game.enemyList, e => e.GetType() == level.Item2);

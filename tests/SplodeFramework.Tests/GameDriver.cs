@@ -33,7 +33,7 @@ namespace SplodeFramework.Tests
             Environment.SetEnvironmentVariable("SPLODE_STORAGE_ROOT", StorageRoot);
             Game = new DinoSplode();
             Game.IsFixedTimeStep = false;
-            Game.RunOneFrame();
+            Frame();
             SDL_ShowWindow(Game.Window.Handle);
         }
 
@@ -42,7 +42,15 @@ namespace SplodeFramework.Tests
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
-                Game.RunOneFrame();
+                Frame();
+        }
+
+        /// <summary>One frame, after the window's events are handled as the game's own loop does.</summary>
+        void Frame()
+        {
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+            Game.RunOneFrame();
         }
 
         /// <summary>Runs frames until the condition holds; fails after maxFrames.</summary>
@@ -52,7 +60,7 @@ namespace SplodeFramework.Tests
             {
                 if (condition())
                     return;
-                Game.RunOneFrame();
+                Frame();
             }
             Assert.True(condition(), "condition not reached in " + maxFrames + " frames; state " + Game.gameState);
         }
@@ -89,10 +97,28 @@ namespace SplodeFramework.Tests
         }
 
         /// <summary>Plays a bundled level the way a level button does, and waits out the walk-in.</summary>
-        public void PlayLevel(string name)
+        public void PlayLevel(string name, bool walkIn = true)
         {
             new Button("", Microsoft.Xna.Framework.Vector2.Zero, Game.menuFont, Microsoft.Xna.Framework.Color.White, name, true, Game).Activate();
-            RunUntil(() => Game.gameState == GameState.Gameplay && Game.fakeDino.xSpeed == 0, 900);
+            RunUntil(() => Game.gameState == GameState.Gameplay && (!walkIn || Game.fakeDino.xSpeed == 0), 900);
+        }
+
+        /// <summary>Presses a button of the X pointer (1 left, 3 right) until the game has seen it.</summary>
+        public void Click(int x, int y, int button = 1)
+        {
+            Func<ButtonState> seen = () => button == 1 ? Game.prevMouse.LeftButton : Game.prevMouse.RightButton;
+            Mouse.SetPosition(x, y);
+            Frames(1);
+            Xdotool("mousedown " + button);
+            RunUntil(() => seen() == ButtonState.Pressed, 20);
+            Xdotool("mouseup " + button);
+            RunUntil(() => seen() == ButtonState.Released, 20);
+        }
+
+        static void Xdotool(string args)
+        {
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", args) { UseShellExecute = false }))
+                p.WaitForExit();
         }
 
         /// <summary>Moves the view so the player stands at the world position.</summary>

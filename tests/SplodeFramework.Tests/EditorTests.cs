@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace SplodeFramework.Tests
+{
+    public class EditorTests
+    {
+        /// <summary>Main menu (full version) to the editor selection: EDITOR is the third button.</summary>
+        static void ToEditSelect(GameDriver driver)
+        {
+            driver.Press(Keys.Down);
+            driver.Press(Keys.Down);
+            driver.Press(Keys.Enter);
+            driver.RunUntil(() => driver.Game.gameState == GameState.EditSelect);
+            driver.Frames(2);
+        }
+
+        /// <summary>CREATE NEW...: the name typed into the window, then the environment's number.</summary>
+        static void CreateLevel(GameDriver driver, string name, string environment)
+        {
+            driver.Press(Keys.Down);
+            driver.Press(Keys.Down);
+            driver.Press(Keys.Enter);
+            driver.RunUntil(() => driver.Game.gameState == GameState.CreateNew && Guide.IsVisible);
+            driver.Type(name + "\r");
+            driver.Frames(2);
+            driver.RunUntil(() => Guide.IsVisible);
+            driver.Type(environment);
+            driver.RunUntil(() => driver.Game.gameState == GameState.EditSelect);
+            driver.Frames(2);
+        }
+
+        static XMLTypes.Level ReadLevel(GameDriver driver, string name)
+        {
+            using (FileStream file = File.OpenRead(Path.Combine(driver.Container, "UserLevels", name + ".xml")))
+                return (XMLTypes.Level)new XmlSerializer(typeof(XMLTypes.Level)).Deserialize(file);
+        }
+
+        /// <summary>From the editor selection, PLAY (0) or LOAD (1), then Enter on list entry index.</summary>
+        static string[] ChooseFromTheList(GameDriver driver, int which, int index)
+        {
+            for (int i = 0; i < which; i++)
+                driver.Press(Keys.Down);
+            driver.Press(Keys.Enter);
+            driver.RunUntil(() => driver.Game.gameState == GameState.LevelLoad && driver.Field<Menu>("levelloadMenu") != null);
+            driver.Frames(2);
+            for (int i = 0; i < index; i++)
+                driver.Press(Keys.Down);
+            string[] list = driver.Field<Menu>("levelloadMenu").ButtonList.Select(b => b.Text).ToArray();
+            driver.Press(Keys.Enter);
+            return list;
+        }
+
+        [Fact]
+        public void CreateNewWritesTheUserLevelWithTheChosenEnvironment()
+        {
+            using (GameDriver driver = new GameDriver(bought: true))
+            {
+                driver.ToMainMenu();
+                ToEditSelect(driver);
+                CreateLevel(driver, "Cliffs", "2");
+
+                XMLTypes.Level level = ReadLevel(driver, "Cliffs");
+                Assert.Equal("Cliffs", level.Name);
+                Assert.Equal("mountain", level.ArtSet);
+            }
+        }
+
+        [Fact]
+        public void LoadListsEveryUserLevelAndOpensTheChosenOneInTheEditor()
+        {
+            using (GameDriver driver = new GameDriver(bought: true))
+            {
+                driver.ToMainMenu();
+                ToEditSelect(driver);
+                CreateLevel(driver, "Alpha", "1");
+                CreateLevel(driver, "Beta", "3");
+
+                string[] list = ChooseFromTheList(driver, 1, 1);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Editor && driver.Game.toolBox != null);
+                driver.Frames(2);
+
+                Assert.Equal(new[] { "Alpha", "Back", "Beta" }, list.OrderBy(t => t));
+                Assert.Equal(list[1], driver.Game.currentEdit);
+                Assert.Equal(list[1], driver.Game.currentLevel.Name);
+            }
+        }
+    
+
+        [Fact]
+        public void EveryKindPlacedIsSavedAndComesBackOnReload()
+        {
+            using (GameDriver driver = new GameDriver(bought: true))
+            {
+                driver.ToMainMenu();
+                ToEditSelect(driver);
+                CreateLevel(driver, "Zoo", "1");
+                ChooseFromTheList(driver, 1, 0);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Editor && driver.Game.toolBox != null && !driver.Game.editChanged);
+                driver.Frames(2);
+
+                ToolBox tools = driver.Game.toolBox;
+                int cell = 0;
+                for (int panel = 0; panel < tools.Panels.Count; panel++)
+                {
+                    for (int tool = 0; tool < tools.Panels[panel].tools.Count; tool++)
+                    {
+                        string name = tools.Panels[panel].tools[tool].Name;
+                        if (name == "Primary" || name == "Secondary")
+                            continue;
+                        tools.Panel = panel;
+                        tools.Panels[panel].Selection = tool;
+                        Place(driver, cell);
+                        if (name == "Bridge")
+                            Place(driver, cell + 1);
+                        cell += 2;
+                    }
+                }
+                // The right button removes what the tool places at the pointer's cell.
+                tools.Panel = 4;
+                tools.Panels[4].Selection = tools.Panels[4].tools.FindIndex(t => t.Name == "Breakable");
+                Point pointer = Place(driver, cell);
+                Assert.Equal(2, driver.Game.breakableList.Count);
+                Vector2 under = new Vector2((float)System.Math.Floor((pointer.X - driver.Game.worldRef.X) / 64), (float)System.Math.Floor((pointer.Y - driver.Game.worldRef.Y) / 64)) * 64;
+                Assert.Equal(under, driver.Game.breakableList[1].Position);
+                Place(driver, cell, 3);
+                Assert.Single(driver.Game.breakableList);
+
+                driver.Press(Keys.L);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
+                driver.Frames(2);
+                driver.Press(Keys.Down);
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Game.gameState == GameState.SaveLevel);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Editor);
+
+                driver.Game.editChanged = true;
+                driver.Frames(2);
+                DinoSplode game = driver.Game;
+                Assert.Equal(new[] { "Block128", "Block192", "Block256", "Block64", "BlockNE128", "BlockNE128tall", "BlockNE64", "BlockNW128", "BlockNW128tall", "BlockNW64", "BlockSE128", "BlockSE64", "BlockSW128", "BlockSW64", "BottomBounds" },
+                    game.blockList.Select(b => b.GetType().Name).OrderBy(n => n, System.StringComparer.Ordinal));
+                Assert.Equal(new[] { "AttackSwarm", "Caveman", "FieryCaveman", "Mutant", "RangedCaveman", "SkullTeam", "SlowSwarm", "Yeti" },
+                    game.enemyList.Select(e => e.GetType().Name).OrderBy(n => n, System.StringComparer.Ordinal));
+                Assert.Equal(new[] { "LongStoneBox", "StoneBox", "TallStoneBox" }, game.rigidList.Select(r => r.GetType().Name).OrderBy(n => n, System.StringComparer.Ordinal));
+                Assert.Equal(new[] { CheckpointType.Start, CheckpointType.End, CheckpointType.Midpoint }.OrderBy(t => t), game.checkpointList.Select(c => c.Type).OrderBy(t => t));
+                Assert.Equal(new[] { "RopeBridge", "Vine" }, game.ragdollList.Select(r => r.GetType().Name).OrderBy(n => n, System.StringComparer.Ordinal));
+                Assert.Equal(2, game.gateList.Count);
+                Assert.Equal(2, game.buttonList.Count);
+                Assert.Single(game.sandBlockList);
+                Assert.Single(game.waterBlockList);
+                Assert.Single(game.deathBlockList);
+                Assert.Single(game.breakableList);
+            }
+        }
+
+        /// <summary>Clicks the middle of a cell: 18 a row, on every other row of the view.</summary>
+        static Point Place(GameDriver driver, int cell, int button = 1)
+        {
+            Vector2 origin = new Vector2((float)System.Math.Ceiling(-driver.Game.worldRef.X / 64) * 64, (float)System.Math.Ceiling(-driver.Game.worldRef.Y / 64) * 64) + driver.Game.worldRef;
+            Point pointer = new Point((int)origin.X + 64 * (cell % 18) + 32, (int)origin.Y + 64 * (1 + 2 * (cell / 18)) + 32);
+            driver.Click(pointer.X, pointer.Y, button);
+            return pointer;
+        }
+
+        [Fact]
+        public void AUserLevelPlaysToTheResultsAndEnterReturnsToTheEditorSelection()
+        {
+            using (GameDriver driver = new GameDriver(bought: true))
+            {
+                driver.ToMainMenu();
+                XMLTypes.Level run = new XMLTypes.Level { Name = "Run", worldID = 999, levelID = 999, ArtSet = "arctic", musicIntro = "ArcticIntro", musicLoop = "ArcticLoop", Dimensions = new Vector2(200, 200), PlayerStart = new Vector2(400, 280) };
+                run.Blocks = Enumerable.Range(0, 20).Select(i => new XMLTypes.BlockInfo(i * 256, 320, "Block256")).ToList();
+                run.Checkpoints = new List<XMLTypes.CheckpointInfo> { new XMLTypes.CheckpointInfo(400, 280, "Start"), new XMLTypes.CheckpointInfo(3000, 280, "End") };
+                Directory.CreateDirectory(Path.Combine(driver.Container, "UserLevels"));
+                using (FileStream file = File.Create(Path.Combine(driver.Container, "UserLevels", "Run.xml")))
+                    new XmlSerializer(typeof(XMLTypes.Level)).Serialize(file, run);
+
+                ToEditSelect(driver);
+                ChooseFromTheList(driver, 0, 0);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Gameplay && driver.Game.fakeDino.xSpeed == 0, 900);
+                Assert.Equal("Run", driver.Game.currentLevel.Name);
+
+                driver.StandAt(new Vector2(3000, 280));
+                driver.RunUntil(() => driver.Game.gameState == GameState.BetweenLevels, 900);
+                driver.Frames(5);
+                driver.Press(Keys.Enter);
+                driver.RunUntil(() => driver.Game.gameState == GameState.EditSelect);
+            }
+        }
+    }
+}
