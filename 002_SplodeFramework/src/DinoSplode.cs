@@ -51,9 +51,10 @@ namespace SplodeFramework
                 /// </summary>
                 public const float NORMAL_VOLUME = 0.2f;
                 /// <summary>
-                /// The colour Draw clears every frame to, and the colour of the level list's buttons.
+                /// clearColor is a back-buffer pixel nothing has drawn yet (Draw's clear is
+                /// opaque); selectCol is the colour of the level list's buttons.
                 /// </summary>
-                static readonly Color clearColor = Color.Black;
+                static readonly Color clearColor = Color.Transparent;
                 static readonly Color selectCol = Color.White;
             #endregion
 
