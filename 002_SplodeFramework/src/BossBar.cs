@@ -61,9 +61,8 @@ namespace SplodeFramework
             game.SpriteBatch.End();
         }
 
-        //This method does nothing for this particular child class.
-        //It is abstract in the GameObject class so that other classes
-        //using this one can pass in a value to update the meter.
+        //This method does nothing for this particular child class;
+        //other classes using this one pass in a value to update the meter.
         public override void Update() { }
         /// <summary>
         /// Expects a value from 0 to maxValue. Anything larger draws past the frame.
