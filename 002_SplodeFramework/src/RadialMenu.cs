@@ -81,6 +81,8 @@ namespace SplodeFramework
                 pointList[circleEdges + 1] = pointList[1];			// just mark the edge of the circle the same as its first actual edge
                 // pointList is now ready to render using the DrawPrimitive method
 
+                // XNA 3.1's SpriteBatch left culling off; the disc's triangles are drawn either way round.
+                game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
                 drawEffect.CurrentTechnique.Passes[0].Apply();
 
                 // A triangle fan of n triangles needs n + 2 vertices, which is exactly pointList's

@@ -32,6 +32,7 @@ namespace SplodeFramework
             // Cleared to transparent so uncovered areas add nothing when overlaid.
             game.GraphicsDevice.Clear(Color.Transparent);
 
+            game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
             game.drawEffect.CurrentTechnique.Passes[0].Apply();
 
             for (int i = 0; i < game.shadowList.Count; i++)

@@ -425,6 +425,7 @@ namespace SplodeFramework
             // between can change it.
             game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
+            game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
             drawEffect.CurrentTechnique.Passes[0].Apply();
 
             game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, ground1, 0, 2);
@@ -458,6 +459,7 @@ namespace SplodeFramework
 
             game.GraphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
+            game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
             drawEffect.CurrentTechnique.Passes[0].Apply();
 
             game.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, ground2, 0, 2);
