@@ -15,8 +15,8 @@ namespace SplodeFramework.Tests
 {
     /// <summary>
     /// Runs the game one frame (one Update and one Draw) at a time on the test's thread, in its
-    /// real window on the X display, with a storage root of the test's own. Keys are pressed through MonoGame's keyboard state,
-    /// the list that Keyboard.GetState reads.
+    /// real window on the X display, with a storage root of the test's own. Keys are pressed
+    /// through MonoGame's keyboard state, the list that Keyboard.GetState reads.
     /// </summary>
     public sealed class GameDriver : IDisposable
     {
@@ -25,6 +25,8 @@ namespace SplodeFramework.Tests
 
         public readonly DinoSplode Game;
         public readonly string StorageRoot;
+        readonly object platform;
+        readonly MethodInfo pumpEvents;
 
         public GameDriver(bool bought = false)
         {
@@ -32,6 +34,8 @@ namespace SplodeFramework.Tests
             StorageRoot = Path.Combine(Path.GetTempPath(), "splode-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("SPLODE_STORAGE_ROOT", StorageRoot);
             Game = new DinoSplode();
+            platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
+            pumpEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
             Game.IsFixedTimeStep = false;
             Frame();
             SDL_ShowWindow(Game.Window.Handle);
@@ -48,8 +52,7 @@ namespace SplodeFramework.Tests
         /// <summary>One frame, after the window's events are handled as the game's own loop does.</summary>
         void Frame()
         {
-            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
-            platform.GetType().GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(platform, null);
+            pumpEvents.Invoke(platform, null);
             Game.RunOneFrame();
         }
 
