@@ -222,9 +222,8 @@ namespace SplodeFramework
             }
             // This draws the resolved frame onto screenshotTarget and then restores the default
             // target before its texture is read.
-            Color[] backBuffer = new Color[DinoSplode.SCREEN_WIDTH * DinoSplode.SCREEN_HEIGHT];
-            game.GraphicsDevice.GetBackBufferData(backBuffer);
-            game.transitionbuffer.SetData(backBuffer);
+            game.GraphicsDevice.GetBackBufferData(game.shadowData);
+            game.transitionbuffer.SetData(game.shadowData);
             game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);
             game.SpriteBatch.Begin();
             game.SpriteBatch.Draw(game.transitionbuffer, Vector2.Zero, Color.White);

@@ -260,7 +260,7 @@ namespace SplodeFramework
                 public Matrix proj = Matrix.CreateOrthographicOffCenter(0, 1280, 720, 0, 1, 50);
                 public Matrix viewMatrix = Matrix.CreateLookAt(new Vector3(0, 0, 5), new Vector3(0, 0, 0), new Vector3(0, 1, 0));
 
-                Color[] shadowData;
+                public Color[] shadowData;
 
                 float sunStrength = 23;
                 Texture2D softedge;
@@ -534,7 +534,7 @@ namespace SplodeFramework
             shadowMap = new Texture2D(GraphicsDevice, SCREEN_WIDTH, SCREEN_HEIGHT);
 
             // Holds one Color per screen pixel: 1280 * 720 = 921,600 entries, matching shadowMap
-            // so the whole array can be copied into the texture in one call.
+            // and the back buffer, so a whole snapshot can be copied into a texture in one call.
             shadowData = new Color[SCREEN_WIDTH * SCREEN_HEIGHT]; //creat empty color data
 
             //basic stuff for arbitrary drawing
