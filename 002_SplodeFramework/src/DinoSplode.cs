@@ -417,10 +417,8 @@ namespace SplodeFramework
 
         //Menu background animation
         public Yeti menuYeti;
-        public Thread loadAnimThread;
         /// <summary>
-        /// volatile because the flag is read by the loading-animation thread while the main thread
-        /// changes it.
+        /// Set while a level loads or saves; DrawLoading draws the spinner only then.
         /// </summary>
         public volatile bool loading = false;
         ThreadStart threadStart;
@@ -471,9 +469,7 @@ namespace SplodeFramework
         /// </summary>
         override protected void Initialize()
         {
-            // The loading-animation thread is created here but not started; loading starts false
-            // so that DrawLoading does not yet see a load in progress.
-            loadAnimThread = new Thread(DrawLoading);
+            // loading starts false so that DrawLoading does not yet see a load in progress.
             loading = false;
 
             // Every slot of the fixed ten-entry arcadePoints array is filled here, so later code
