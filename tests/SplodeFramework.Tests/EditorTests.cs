@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -14,9 +13,7 @@ namespace SplodeFramework.Tests
         /// <summary>Main menu (full version) to the editor selection: EDITOR is the third button.</summary>
         static void ToEditSelect(GameDriver driver)
         {
-            driver.Press(Keys.Down);
-            driver.Press(Keys.Down);
-            driver.Press(Keys.Enter);
+            driver.Choose(2);
             driver.RunUntil(() => driver.Game.gameState == GameState.EditSelect);
             driver.Frames(2);
         }
@@ -24,9 +21,7 @@ namespace SplodeFramework.Tests
         /// <summary>CREATE NEW...: the name typed into the window, then the environment's number.</summary>
         static void CreateLevel(GameDriver driver, string name, string environment)
         {
-            driver.Press(Keys.Down);
-            driver.Press(Keys.Down);
-            driver.Press(Keys.Enter);
+            driver.Choose(2);
             driver.RunUntil(() => driver.Game.gameState == GameState.CreateNew && Guide.IsVisible);
             driver.Type(name + "\r");
             driver.Frames(2);
@@ -36,24 +31,14 @@ namespace SplodeFramework.Tests
             driver.Frames(2);
         }
 
-        static XMLTypes.Level ReadLevel(GameDriver driver, string name)
-        {
-            using (FileStream file = File.OpenRead(Path.Combine(driver.Container, "UserLevels", name + ".xml")))
-                return (XMLTypes.Level)new XmlSerializer(typeof(XMLTypes.Level)).Deserialize(file);
-        }
-
         /// <summary>From the editor selection, PLAY (0) or LOAD (1), then Enter on list entry index.</summary>
         static string[] ChooseFromTheList(GameDriver driver, int which, int index)
         {
-            for (int i = 0; i < which; i++)
-                driver.Press(Keys.Down);
-            driver.Press(Keys.Enter);
+            driver.Choose(which);
             driver.RunUntil(() => driver.Game.gameState == GameState.LevelLoad && driver.Field<Menu>("levelloadMenu") != null);
             driver.Frames(2);
-            for (int i = 0; i < index; i++)
-                driver.Press(Keys.Down);
             string[] list = driver.Field<Menu>("levelloadMenu").ButtonList.Select(b => b.Text).ToArray();
-            driver.Press(Keys.Enter);
+            driver.Choose(index);
             return list;
         }
 
@@ -66,7 +51,7 @@ namespace SplodeFramework.Tests
                 ToEditSelect(driver);
                 CreateLevel(driver, "Cliffs", "2");
 
-                XMLTypes.Level level = ReadLevel(driver, "Cliffs");
+                XMLTypes.Level level = GameDriver.ReadXml<XMLTypes.Level>(Path.Combine(driver.Container, "UserLevels", "Cliffs.xml"));
                 Assert.Equal("Cliffs", level.Name);
                 Assert.Equal("mountain", level.ArtSet);
             }
@@ -135,8 +120,7 @@ namespace SplodeFramework.Tests
                 driver.Press(Keys.L);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
                 driver.Frames(2);
-                driver.Press(Keys.Down);
-                driver.Press(Keys.Enter);
+                driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.SaveLevel);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Editor);
 
@@ -177,9 +161,7 @@ namespace SplodeFramework.Tests
                 XMLTypes.Level run = new XMLTypes.Level { Name = "Run", worldID = 999, levelID = 999, ArtSet = "arctic", musicIntro = "ArcticIntro", musicLoop = "ArcticLoop", Dimensions = new Vector2(200, 200), PlayerStart = new Vector2(400, 280) };
                 run.Blocks = Enumerable.Range(0, 20).Select(i => new XMLTypes.BlockInfo(i * 256, 320, "Block256")).ToList();
                 run.Checkpoints = new List<XMLTypes.CheckpointInfo> { new XMLTypes.CheckpointInfo(400, 280, "Start"), new XMLTypes.CheckpointInfo(3000, 280, "End") };
-                Directory.CreateDirectory(Path.Combine(driver.Container, "UserLevels"));
-                using (FileStream file = File.Create(Path.Combine(driver.Container, "UserLevels", "Run.xml")))
-                    new XmlSerializer(typeof(XMLTypes.Level)).Serialize(file, run);
+                driver.Store("UserLevels", "Run.xml", run);
 
                 ToEditSelect(driver);
                 ChooseFromTheList(driver, 0, 0);

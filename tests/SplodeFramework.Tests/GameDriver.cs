@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -86,10 +87,33 @@ namespace SplodeFramework.Tests
             Frames(1);
         }
 
+        /// <summary>Moves down a menu the given number of entries and chooses that one.</summary>
+        public void Choose(int downs)
+        {
+            for (int i = 0; i < downs; i++)
+                Press(Keys.Down);
+            Press(Keys.Enter);
+        }
+
         /// <summary>A private field of the game, read the way the game reads it.</summary>
         public T Field<T>(string name)
         {
             return (T)typeof(DinoSplode).GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Game);
+        }
+
+        /// <summary>Reads an XML file with the serializer the game reads it with.</summary>
+        public static T ReadXml<T>(string path)
+        {
+            using (FileStream file = File.OpenRead(path))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(file);
+        }
+
+        /// <summary>Writes an XML file into a folder of the test's storage container, as the game saves it.</summary>
+        public void Store<T>(string folder, string name, T value)
+        {
+            Directory.CreateDirectory(Path.Combine(Container, folder));
+            using (FileStream file = File.Create(Path.Combine(Container, folder, name)))
+                new XmlSerializer(typeof(T)).Serialize(file, value);
         }
 
         /// <summary>Types into the game window: what the Guide's dialogs read.</summary>

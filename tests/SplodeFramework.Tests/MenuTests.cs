@@ -1,6 +1,5 @@
 using System.IO;
 using System.Reflection;
-using System.Xml.Serialization;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -10,38 +9,23 @@ namespace SplodeFramework.Tests
 {
     public class MenuTests
     {
-        static void Choose(GameDriver driver, int downs)
-        {
-            for (int i = 0; i < downs; i++)
-                driver.Press(Keys.Down);
-            driver.Press(Keys.Enter);
-        }
-
-        static XMLTypes.SaveGame ReadSave(GameDriver driver)
-        {
-            using (FileStream file = File.OpenRead(Path.Combine(driver.Container, "Savegames", "savegame.xml")))
-                return (XMLTypes.SaveGame)new XmlSerializer(typeof(XMLTypes.SaveGame)).Deserialize(file);
-        }
-
         [Fact]
         public void LoadGameStartsTheSavedLevelWithTheSavedStatsAndSavesThemAgain()
         {
             using (GameDriver driver = new GameDriver(bought: true))
             {
                 XMLTypes.SaveGame save = new XMLTypes.SaveGame { World = 2, Level = 0, currentXP = 7, xpBeforeLeveling = 40, maxHealth = 120, fireDamage = 3, iceDamage = 2, acidDamage = 1, lightningDamage = 4, heatResistance = 0.5f, playerLevel = 3 };
-                Directory.CreateDirectory(Path.Combine(driver.Container, "Savegames"));
-                using (FileStream file = File.Create(Path.Combine(driver.Container, "Savegames", "savegame.xml")))
-                    new XmlSerializer(typeof(XMLTypes.SaveGame)).Serialize(file, save);
+                driver.Store("Savegames", "savegame.xml", save);
 
                 driver.ToMainMenu();
-                Choose(driver, 1);
+                driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Gameplay, 900);
 
                 Player player = driver.Game.thePlayer;
                 Assert.Equal("Nuk-Luk", driver.Game.currentLevel.Name);
                 Assert.Equal(new object[] { 7, 40, 120f, (short)3, (short)2, (short)1, (short)4, 0.5f, 3 },
                     new object[] { player.CurrentExperience, player.ExperienceBeforeLevelling, player.MaxHealth, player.FireDamageCounter, player.IceDamageCounter, player.AcidDamageCounter, player.LightningDamageCounter, player.HeatResistanceCounter, player.CurrentLevel });
-                XMLTypes.SaveGame again = ReadSave(driver);
+                XMLTypes.SaveGame again = GameDriver.ReadXml<XMLTypes.SaveGame>(Path.Combine(driver.Container, "Savegames", "savegame.xml"));
                 Assert.Equal(new object[] { 7, 40, 120f, (short)3, 0.5f, 3 }, new object[] { again.currentXP, again.xpBeforeLeveling, again.maxHealth, again.fireDamage, again.heatResistance, again.playerLevel });
             }
         }
@@ -60,7 +44,7 @@ namespace SplodeFramework.Tests
                 Microsoft.Xna.Framework.Color[] snapshot = new Microsoft.Xna.Framework.Color[DinoSplode.SCREEN_WIDTH * DinoSplode.SCREEN_HEIGHT];
                 driver.Game.screenShot.GetData(snapshot);
                 Assert.Contains(snapshot, c => c.B > 150 && c.R < 150);   // the level's sky, blurred behind the box
-                Choose(driver, 0);
+                driver.Choose(0);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Gameplay);
 
                 driver.Hold(Keys.D);
@@ -70,7 +54,7 @@ namespace SplodeFramework.Tests
                 driver.Press(Keys.L);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
                 driver.Frames(2);
-                Choose(driver, 1);
+                driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Gameplay);
                 Assert.NotEqual(0, driver.Game.fakeDino.xSpeed);
                 Assert.NotEqual(walked, driver.Game.worldRef);
@@ -78,13 +62,13 @@ namespace SplodeFramework.Tests
                 driver.Press(Keys.L);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
                 driver.Frames(2);
-                Choose(driver, 3);
+                driver.Choose(3);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Exit);
                 driver.Frames(2);
-                Choose(driver, 0);
+                driver.Choose(0);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
                 driver.Frames(2);
-                Choose(driver, 2);
+                driver.Choose(2);
                 driver.RunUntil(() => driver.Game.gameState == GameState.MainMenu);
             }
         }
@@ -95,24 +79,24 @@ namespace SplodeFramework.Tests
             using (GameDriver driver = new GameDriver(bought: true))
             {
                 driver.ToMainMenu();
-                Choose(driver, 3);
+                driver.Choose(3);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Options);
                 driver.Frames(2);
-                Choose(driver, 0);
+                driver.Choose(0);
                 Assert.False(driver.Game.useVibration);
-                Choose(driver, 0);
+                driver.Choose(0);
                 Assert.True(driver.Game.useVibration);
 
-                Choose(driver, 1);
+                driver.Choose(1);
                 driver.Frames(1);
                 Assert.Equal(1, driver.Game.soundLevel);
                 Assert.Equal(DinoSplode.NORMAL_VOLUME * 1, CategoryVolume(driver), 3);
-                Choose(driver, 0);
+                driver.Choose(0);
                 driver.Frames(1);
                 Assert.Equal(2, driver.Game.soundLevel);
                 Assert.Equal(DinoSplode.NORMAL_VOLUME * 2, CategoryVolume(driver), 3);
 
-                Choose(driver, 1);
+                driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.MainMenu);
             }
         }
@@ -131,7 +115,7 @@ namespace SplodeFramework.Tests
                 bool exited = false;
                 driver.Game.Exiting += (sender, e) => exited = true;
                 driver.ToMainMenu();
-                Choose(driver, 3);
+                driver.Choose(3);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Exit);
                 driver.Frames(2);
                 driver.Press(Keys.Enter);
@@ -139,7 +123,7 @@ namespace SplodeFramework.Tests
                 Assert.False(exited);
 
                 driver.Frames(2);
-                Choose(driver, 3);
+                driver.Choose(3);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Exit);
                 driver.Frames(2);
                 driver.Press(Keys.Up);
@@ -156,7 +140,7 @@ namespace SplodeFramework.Tests
             using (GameDriver driver = new GameDriver())
             {
                 driver.ToMainMenu();
-                Choose(driver, 1);
+                driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Marketplace);
                 driver.RunUntil(() => driver.Game.gameState == GameState.MainMenu);
                 driver.Frames(2);

@@ -1,6 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Xunit;
 
 namespace SplodeFramework.Tests
@@ -18,7 +16,7 @@ namespace SplodeFramework.Tests
                 Assert.Equal(GameState.MainMenu, driver.Game.gameState);
                 Assert.True(driver.Game.trialMode);
                 Assert.Equal(new[] { "NEW GAME", "BUY NOW!", "EDITOR", "QUIT" }, MenuTexts(driver.Game, "mainMenu"));
-                XMLTypes.Campaign trial = (XMLTypes.Campaign)new XmlSerializer(typeof(XMLTypes.Campaign)).Deserialize(File.OpenRead("Content/TrialCampaign.xml"));
+                XMLTypes.Campaign trial = GameDriver.ReadXml<XMLTypes.Campaign>("Content/TrialCampaign.xml");
                 Assert.Equal(trial.Items.SelectMany(i => i.value), driver.Game.mainCampaign.Items.SelectMany(i => i.value));
             }
         }
