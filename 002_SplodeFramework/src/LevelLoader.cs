@@ -1631,16 +1631,9 @@ namespace SplodeFramework
 
                 if (!game.trialMode)
                 {
-                    if (game.currentLevel.levelID == 0 && game.currentLevel.worldID == 1)
-                    {
-                        game.CreateNewSavegame();
-                    }
-                    else
-                    {
-                        game.thePlayer.Health = game.thePlayer.MaxHealth;
-
-                        game.UpdateSaveGame(game.currentLevel.levelID, game.currentLevel.worldID, game.thePlayer.CurrentExperience, game.thePlayer.ExperienceBeforeLevelling, game.thePlayer.MaxHealth, game.thePlayer.FireDamageCounter, game.thePlayer.IceDamageCounter, game.thePlayer.AcidDamageCounter, game.thePlayer.LightningDamageCounter, game.thePlayer.HeatResistanceCounter, game.thePlayer.CurrentLevel);
-                    }
+                    // A user level refills health but leaves the campaign savegame alone, since
+                    // LOAD GAME can only start campaign levels.
+                    game.thePlayer.Health = game.thePlayer.MaxHealth;
                 }
             }
 

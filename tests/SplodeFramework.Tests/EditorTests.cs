@@ -153,7 +153,7 @@ namespace SplodeFramework.Tests
         }
 
         [Fact]
-        public void AUserLevelPlaysToTheResultsAndEnterReturnsToTheEditorSelection()
+        public void AUserLevelPlaysToTheResultsReturnsToTheEditorSelectionAndLeavesTheCampaignSave()
         {
             using (GameDriver driver = new GameDriver(bought: true))
             {
@@ -162,6 +162,7 @@ namespace SplodeFramework.Tests
                 run.Blocks = Enumerable.Range(0, 20).Select(i => new XMLTypes.BlockInfo(i * 256, 320, "Block256")).ToList();
                 run.Checkpoints = new List<XMLTypes.CheckpointInfo> { new XMLTypes.CheckpointInfo(400, 280, "Start"), new XMLTypes.CheckpointInfo(3000, 280, "End") };
                 driver.Store("UserLevels", "Run.xml", run);
+                driver.Store("Savegames", "savegame.xml", new XMLTypes.SaveGame { World = 2, Level = 0, maxHealth = 100 });
 
                 ToEditSelect(driver);
                 ChooseFromTheList(driver, 0, 0);
@@ -173,6 +174,17 @@ namespace SplodeFramework.Tests
                 driver.Frames(5);
                 driver.Press(Keys.Enter);
                 driver.RunUntil(() => driver.Game.gameState == GameState.EditSelect);
+
+                // The campaign save is left as it was, and LOAD GAME starts its level.
+                XMLTypes.SaveGame save = GameDriver.ReadXml<XMLTypes.SaveGame>(Path.Combine(driver.Container, "Savegames", "savegame.xml"));
+                Assert.Equal(new[] { 2, 0 }, new[] { save.World, save.Level });
+                driver.Frames(2);
+                driver.Choose(3);
+                driver.RunUntil(() => driver.Game.gameState == GameState.MainMenu);
+                driver.Frames(2);
+                driver.Choose(1);
+                driver.RunUntil(() => driver.Game.gameState == GameState.Gameplay, 900);
+                Assert.Equal("Nuk-Luk", driver.Game.currentLevel.Name);
             }
         }
     }
