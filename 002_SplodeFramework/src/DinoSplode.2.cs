@@ -1645,10 +1645,11 @@ namespace SplodeFramework
                     }
                     toolBox.GetInput();
                     GamePadState padState = GamePad.GetState(controllerIndex);
-                    // Any change to A or Y, press or release, refreshes the ground layer when the
-                    // selected tool edits layer 'g'. The excavator lists are cleared first so the
-                    // stale dig data does not survive.
-                    if (padState.Buttons.A != prevPad.Buttons.A || padState.Buttons.Y != prevPad.Buttons.Y)
+                    // Any change to pad A or Y, or to the left or right mouse button, press or
+                    // release, refreshes the ground layer when the selected tool edits layer 'g'.
+                    // The excavator lists are cleared first so the stale dig data does not survive.
+                    if (padState.Buttons.A != prevPad.Buttons.A || padState.Buttons.Y != prevPad.Buttons.Y ||
+                        Mouse.GetState().LeftButton != prevMouse.LeftButton || Mouse.GetState().RightButton != prevMouse.RightButton)
                     {
                         if (toolBox.Panels[toolBox.Panel].tools[toolBox.Panels[toolBox.Panel].Selection].LayerUse == 'g')
                         {

@@ -110,12 +110,17 @@ namespace SplodeFramework.Tests
                 // The right button removes what the tool places at the pointer's cell.
                 tools.Panel = 4;
                 tools.Panels[4].Selection = tools.Panels[4].tools.FindIndex(t => t.Name == "Breakable");
+                System.Func<Point, Vector2> under = p => new Vector2((float)System.Math.Floor((p.X - driver.Game.worldRef.X) / 64), (float)System.Math.Floor((p.Y - driver.Game.worldRef.Y) / 64)) * 64;
                 Point pointer = Place(driver, cell);
                 Assert.Equal(2, driver.Game.breakableList.Count);
-                Vector2 under = new Vector2((float)System.Math.Floor((pointer.X - driver.Game.worldRef.X) / 64), (float)System.Math.Floor((pointer.Y - driver.Game.worldRef.Y) / 64)) * 64;
-                Assert.Equal(under, driver.Game.breakableList[1].Position);
+                Assert.Equal(under(pointer), driver.Game.breakableList[1].Position);
                 Place(driver, cell, 3);
                 Assert.Single(driver.Game.breakableList);
+                // Ground painted with the left button is rebuilt around its cell before any save.
+                tools.Panel = tools.Panels.FindIndex(p => p.tools.Exists(t => t.Name == "Primary"));
+                tools.Panels[tools.Panel].Selection = tools.Panels[tools.Panel].tools.FindIndex(t => t.Name == "Primary");
+                pointer = Place(driver, cell + 2);
+                Assert.Equal(new[] { under(pointer), under(pointer) + new Vector2(64, 64) }, new[] { driver.Game.groundOrigin1, driver.Game.groundEnd1 });
 
                 driver.Press(Keys.L);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
