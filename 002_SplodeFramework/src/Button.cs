@@ -220,8 +220,8 @@ namespace SplodeFramework
                     }
                     break;
             }
-            // This draws the resolved frame onto screenshotTarget and then restores the default
-            // target before its texture is read.
+            // This copies the back buffer into transitionbuffer, draws it onto screenshotTarget
+            // and then restores the default target before its texture is read.
             game.GraphicsDevice.GetBackBufferData(game.shadowData);
             game.transitionbuffer.SetData(game.shadowData);
             game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);

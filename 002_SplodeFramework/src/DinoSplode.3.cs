@@ -580,10 +580,10 @@ namespace SplodeFramework
         private void DrawLights()
         {
 
-            // Additive mode is started first, then its source blend is replaced with
-            // DestinationColor. The result is light times scene plus scene, so lit areas get
-            // brighter and unlit areas stay as they are. SaveState puts the previous render state
-            // back at End, so the changed blend does not carry over to later batches.
+            // lightBlend multiplies the light target by what is already drawn (DestinationColor)
+            // and adds the scene back (One). The result is light times scene plus scene, so lit
+            // areas get brighter and unlit areas stay as they are. The blend belongs to this batch
+            // only, so it does not carry over to later batches.
             SpriteBatch.Begin(SpriteSortMode.Deferred, lightBlend);
             SpriteBatch.Draw(lightTarget, Vector2.Zero, Color.White);
 

@@ -252,7 +252,7 @@ namespace SplodeFramework
             SpriteBatch.Draw(blurTarget, new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
             SpriteBatch.End();
 
-            // Resolve the scene into a texture
+            // Back to the back buffer; the target now holds the blurred scene as a texture
             GraphicsDevice.SetRenderTarget(null);
             
             screenShot = screenshotTarget;

@@ -78,9 +78,6 @@ namespace SplodeFramework
 
             this.drawEffect = effect;
 
-            // Sets the device's vertex format to VertexPositionColor when the light is created.
-            // This affects everything drawn later with the same device.
-
             drawEffect.World = Matrix.Identity;
         }
         #endregion
@@ -187,8 +184,8 @@ namespace SplodeFramework
         /// </summary>
         public void DrawLight()
         {
-            // Builds a 32-point circle around the light in screen space between Begin and End on
-            // the effect. The vertices are built but not submitted to the device here.
+            // Builds a 32-point circle around the light in screen space after applying the
+            // effect's pass. The vertices are built but not submitted to the device here.
             int pass = 0;
             int circleAccuracy = 32;
             game.GraphicsDevice.SetRenderTarget(game.renderTarget);

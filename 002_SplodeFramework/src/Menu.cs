@@ -81,8 +81,8 @@ namespace SplodeFramework
             game.SpriteBatch.Draw(game.blurTarget,
                         new Rectangle(0, 0, 1280, 720), Color.White);
             game.SpriteBatch.End();
-            // Resets to the back buffer before the texture is read, because a render target's
-            // texture cannot be fetched while that target is bound.
+            // Resets to the back buffer before the texture is read, because a render target
+            // cannot be used as a texture while it is bound.
             game.GraphicsDevice.SetRenderTarget((RenderTarget2D)null);
             game.TransitionTexture = game.screenshotTarget;
         }

@@ -159,7 +159,7 @@ namespace SplodeFramework
     /// </summary>
     public void Draw()
     {
-      /// Particle Systems set to SpriteBlendMode.AlphaBlend --------------------
+      /// Particle Systems set to BlendState.AlphaBlend --------------------
       game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
       // These smoke, dust, blood and splat systems use alpha blending, so they hide what is behind
@@ -179,7 +179,7 @@ namespace SplodeFramework
       game.SpriteBatch.End();
 
 
-      /// Particle Systems set to SpriteBlendMode.Additive -----------------------
+      /// Particle Systems set to BlendState.Additive -----------------------
       game.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
 
@@ -225,7 +225,7 @@ namespace SplodeFramework
 
       game.SpriteBatch.End();
 
-      // End of Particle Systems set to SpriteBlendMode.Additive --------------
+      // End of Particle Systems set to BlendState.Additive --------------
     }
   }
 }

@@ -79,21 +79,25 @@ namespace SplodeFramework
 
                 // Repeating the first rim vertex closes the fan with no gap.
                 pointList[circleEdges + 1] = pointList[1];			// just mark the edge of the circle the same as its first actual edge
-                // pointList is now ready to render using the DrawPrimitive method
 
                 // XNA 3.1's SpriteBatch left culling off; the disc's triangles are drawn either way round.
                 game.GraphicsDevice.RasterizerState = RasterizerState.CullNone;
                 drawEffect.CurrentTechnique.Passes[0].Apply();
 
-                // A triangle fan of n triangles needs n + 2 vertices, which is exactly pointList's
-                // length.
+                // The disc is drawn as a list of circleEdges triangles, each the centre and two
+                // neighbouring rim points.
                 VertexPositionColor[] triangles = new VertexPositionColor[circleEdges * 3];
-                for (int t = 0; t < circleEdges; t++) { triangles[t * 3] = pointList[0]; triangles[t * 3 + 1] = pointList[t + 1]; triangles[t * 3 + 2] = pointList[t + 2]; }
+                for (int t = 0; t < circleEdges; t++)
+                {
+                    triangles[t * 3] = pointList[0];
+                    triangles[t * 3 + 1] = pointList[t + 1];
+                    triangles[t * 3 + 2] = pointList[t + 2];
+                }
                 game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleList, triangles, 0, circleEdges);
 
 
-                // Sprites start a separate batch only after the effect has ended, so the icons
-                // draw over the disc.
+                // The icons' sprite batch begins after the disc is drawn, so the icons draw over
+                // the disc.
                 game.SpriteBatch.Begin();
                 for (int i = 0; i < Segments; i++)
                 {

@@ -90,7 +90,12 @@ namespace SplodeFramework
 
                     // Draws 31 triangles out of the fan, each the centre and two rim points.
                     VertexPositionColor[] triangles = new VertexPositionColor[(VertexCount - 1) * 3];
-                    for (int t = 0; t < VertexCount - 1; t++) { triangles[t * 3] = VertexList[0]; triangles[t * 3 + 1] = VertexList[t + 1]; triangles[t * 3 + 2] = VertexList[t + 2]; }
+                    for (int t = 0; t < VertexCount - 1; t++)
+                    {
+                        triangles[t * 3] = VertexList[0];
+                        triangles[t * 3 + 1] = VertexList[t + 1];
+                        triangles[t * 3 + 2] = VertexList[t + 2];
+                    }
                     game.GraphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.TriangleList, triangles, 0, VertexCount - 1);
 
                 }
