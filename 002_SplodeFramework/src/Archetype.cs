@@ -74,8 +74,8 @@ namespace SplodeFramework
             // constructor throws out of the Archetype constructor.
             string path = Path.Combine(StorageContainer.TitleLocation, "Content/Arch/" + filename + "/" + filename + ".arc");
             
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            StreamReader fjoints = new StreamReader(fs);
+            using FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
+            using StreamReader fjoints = new StreamReader(fs);
 
             // This first line of the file is skipped unread. Next come the joint count, the
             // animation count, and one frame-count line per animation, in that order.

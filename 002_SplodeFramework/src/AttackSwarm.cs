@@ -186,12 +186,12 @@ namespace SplodeFramework
 
             if (ectype.colour.G != 255)
             {
-                ectype.colour.G += 3;
+                ectype.colour.G = (byte)Math.Min(255, ectype.colour.G + 3);
             }
 
             if (ectype.colour.B != 255)
             {
-                ectype.colour.B += 3;
+                ectype.colour.B = (byte)Math.Min(255, ectype.colour.B + 3);
             }
 
             ectype.NextFrame();

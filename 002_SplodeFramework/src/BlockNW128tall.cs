@@ -12,9 +12,8 @@ namespace SplodeFramework
         public BlockNW128tall(DinoSplode game, Vector2 position, bool shadow, bool collide)
             : base(game, position, shadow, collide)
         {
-            // Half of the sprite's extra width over 64, used to centre the drawing; it is read
-            // from the NE texture's width.
-            bufferPixels = (ushort)((game.NEslope128tall.Width - 64) / 2);
+            // Half of the sprite's extra width over 64, used to centre the drawing.
+            bufferPixels = (ushort)((game.NWslope128tall.Width - 64) / 2);
             collision = position;
             Width = 64;
         }

@@ -31,7 +31,7 @@ namespace SplodeFramework
             Segments = segs;
             // Each strip drawn writes 2 * Segments.X vertices into this buffer, one top and one
             // bottom vertex per column.
-            texMap = new VertexPositionTexture[(int)(Segments.X * (Segments.Y - 1))];
+            texMap = new VertexPositionTexture[(int)(Segments.X * 2)];
             texture = game.Content.Load<Texture2D>(texturename);
             clothEffect = new BasicEffect(game.GraphicsDevice);
             clothEffect.View = game.viewMatrix;

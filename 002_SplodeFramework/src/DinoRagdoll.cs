@@ -46,7 +46,7 @@ namespace SplodeFramework
             springArray.Add(new Spring(k, 32 * s, 32 * s, 32 * s, 3, 7, game));
             // The long link from tail tip to snout braces the spine so the chain cannot fold onto
             // itself.
-            springArray.Add(new Spring(k, 100 * s, 100 * s, 100 * s, 0, 4, game));
+            springArray.Add(new Spring(k, 119 * s, 119 * s, 119 * s, 0, 4, game));
         }
 
         public override void Update()
@@ -127,11 +127,11 @@ namespace SplodeFramework
                     }
                     else if (j > 1)
                     {
-                        // Edges are taken between points two apart. Near the end of the array the
-                        // edge wraps back to the first point.
-                        if (j < collision.Length - 1)
+                        // Each edge joins a point to the next one. The last edge wraps back to the
+                        // first point.
+                        if (j < collision.Length + 1)
                         {
-                            edge = new Vector2(collision[j - 2].X - collision[j].X, collision[j - 2].Y - collision[j].Y);
+                            edge = new Vector2(collision[j - 2].X - collision[j - 1].X, collision[j - 2].Y - collision[j - 1].Y);
                         }
                         else
                         {

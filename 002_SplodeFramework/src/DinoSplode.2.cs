@@ -597,8 +597,9 @@ namespace SplodeFramework
                                 // A single hit with power above 50 unlocks achievement index 2.
                                 if (projectileList[i].power > 50)
                                     achManager.achievements[2].Achieve();
-                                // fMod scales damage by weakness. A matching weakness doubles it,
-                                // for example power 30 deals 60.
+                                // fMod scales damage by weakness and strength. A matching weakness
+                                // doubles it, for example power 30 deals 60; a matching strength
+                                // takes it to 0.8.
                                 float fMod = 1.0f;
                                 if (thePlayer.currentAttack.type == ProjectileAttackType.AcidStream)
                                 {
@@ -608,7 +609,7 @@ namespace SplodeFramework
                                     {
                                         fMod = 2.0f;
                                     }
-                                    else if (enemyList[e].TheWeakness == Weakness.Acid)
+                                    else if (enemyList[e].TheStrength == Strength.Acid)
                                     {
                                         fMod = 0.8f;
                                     }
@@ -631,7 +632,7 @@ namespace SplodeFramework
                                     {
                                         fMod = 2.0f;
                                     }
-                                    else if (enemyList[e].TheWeakness == Weakness.Ice)
+                                    else if (enemyList[e].TheStrength == Strength.Ice)
                                     {
                                         fMod = 0.8f;
                                     }
@@ -649,7 +650,7 @@ namespace SplodeFramework
                                     {
                                         fMod = 2.0f;
                                     }
-                                    else if (enemyList[e].TheWeakness == Weakness.Fire)
+                                    else if (enemyList[e].TheStrength == Strength.Fire)
                                     {
                                         fMod = 0.8f;
                                     }
@@ -668,7 +669,7 @@ namespace SplodeFramework
                                     {
                                         fMod = 2.0f;
                                     }
-                                    else if (enemyList[e].TheWeakness == Weakness.Lightning)
+                                    else if (enemyList[e].TheStrength == Strength.Lightning)
                                     {
                                         fMod = 0.8f;
                                     }
@@ -1182,7 +1183,7 @@ namespace SplodeFramework
                         {
                             // The savegame is read from a fixed path, Savegames/savegame.xml,
                             // inside the title's storage container.
-                            FileStream stream = System.IO.File.Open(container.Path + "/Savegames/savegame.xml", FileMode.Open, FileAccess.Read);
+                            using FileStream stream = System.IO.File.Open(container.Path + "/Savegames/savegame.xml", FileMode.Open, FileAccess.Read);
 
                             // Convert the XML data in the file to a class object.
                             XmlSerializer xmls = new XmlSerializer(typeof(XMLTypes.SaveGame));

@@ -381,8 +381,9 @@ namespace SplodeFramework
                     for (int i = 0; i < gateList.Count; i++)
                         gateList[i].Draw();
 
-                    for (int i = 0; i < buttonList.Count; i++)
-                        buttonList[i].Draw();
+                    // Keys can have gaps after a button is removed, so every button is drawn by value.
+                    foreach (SwitchButton button in buttonList.Values)
+                        button.Draw();
 
                     for (int i = 0; i < breakableList.Count; i++)
                         breakableList[i].Draw();

@@ -541,7 +541,7 @@ namespace SplodeFramework
             {
                 string path = Path.Combine(container.Path,"UserLevels/"+filename+".xml");
 
-                FileStream FileLevel = File.Open(path, FileMode.Open, FileAccess.Read);
+                using FileStream FileLevel = File.Open(path, FileMode.Open, FileAccess.Read);
 
                 XmlSerializer serializer = new XmlSerializer(typeof(Level));
 
@@ -684,7 +684,7 @@ namespace SplodeFramework
                 }
                 else if (currentLevel.Blocks[i].Type == "BlockNE128")
                 {
-                    blockList.Add(new BlockNE64(this, currentLevel.Blocks[i].Position, true, true));
+                    blockList.Add(new BlockNE128(this, currentLevel.Blocks[i].Position, true, true));
                 }
                 else if (currentLevel.Blocks[i].Type == "BlockNW128")
                 {

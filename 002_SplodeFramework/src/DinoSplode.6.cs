@@ -265,6 +265,9 @@ namespace SplodeFramework
                     #endregion
                 }
             }
+            // A run still open when the scan ends is kept too.
+            if (started) excavatorList1.Add(current);
+            if (started2) excavatorList2.Add(current2);
             #endregion
             #endregion
             // The bounds are stored in tile units, dividing pixels by 64.
@@ -376,10 +379,12 @@ namespace SplodeFramework
             {
                 currentLevel.WaterBlocks.Add(waterBlockList[i].Collision);
             }
-            // A button and its gate share the index they were made with.
+            // A button and its gate share the key they were made with. A gate whose button was
+            // removed is not saved.
             for (int i = 0; i < gateList.Count; i++)
             {
-                currentLevel.buttongateList.Add(new ButtonGateInfo(buttonList[i].Position, gateList[i].start, gateList[i].end, gateList[i].Rotation != 0));
+                if (buttonList.ContainsKey(gateList[i].ButtonID))
+                    currentLevel.buttongateList.Add(new ButtonGateInfo(buttonList[gateList[i].ButtonID].Position, gateList[i].start, gateList[i].end, gateList[i].Rotation != 0));
             }
 
             currentLevel.Bridges.Clear();
@@ -587,11 +592,11 @@ namespace SplodeFramework
 
         /// <summary>
         /// Opens the store screen for a player. On failure it offers sign-in and returns to the
-        /// previous game state.
+        /// previous game state. While another Guide dialog is open the store is not shown.
         /// </summary>
         public void ShowMarketplace(PlayerIndex player)
         {
-            while (Guide.IsVisible) ;
+            if (Guide.IsVisible) return;
             try { Guide.ShowMarketplace(player); }
             catch (Exception e)
             {

@@ -13,8 +13,8 @@ namespace SplodeFramework
   public enum BreakableType { Simple, Robot, Caveman };
 
   /// <summary>
-  /// A box of fixed health. Only the Simple type gets a texture and collision corners; the other
-  /// types leave both null.
+  /// A box of fixed health. Every type gets collision corners; only the Simple type gets a
+  /// texture, and the other types are not drawn.
   /// </summary>
   public class Breakable : GameObject
   {
@@ -38,17 +38,17 @@ namespace SplodeFramework
       this.Position = position;
       this.type = type;
       Health = 10;
+      // The corners go clockwise from the top left of a 64×64 square.
+      Collision = new Vector2[4];
+      Collision[0] = this.Position;
+      Collision[1] = this.Position + new Vector2(64, 0);
+      Collision[2] = this.Position + new Vector2(64);
+      Collision[3] = this.Position + new Vector2(0, 64);
 
       switch (type)
       {
         case BreakableType.Simple:
           this.texture = game.Content.Load<Texture2D>("breakableSimple");
-          // The corners go clockwise from the top left of a 64×64 square.
-          Collision = new Vector2[4];
-          Collision[0] = this.Position;
-          Collision[1] = this.Position + new Vector2(64, 0);
-          Collision[2] = this.Position + new Vector2(64);
-          Collision[3] = this.Position + new Vector2(0, 64);
           break;
 
         default:
@@ -59,7 +59,7 @@ namespace SplodeFramework
     public override void Draw()
     {
       //If out of bounds, return!
-      if (this.IsVisible() == false)
+      if (this.IsVisible() == false || this.texture == null)
         return;
 
       game.SpriteBatch.Draw(this.texture, this.Position + game.worldRef, Color.White);

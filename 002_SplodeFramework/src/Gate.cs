@@ -16,6 +16,7 @@ namespace SplodeFramework
         public Vector2 end;
         public Vector2 Position;
         public float Rotation;
+        public int ButtonID;
         bool Activated;
 
         Texture2D Texture;
@@ -33,6 +34,7 @@ namespace SplodeFramework
             this.end = end;
             Position = start;
             Rotation = rotation;
+            ButtonID = buttonID;
 
             // The gate follows the switch through events, so the button with this ID must already
             // be in buttonList.

@@ -92,7 +92,7 @@ namespace SplodeFramework
 
                 // In attack range, the enemy stops moving. The frame is reset only when the attack
                 // starts, so the animation is not restarted every update.
-                if (Math.Abs(position.X + game.thePlayer.cameraLockedPosition.X) < attackDistance && Math.Abs(position.Y + game.thePlayer.cameraLockedPosition.Y) < attackHeight)
+                if (Math.Abs(position.X + game.worldRef.X - game.thePlayer.cameraLockedPosition.X) < attackDistance && Math.Abs(position.Y + game.worldRef.Y - game.thePlayer.cameraLockedPosition.Y) < attackHeight)
                 {
                     velocity.X = 0;
                     if (ectype.currentAnimation != (int)CurrentAnimation.Attack)

@@ -129,7 +129,7 @@ namespace SplodeFramework
             // makes the FileStream constructor throw.
             FilePath = Path.Combine(StorageContainer.TitleLocation, "Content/Levels/" + filename + ".xml");
 
-            FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+            using FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
             XmlSerializer LevelDeserializer = new XmlSerializer(typeof(XMLTypes.Level));
 
             game.currentLevel = (XMLTypes.Level)LevelDeserializer.Deserialize(SaveFile);
@@ -1608,7 +1608,7 @@ namespace SplodeFramework
             {
                 FilePath = Path.Combine(container.Path, "UserLevels/") + filename + ".xml";
 
-                FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
+                using FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                 XmlSerializer LevelDeserializer = new XmlSerializer(typeof(XMLTypes.Level));
 
                 game.currentLevel = (XMLTypes.Level)LevelDeserializer.Deserialize(SaveFile);
@@ -3090,6 +3090,9 @@ namespace SplodeFramework
                             
                         }
                     }
+                    // A run still open when the scan ends is kept too.
+                    if (setup) game.excavatorList1.Add(rect1);
+                    if (open) game.excavatorList2.Add(rect2);
                     break;
                 //customart
                 case '*':

@@ -193,9 +193,9 @@ namespace SplodeFramework
 
             VertexPositionColor[] lightVerts = new VertexPositionColor[circleAccuracy];
 
-            // The step is 2π/32. Float rounding can let i reach 2π and produce a 33rd index, which
-            // would overflow the 32-element array.
-            for (float i = 0; i <= Math.PI * 2.0; i += (float)(Math.PI * 2/ circleAccuracy))
+            // The step is 2π/32. The loop counts the 32 points, so float rounding of i cannot add a
+            // 33rd one past the end of the array.
+            for (float i = 0; pass < circleAccuracy; i += (float)(Math.PI * 2/ circleAccuracy))
             {
                 lightVerts[pass] = new VertexPositionColor(new Vector3((radius * (float)Math.Cos(i)) + (location.X + game.worldRef.X), (radius * (float)Math.Sin(i)) + (location.Y + game.worldRef.Y), 0), Color.White);
                 pass++;

@@ -514,7 +514,7 @@ namespace SplodeFramework
 
             // Lightning Strike Damage
             lightningDamage = lightningDamageCounter / 7;
-            lightningOrbs = 6 + (lightningOrbs / 4);
+            lightningOrbs = 6 + (lightningDamageCounter / 4);
             #endregion
 
             #region LowHealth

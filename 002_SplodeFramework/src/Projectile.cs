@@ -75,7 +75,7 @@ namespace SplodeFramework
             this.RotationalVelocity = 0.1f;
             this.Texture = texture;
             collision = new Vector2[4];
-            collision[0] = Position + new Vector2(-16, -16);
+            collision[0] = Position;
             collision[1] = Position + new Vector2(16, 0);
             collision[2] = Position + new Vector2(16, 16);
             collision[3] = Position + new Vector2(0, 16);

@@ -186,10 +186,12 @@ namespace SplodeFramework
                 float nextAngle = -(float)Math.Atan2(tempAngle.Y, tempAngle.X);
                 if (nextAngle < 0)
                     nextAngle += MathHelper.ToRadians(360);
-                if (MathHelper.Distance(selectionAngle, nextAngle) < smallestAngle)
+                // The distance is taken round the shorter way, so 350° lies 10° from the key 0.
+                float distance = Math.Min(MathHelper.Distance(selectionAngle, nextAngle), MathHelper.TwoPi - MathHelper.Distance(selectionAngle, nextAngle));
+                if (distance < smallestAngle)
                 {
                     smallestAngleRef = i;
-                    smallestAngle = MathHelper.Distance(selectionAngle, nextAngle);
+                    smallestAngle = distance;
                 }
             }
             if (game.thePlayer != null)

@@ -314,11 +314,11 @@ namespace SplodeFramework
                     {
                         edge = new Vector2(0, 1);
                     }
-                    else if (j > 3)
+                    else if (j > 1)
                     {
-                        if (j < collision.Length - 1)
+                        if (j < collision.Length + 1)
                         {
-                            edge = new Vector2(collision[j - 2].X - collision[j].X, collision[j - 2].Y - collision[j].Y);
+                            edge = new Vector2(collision[j - 2].X - collision[j - 1].X, collision[j - 2].Y - collision[j - 1].Y);
                         }
                         else
                         {
@@ -421,8 +421,8 @@ namespace SplodeFramework
         }
 
         /// <summary>
-        /// Mouse coordinates are in screen space, so worldRef is subtracted to place a grabbed mass
-        /// in world space.
+        /// Mouse coordinates are in screen space, so worldRef is added to a mass to test the grab
+        /// and subtracted to place a grabbed mass in world space.
         /// </summary>
         public void Interact()
         {
@@ -435,9 +435,9 @@ namespace SplodeFramework
                 {
                     if (Mouse.GetState().LeftButton == ButtonState.Pressed)
                     {
-                        if (MathHelper.Distance(Mouse.GetState().X, mass.Position.X) < 10)
+                        if (MathHelper.Distance(Mouse.GetState().X, mass.Position.X + game.worldRef.X) < 10)
                         {
-                            if (MathHelper.Distance(Mouse.GetState().Y, mass.Position.Y) < 10)
+                            if (MathHelper.Distance(Mouse.GetState().Y, mass.Position.Y + game.worldRef.Y) < 10)
                             {
                                 mass.grabbed = true;
                             }

@@ -256,9 +256,9 @@ namespace SplodeFramework {
                     }
                     else if (j > 3)
                     {
-                        if (j < collision.Length - 1)
+                        if (j < collision.Length + 3)
                         {
-                            this.edge = new Microsoft.Xna.Framework.Vector2(collision[j - 4].X - collision[j].X, collision[j - 4].Y - collision[j].Y);
+                            this.edge = new Microsoft.Xna.Framework.Vector2(collision[j - 4].X - collision[j - 3].X, collision[j - 4].Y - collision[j - 3].Y);
                         }
                         else
                         {

@@ -180,8 +180,8 @@ namespace SplodeFramework
                 a.Position = new Vector3(this.position + game.worldRef, 0);
                 game.soundBank.PlayCue("boneBreak", p, a);
 
-                // Exploding adds one set of gibs here. The loop after this if/else adds another
-                // set in every case.
+                // Exploding adds its set of gibs here. The loop after this if/else adds the set
+                // for any other death.
                 for (int i = 0; this.ectype.jointSpriteGroupList.Count > i; i++)
                 {
                     if (this.ectype.jointSpriteGroupList[i].texture1 != null)
@@ -233,8 +233,8 @@ namespace SplodeFramework
                 game.soundBank.PlayCue("boneBreak", p, a);
             }
 
-            // Runs whether or not the skull exploded, one gib per non-null texture on each joint.
-            for (int i = 0; this.ectype.jointSpriteGroupList.Count > i; i++)
+            // Runs when the skull did not explode, one gib per non-null texture on each joint.
+            for (int i = 0; !exploding && this.ectype.jointSpriteGroupList.Count > i; i++)
             {
                 if (this.ectype.jointSpriteGroupList[i].texture1 != null)
                 {

@@ -27,7 +27,7 @@ namespace SplodeFramework
       for (int i = 0; i < slidenames.Count(); i++)
       {
         int textPos = 0;
-        for (int j = 0; j < slidenames[i][j]; j++)
+        for (int j = 0; j < slidenames[i].Length; j++)
         {
 
           if (slidenames[i][j] == '-')

@@ -150,14 +150,14 @@ namespace SplodeFramework
 
             UpdateBehaviour();
             // Runs after UpdateBehaviour, so poison's green tint relaxes by 3 per frame on top of
-            // the 5-per-frame fade above.
+            // the 5-per-frame fade above, stopping at 255.
             if (ectype.colour.G != 255)//color fix
             {
-                ectype.colour.G += 3;
+                ectype.colour.G = (byte)Math.Min(255, ectype.colour.G + 3);
             }
             if (ectype.colour.B != 255)//color fix
             {
-                ectype.colour.B += 3;
+                ectype.colour.B = (byte)Math.Min(255, ectype.colour.B + 3);
             }
             ectype.NextFrame();
 

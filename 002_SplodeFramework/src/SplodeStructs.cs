@@ -198,6 +198,7 @@ namespace SplodeFramework
                 game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 // When the offset is exactly 0 the screen is already covered, so no horizontal
                 // neighbour is drawn.
@@ -239,6 +240,7 @@ namespace SplodeFramework
                 game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.X < 0)
                     game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
@@ -261,6 +263,7 @@ namespace SplodeFramework
                 game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.X < 0)
                     game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
@@ -323,6 +326,8 @@ namespace SplodeFramework
             ground1 = new VertexPositionTexture[4];
             ground2 = new VertexPositionTexture[4];
 
+            // The effect of the previous load is released before the new one replaces it.
+            if (drawEffect != null) drawEffect.Dispose();
             drawEffect = new BasicEffect(game.GraphicsDevice);
             drawEffect.TextureEnabled = true;
             drawEffect.Texture = groundTexturePrimary;
@@ -437,9 +442,8 @@ namespace SplodeFramework
 
             for (int i = 0; i < game.excavatorList2.Count; i++)
             {
-                // Culling test in screen space, where Width and Height count 64-pixel cells. The
-                // top test uses a fixed -64 margin instead of the entry's own height.
-                if (game.excavatorList2[i].X + game.excavatorList2[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList2[i].X + game.worldRef.X < 1280 && game.excavatorList2[i].Y + game.worldRef.Y > -64 && game.excavatorList2[i].Y + game.worldRef.Y < 720)
+                // Culling test in screen space, where Width and Height count 64-pixel cells.
+                if (game.excavatorList2[i].X + game.excavatorList2[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList2[i].X + game.worldRef.X < 1280 && game.excavatorList2[i].Y + game.worldRef.Y > -game.excavatorList2[i].Height * 64 && game.excavatorList2[i].Y + game.worldRef.Y < 720)
                 {
                     // The rectangle starts one pixel up and left and is one pixel larger, so
                     // neighbouring cuts overlap by a pixel.
@@ -469,7 +473,7 @@ namespace SplodeFramework
             // The primary ground is cut with excavatorList2 and the secondary with excavatorList1.
             for (int i = 0; i < game.excavatorList1.Count; i++)
             {
-                if (game.excavatorList1[i].X + game.excavatorList1[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList1[i].X + game.worldRef.X < 1280 && game.excavatorList1[i].Y + game.worldRef.Y > -64 && game.excavatorList1[i].Y + game.worldRef.Y < 720)
+                if (game.excavatorList1[i].X + game.excavatorList1[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList1[i].X + game.worldRef.X < 1280 && game.excavatorList1[i].Y + game.worldRef.Y > -game.excavatorList1[i].Height * 64 && game.excavatorList1[i].Y + game.worldRef.Y < 720)
                 {
                     game.SpriteBatch.Draw(excavator, new Rectangle((int)(game.excavatorList1[i].X + game.worldRef.X) - 1, (int)(game.excavatorList1[i].Y + game.worldRef.Y) - 1, (game.excavatorList1[i].Width * 64) + 1, (game.excavatorList1[i].Height * 64) + 1), Color.White);
                 }

@@ -255,10 +255,10 @@ namespace SplodeFramework
                     }
                     else if (Panels[Panel].tools[Panels[Panel].Selection].Name == "Vertical")
                     {
-                        // The new button's key is the current count, and the gate gets the same
-                        // index to link the two. Example: with buttons 0 to 2 present, the pair
-                        // gets key 3.
-                        int i = game.buttonList.Count;
+                        // The new button's key is the lowest one not in use, and the gate gets the
+                        // same index to link the two. Example: with buttons 0 to 2 present, the
+                        // pair gets key 3; with 0 and 2, it gets key 1.
+                        int i = Enumerable.Range(0, game.buttonList.Count + 1).First(k => !game.buttonList.ContainsKey(k));
                         if (game.buttonList.Count < buttonGateLimit)
                         {
                             // The button goes where the last "Button" click was made
@@ -271,7 +271,7 @@ namespace SplodeFramework
                     }
                     else if (Panels[Panel].tools[Panels[Panel].Selection].Name == "Horizontal")
                     {
-                        int i = game.buttonList.Count;
+                        int i = Enumerable.Range(0, game.buttonList.Count + 1).First(k => !game.buttonList.ContainsKey(k));
                         if (game.buttonList.Count < buttonGateLimit)
                         {
                             game.buttonList.Add(i, new SwitchButton(tempButtonGate.buttonPos, 0, true, i, game));
@@ -636,10 +636,9 @@ namespace SplodeFramework
                         }
                     case 'x':
                         {
-                            // Keys are checked by index from 0 to Count-1, which assumes keys are
-                            // 0..n-1. Indexing the dictionary with a key that is not present
-                            // throws.
-                            for (int i = 0; i < game.buttonList.Keys.Count; i++)
+                            // Every key in use is checked, so keys left after a removal are found
+                            // too.
+                            foreach (int i in game.buttonList.Keys)
                             {
                                 if (game.buttonList[i].Position / 64 == game.mouseEdit)
                                 {
@@ -767,7 +766,7 @@ namespace SplodeFramework
             // The limit bar follows the selected tool's group. Each group here must use the same
             // count and limit as the placement checks in GetInput, or the bar will disagree with
             // what can still be placed.
-            float limit = 0;
+            float limit = 1;
             float high = 0;
             string selection = Panels[Panel].tools[Panels[Panel].Selection].Name;
             if (Panels[Panel].tools[Panels[Panel].Selection].LayerUse == 'b')
@@ -825,8 +824,7 @@ namespace SplodeFramework
             // Width is high * (bar width / limit), so the fill grows with the count. Example: 750
             // blocks of 1500 on a 200-pixel bar draws 100 pixels. The source rectangle has the
             // same width, so the texture is cropped, not squashed. If the selected tool matches no
-            // branch, high stays 0 and the bar is empty; the division gives infinity, but 0 times
-            // it is NaN, and the cast to int is not checked.
+            // branch, high stays 0 and limit 1, so the bar is empty.
             game.SpriteBatch.Draw(limitBar,
                                new Rectangle(920, 60,
                                (int)(high * (limitBar.Width / limit)), limitBar.Height),

@@ -82,6 +82,13 @@ namespace SplodeFramework.Tests
                     driver.Frames(30);
                     Assert.Equal(GameState.Gameplay, driver.Game.gameState);
                     Assert.Contains(driver.Game.enemyList, e => e.GetType() == level.Item2);
+                    if (level.Item1 == "Leela")
+                    {
+                        // A minion beside the player stops and attacks.
+                        LeelaMinion minion = new LeelaMinion(driver.Game.thePlayer.cameraLockedPosition - driver.Game.worldRef + new Vector2(40, 0), CurrentCycle.Attacking, new System.Random(1), driver.Game, Enemy.EnemyType.Caveman);
+                        driver.Game.enemyList.Add(minion);
+                        driver.RunUntil(() => minion.ectype.currentAnimation == (int)LeelaMinion.CurrentAnimation.Attack, 30);
+                    }
                 }
             }
         }

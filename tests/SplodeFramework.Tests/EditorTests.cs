@@ -91,6 +91,7 @@ namespace SplodeFramework.Tests
                 driver.Frames(2);
 
                 ToolBox tools = driver.Game.toolBox;
+                Dictionary<string, int> cells = new Dictionary<string, int>();
                 int cell = 0;
                 for (int panel = 0; panel < tools.Panels.Count; panel++)
                 {
@@ -101,6 +102,7 @@ namespace SplodeFramework.Tests
                             continue;
                         tools.Panel = panel;
                         tools.Panels[panel].Selection = tool;
+                        cells[name] = cell;
                         Place(driver, cell);
                         if (name == "Bridge")
                             Place(driver, cell + 1);
@@ -116,11 +118,21 @@ namespace SplodeFramework.Tests
                 Assert.Equal(under(pointer), driver.Game.breakableList[1].Position);
                 Place(driver, cell, 3);
                 Assert.Single(driver.Game.breakableList);
+                // With the button of key 0 removed, the other key is still found, and the next gate
+                // pair takes the free key 0.
+                tools.Panel = tools.Panels.FindIndex(p => p.tools.Exists(t => t.Name == "Vertical"));
+                tools.Panels[tools.Panel].Selection = tools.Panels[tools.Panel].tools.FindIndex(t => t.Name == "Vertical");
+                Place(driver, cells["Button"], 3);
+                Place(driver, cells["Vertical"], 3);
+                Place(driver, cells["Vertical"]);
+                Assert.Equal(new[] { 0, 1 }, driver.Game.buttonList.Keys.OrderBy(k => k));
                 // Ground painted with the left button is rebuilt around its cell before any save.
                 tools.Panel = tools.Panels.FindIndex(p => p.tools.Exists(t => t.Name == "Primary"));
                 tools.Panels[tools.Panel].Selection = tools.Panels[tools.Panel].tools.FindIndex(t => t.Name == "Primary");
                 pointer = Place(driver, cell + 2);
                 Assert.Equal(new[] { under(pointer), under(pointer) + new Vector2(64, 64) }, new[] { driver.Game.groundOrigin1, driver.Game.groundEnd1 });
+                Rectangle dug = new Rectangle((int)under(pointer).X, (int)under(pointer).Y, 1, 1);
+                Assert.Equal(new[] { dug }, driver.Game.excavatorList1);
 
                 driver.Press(Keys.L);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Pause);
@@ -128,6 +140,7 @@ namespace SplodeFramework.Tests
                 driver.Choose(1);
                 driver.RunUntil(() => driver.Game.gameState == GameState.SaveLevel);
                 driver.RunUntil(() => driver.Game.gameState == GameState.Editor);
+                Assert.Equal(new[] { dug }, GameDriver.ReadXml<XMLTypes.Level>(Path.Combine(driver.Container, "UserLevels", "Zoo.xml")).excavatorList1);
 
                 driver.Game.editChanged = true;
                 driver.Frames(2);

@@ -14,7 +14,7 @@ namespace SplodeFramework.Tests
         {
             using (GameDriver driver = new GameDriver(bought: true))
             {
-                XMLTypes.SaveGame save = new XMLTypes.SaveGame { World = 2, Level = 0, currentXP = 7, xpBeforeLeveling = 40, maxHealth = 120, fireDamage = 3, iceDamage = 2, acidDamage = 1, lightningDamage = 4, heatResistance = 0.5f, playerLevel = 3 };
+                XMLTypes.SaveGame save = new XMLTypes.SaveGame { World = 2, Level = 0, currentXP = 7, xpBeforeLeveling = 40, maxHealth = 120, fireDamage = 3, iceDamage = 2, acidDamage = 1, lightningDamage = 8, heatResistance = 0.5f, playerLevel = 3 };
                 driver.Store("Savegames", "savegame.xml", save);
 
                 driver.ToMainMenu();
@@ -23,8 +23,10 @@ namespace SplodeFramework.Tests
 
                 Player player = driver.Game.thePlayer;
                 Assert.Equal("Nuk-Luk", driver.Game.currentLevel.Name);
-                Assert.Equal(new object[] { 7, 40, 120f, (short)3, (short)2, (short)1, (short)4, 0.5f, 3 },
+                Assert.Equal(new object[] { 7, 40, 120f, (short)3, (short)2, (short)1, (short)8, 0.5f, 3 },
                     new object[] { player.CurrentExperience, player.ExperienceBeforeLevelling, player.MaxHealth, player.FireDamageCounter, player.IceDamageCounter, player.AcidDamageCounter, player.LightningDamageCounter, player.HeatResistanceCounter, player.CurrentLevel });
+                // Every four lightning upgrades add one orb to the six.
+                Assert.Equal(8, player.LightningOrbs);
                 XMLTypes.SaveGame again = GameDriver.ReadXml<XMLTypes.SaveGame>(Path.Combine(driver.Container, "Savegames", "savegame.xml"));
                 Assert.Equal(new object[] { 7, 40, 120f, (short)3, 0.5f, 3 }, new object[] { again.currentXP, again.xpBeforeLeveling, again.maxHealth, again.fireDamage, again.heatResistance, again.playerLevel });
             }

@@ -66,7 +66,7 @@ namespace SplodeFramework.Tests
             {
                 ProjectileAttack[] attacks = WheelAttacks(driver);
                 driver.Hold(Keys.LeftShift);
-                foreach (var aim in new[] { (new Point(640, 150), 1), (new Point(400, 360), 2), (new Point(640, 600), 3), (new Point(900, 360), 0) })
+                foreach (var aim in new[] { (new Point(640, 150), 1), (new Point(400, 360), 2), (new Point(640, 600), 3), (new Point(900, 360), 0), (new Point(900, 340), 0) })
                 {
                     Mouse.SetPosition(aim.Item1.X, aim.Item1.Y);
                     driver.Frames(2);

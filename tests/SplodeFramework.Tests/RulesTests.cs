@@ -59,6 +59,26 @@ namespace SplodeFramework.Tests
                 Assert.Equal(new Vector2(1, 0), hit.Axis);
                 Assert.Equal(0.5f, hit.Friction);
                 Assert.Equal(0f, driver.Game.CheckCollision(a, far, 0.5f, false).Overlap);
+
+                // The dead dino's masses are tested against every edge of a slope: masses 0 and 1
+                // lie inside the triangle's bounds but beyond its slanted edge, and stay put; a
+                // larger triangle takes them in and pushes them.
+                DinoRagdoll body = new DinoRagdoll(0, 0, new Vector2(80, 80), 0.3f, true, 100, driver.Game);
+                Vector2[] masses = body.massArray.Select(m => m.Position).ToArray();
+                body.CheckWorldCollision(new[] { new Vector2(0, 0), new Vector2(100, 0), new Vector2(0, 100) });
+                Assert.Equal(masses, body.massArray.Select(m => m.Position));
+                body.CheckWorldCollision(new[] { new Vector2(0, 0), new Vector2(300, 0), new Vector2(0, 300) });
+                Assert.NotEqual(masses[0], body.massArray[0].Position);
+            }
+        }
+
+        [Fact]
+        public void AClothOfTwoRowsDrawsAsOneStrip()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                Cloth flag = new Cloth(new Vector2(6, 2), 16, new Vector2(600, 300) - driver.Game.worldRef, 0.5f, false, 3, "Tools/checkpoint", driver.Game);
+                flag.Draw();
             }
         }
 
