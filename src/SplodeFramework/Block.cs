@@ -35,7 +35,7 @@ namespace SplodeFramework
         public bool IsVisible()
         {
             // Visible if any part of the Width-wide span falls between screen X 0 and 1280.
-            if (collision.X + Width + game.worldRef.X > 0 && collision.X + game.worldRef.X < 1280)
+            if (collision.X + Width + game.worldRef.X > 0 && collision.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
             {
                 return true;
             }

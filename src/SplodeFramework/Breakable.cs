@@ -72,7 +72,7 @@ namespace SplodeFramework
     public bool IsVisible()
     {
       //If out of bounds, return!
-      if (Collision[1].X + game.worldRef.X <= 0 || Collision[0].X + game.worldRef.X >= 1280)
+      if (Collision[1].X + game.worldRef.X <= 0 || Collision[0].X + game.worldRef.X >= DinoSplode.SCREEN_WIDTH)
         return false;
 
       return true;

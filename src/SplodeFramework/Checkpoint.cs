@@ -64,7 +64,7 @@ namespace SplodeFramework
     {
       //If out of bounds, return!
       if (this.Position.X + game.worldRef.X < -128 || 
-        this.Position.X + game.worldRef.X > 1280)
+        this.Position.X + game.worldRef.X > DinoSplode.SCREEN_WIDTH)
         return;
       
       //If a tunnel...
@@ -81,7 +81,7 @@ namespace SplodeFramework
     public override void Update()
     {
       //If out of bounds, return!
-      if (this.Position.X + game.worldRef.X > 1280 || 
+      if (this.Position.X + game.worldRef.X > DinoSplode.SCREEN_WIDTH || 
         this.Position.X + game.worldRef.X < -128)
         return;
 

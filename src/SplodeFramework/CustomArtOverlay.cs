@@ -42,7 +42,7 @@ namespace SplodeFramework
         {
             // Only the horizontal extent is tested, against a 1280-wide screen. Width / 2 is
             // integer division before scaling: a 101-wide texture counts as half-width 50 × Scale.
-            return (Position + game.worldRef + new Vector2(32) + new Vector2((float)(Texture.Width / 2 * Scale), 0)).X > 0 && (Position + game.worldRef + new Vector2(32) - new Vector2((float)(Texture.Width / 2 * Scale), 0)).X < 1280;
+            return (Position + game.worldRef + new Vector2(32) + new Vector2(Texture.Width / 2 * Scale, 0)).X > 0 && (Position + game.worldRef + new Vector2(32) - new Vector2(Texture.Width / 2 * Scale, 0)).X < DinoSplode.SCREEN_WIDTH;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace SplodeFramework
         /// </summary>
         public bool IsOnScreen()
         {
-            if (collision.X + game.worldRef.X > -64 && collision.X + game.worldRef.X < 1280)
+            if (collision.X + game.worldRef.X > -64 && collision.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
                 return true;
             return false;
         }

@@ -237,7 +237,7 @@ namespace SplodeFramework
             GraphicsDevice.Clear(Color.Black);
             // The horizontal pass steps one texel across a 1280-wide target; the vertical pass
             // further down steps one texel over 720 rows.
-            SetBlurEffectParameters(1.0f / 1280, 0);
+            SetBlurEffectParameters(1.0f / SCREEN_WIDTH, 0);
             // BlendState.Opaque overwrites the target so the blurred result does not blend with
             // the cleared black.
             SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, blurEffect);
@@ -247,7 +247,7 @@ namespace SplodeFramework
             // Apply Vertical blur
             GraphicsDevice.SetRenderTarget(screenshotTarget);
             GraphicsDevice.Clear(Color.Black);
-            SetBlurEffectParameters(0, 1.0f / 720);
+            SetBlurEffectParameters(0, 1.0f / SCREEN_HEIGHT);
             SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, blurEffect);
             SpriteBatch.Draw(blurTarget, new Rectangle(0, 0, SCREEN_WIDTH, SCREEN_HEIGHT), Color.White);
             SpriteBatch.End();

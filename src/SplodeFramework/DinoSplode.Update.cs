@@ -75,7 +75,7 @@ namespace SplodeFramework
                 }
 
                 // The credits scroll by lowering worldRef.Y each frame, starting from 720.
-                if (newGameState == GameState.Credits) worldRef.Y = 720;
+                if (newGameState == GameState.Credits) worldRef.Y = SCREEN_HEIGHT;
 
                 if (newGameState == GameState.LevelLoad && gameState == GameState.EditSelect &&
                     editselectMenu.Selection == 0) needsRefresh = true;

@@ -254,10 +254,9 @@ namespace SplodeFramework
                 public BasicEffect drawEffect;
                 /// <summary>
                 /// Orthographic projection with the origin at the top left and y pointing down, so
-                /// vertex units are screen pixels, like SpriteBatch; the 1280 and 720 here must
-                /// match the screen constants.
+                /// vertex units are screen pixels, like SpriteBatch.
                 /// </summary>
-                public Matrix proj = Matrix.CreateOrthographicOffCenter(0, 1280, 720, 0, 1, 50);
+                public Matrix proj = Matrix.CreateOrthographicOffCenter(0, SCREEN_WIDTH, SCREEN_HEIGHT, 0, 1, 50);
                 public Matrix viewMatrix = Matrix.CreateLookAt(new Vector3(0, 0, 5), new Vector3(0, 0, 0), new Vector3(0, 1, 0));
 
                 public Color[] shadowData;

@@ -462,11 +462,11 @@ namespace SplodeFramework
             {
                 if (!game.lowGrav)
                 {
-                    velocity.Y += 1.2f;
+                    velocity.Y += DinoSplode.GRAVITY;
                 }
                 else
                 {
-                    velocity.Y += .65f;
+                    velocity.Y += DinoSplode.LOWGRAVITY;
                 }
             }
 
@@ -604,7 +604,7 @@ namespace SplodeFramework
         {
             // This only ever sets activated and never clears it, so once an enemy has been inside
             // the 1280-wide screen it stays active.
-            if (position.X + game.worldRef.X > 0 && position.X + game.worldRef.X < 1280)
+            if (position.X + game.worldRef.X > 0 && position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
             {
                 activated = true;
             }
@@ -655,7 +655,7 @@ namespace SplodeFramework
         public bool IsVisible()
         {
             // This range is wider than the drawing range, one full screen width past each edge.
-            if (position.X + game.worldRef.X > -1280 && position.X + game.worldRef.X < 1280 * 2)
+            if (position.X + game.worldRef.X > -DinoSplode.SCREEN_WIDTH && position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH * 2)
             {
                 return true;
             }

@@ -130,7 +130,7 @@ namespace SplodeFramework
                 AudioListener listener = new AudioListener();
                 // The listener sits at the middle of a 1280x720 screen and the emitter at the
                 // gate's screen position, so the rumble pans toward where the gate is.
-                listener.Position = new Vector3(1280 / 2, 720 / 2, 0);
+                listener.Position = new Vector3(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2, 0);
                 AudioEmitter emitter = new AudioEmitter();
                 emitter.Position = new Vector3(Position + game.worldRef, 0);
                 game.soundBank.PlayCue("rumble", listener, emitter);
@@ -146,7 +146,7 @@ namespace SplodeFramework
                 game.soundBank.GetCue("rumble").Stop(AudioStopOptions.Immediate);
 
             AudioListener listener = new AudioListener();
-            listener.Position = new Vector3(1280 / 2, 720 / 2, 0);
+            listener.Position = new Vector3(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2, 0);
             AudioEmitter emitter = new AudioEmitter();
             emitter.Position = new Vector3(Position + game.worldRef, 0);
             game.soundBank.PlayCue("rumble", listener, emitter);

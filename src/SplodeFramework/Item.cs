@@ -154,7 +154,7 @@ namespace SplodeFramework
             {
                 // Pickups whose screen X lies outside -32 to 1280 are skipped. A type with no case
                 // draws nothing.
-                if (pickupList[i].position.X + game.worldRef.X > -32 && pickupList[i].position.X + game.worldRef.X < 1280)
+                if (pickupList[i].position.X + game.worldRef.X > -32 && pickupList[i].position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
                 {
                     switch (pickupList[i].type)
                     {

@@ -213,9 +213,9 @@ namespace SplodeFramework
             
             // Checks whether the light's bounding box overlaps a 1280x720 screen.
             if (location.X + radius + game.worldRef.X > 0 &&
-                location.X - radius + game.worldRef.X < 1280 &&
+                location.X - radius + game.worldRef.X < DinoSplode.SCREEN_WIDTH &&
                 location.Y + radius + game.worldRef.Y > 0 &&
-                location.Y - radius + game.worldRef.Y < 720)
+                location.Y - radius + game.worldRef.Y < DinoSplode.SCREEN_HEIGHT)
                 return true;
             return false;
         }

@@ -33,9 +33,9 @@ namespace SplodeFramework
         public override void Update()
         {
             if (!game.lowGrav)
-                Velocity.Y += 1.2f;
+                Velocity.Y += DinoSplode.GRAVITY;
             else
-                Velocity.Y += 0.65f;
+                Velocity.Y += DinoSplode.LOWGRAVITY;
 
             float accuracy = 1.85f;
             float speed = 2f;

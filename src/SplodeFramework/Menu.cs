@@ -70,16 +70,16 @@ namespace SplodeFramework
             game.GraphicsDevice.SetRenderTarget(game.blurTarget);
             // Separable blur. The horizontal pass goes into blurTarget with a step of 1/1280, then
             // the vertical pass goes back into screenshotTarget with a step of 1/720.
-            game.SetBlurEffectParameters(1.0f / 1280f, 0);            
+            game.SetBlurEffectParameters(1.0f / DinoSplode.SCREEN_WIDTH, 0);            
             game.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Opaque, null, null, null, game.blurEffect);
             game.SpriteBatch.Draw(game.screenshotTarget,
-                        new Rectangle(0, 0, 1280, 720), Color.White);
+                        new Rectangle(0, 0, DinoSplode.SCREEN_WIDTH, DinoSplode.SCREEN_HEIGHT), Color.White);
             game.SpriteBatch.End();
             game.GraphicsDevice.SetRenderTarget(game.screenshotTarget);
-            game.SetBlurEffectParameters(0, 1.0f / 720f);
+            game.SetBlurEffectParameters(0, 1.0f / DinoSplode.SCREEN_HEIGHT);
             game.SpriteBatch.Begin(SpriteSortMode.Immediate, BlendState.Opaque, null, null, null, game.blurEffect);
             game.SpriteBatch.Draw(game.blurTarget,
-                        new Rectangle(0, 0, 1280, 720), Color.White);
+                        new Rectangle(0, 0, DinoSplode.SCREEN_WIDTH, DinoSplode.SCREEN_HEIGHT), Color.White);
             game.SpriteBatch.End();
             // Resets to the back buffer before the texture is read, because a render target
             // cannot be used as a texture while it is bound.

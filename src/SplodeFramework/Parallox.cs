@@ -56,7 +56,7 @@ namespace SplodeFramework
         {
             game.SpriteBatch.Begin();
             // Only draws while within 256 pixels of either edge of the 1280-wide screen.
-            if (position.X + game.worldRef.X > -256 && position.X + game.worldRef.X < 1280 + 256)
+            if (position.X + game.worldRef.X > -256 && position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH + 256)
             {
                 ectype.Draw(new Vector2(position.X, position.Y) + game.worldRef + new Vector2(200, 600), flipped);
             }

@@ -934,10 +934,10 @@ namespace SplodeFramework
                 {
                     if (game.lowGrav)
                     {
-                        velocity.Y -= 0.65f;
+                        velocity.Y -= DinoSplode.LOWGRAVITY;
                     }
                     else
-                        velocity.Y -= 1.2f;
+                        velocity.Y -= DinoSplode.GRAVITY;
                 }
 
                 // Specific attack slow

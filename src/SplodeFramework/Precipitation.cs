@@ -88,7 +88,7 @@ namespace SplodeFramework
             {
                 // Weight falls in 0.64 to 2.24, from (0..1 + 0.4) * 1.6, so flakes are drawn 5 to
                 // 17 pixels wide.
-                particles[i] = new Flake(new Vector2(rand.Next() % 1280, rand.Next() % 720), rand.Next() % 4, (float)(rand.NextDouble() + .4) * 1.6f);
+                particles[i] = new Flake(new Vector2(rand.Next() % DinoSplode.SCREEN_WIDTH, rand.Next() % DinoSplode.SCREEN_HEIGHT), rand.Next() % 4, (float)(rand.NextDouble() + .4) * 1.6f);
             }
 
         }
@@ -104,32 +104,32 @@ namespace SplodeFramework
             for (int i = 0; i < particles.Length; i++)
             {
                 if (!game.lowGrav)
-                    particles[i].position.Y += 1.2f * speed * particles[i].weight;
+                    particles[i].position.Y += DinoSplode.GRAVITY * speed * particles[i].weight;
                 else
-                    particles[i].position.Y += .65f * speed * particles[i].weight;
+                    particles[i].position.Y += DinoSplode.LOWGRAVITY * speed * particles[i].weight;
 
                 // Flakes are kept inside the screen window around the camera. Off the bottom they
                 // move up 736 (720 + 16), and off the top they move down 720. Both respawn at a
                 // random screen X.
-                if (particles[i].position.Y + game.worldRef.Y > 720)
+                if (particles[i].position.Y + game.worldRef.Y > DinoSplode.SCREEN_HEIGHT)
                 {
                     particles[i].position.Y -= 736;
-                    particles[i].position.X = (rand.Next() % 1280) - game.worldRef.X;
+                    particles[i].position.X = (rand.Next() % DinoSplode.SCREEN_WIDTH) - game.worldRef.X;
                 }
                 else if (particles[i].position.Y + game.worldRef.Y < -16)
                 {
-                    particles[i].position.Y += 720;
-                    particles[i].position.X = (rand.Next() % 1280) - game.worldRef.X;
+                    particles[i].position.Y += DinoSplode.SCREEN_HEIGHT;
+                    particles[i].position.X = (rand.Next() % DinoSplode.SCREEN_WIDTH) - game.worldRef.X;
                 }
 
                 // Horizontal wrapping keeps flakes on screen as the camera scrolls sideways.
                 if (particles[i].position.X + game.worldRef.X < 0)
                 {
-                    particles[i].position.X += 1280;
+                    particles[i].position.X += DinoSplode.SCREEN_WIDTH;
                 }
-                else if (particles[i].position.X + game.worldRef.X > 1280)
+                else if (particles[i].position.X + game.worldRef.X > DinoSplode.SCREEN_WIDTH)
                 {
-                    particles[i].position.X -= 1280;
+                    particles[i].position.X -= DinoSplode.SCREEN_WIDTH;
                 }
 
             }

@@ -247,7 +247,7 @@ namespace SplodeFramework
         {
             // Visible band runs from -64, so a sprite still partly in view on the left keeps
             // drawing, up to the 1280 screen width.
-            if (Position.X + game.worldRef.X > -64 && Position.X + game.worldRef.X < 1280)
+            if (Position.X + game.worldRef.X > -64 && Position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
                 return true;
             return false;
         }

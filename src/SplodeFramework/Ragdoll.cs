@@ -49,9 +49,9 @@ namespace SplodeFramework
                     // Gravity is a fixed per-frame nudge, not scaled by elapsed time, so motion
                     // depends on frame rate.
                     if (!game.lowGrav)
-                        massArray[i].Velocity.Y += 1.2f;
+                        massArray[i].Velocity.Y += DinoSplode.GRAVITY;
                     else
-                        massArray[i].Velocity.Y += 0.65f;
+                        massArray[i].Velocity.Y += DinoSplode.LOWGRAVITY;
                     timeStepComponent = 2.0f;
                     frictionCoef = 2.0f;
                     // A mass already moving past 150 on either axis gets a far looser cap, so

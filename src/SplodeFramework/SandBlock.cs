@@ -37,7 +37,7 @@ namespace SplodeFramework
         public bool IsOnScreen()
         {
             // Horizontal test against a 1280 px wide view; vertical position is ignored.
-            if (collisionBox[1].X + game.worldRef.X > 0 && collisionBox[0].X + game.worldRef.X < 1280)
+            if (collisionBox[1].X + game.worldRef.X > 0 && collisionBox[0].X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
             {
                 return true;
             }

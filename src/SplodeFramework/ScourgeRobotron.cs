@@ -152,7 +152,7 @@ namespace SplodeFramework
                 AudioListener a = new AudioListener();
                 // The listener sits at the centre of a 1280x720 screen, so the cue pans by the
                 // boss's screen position.
-                a.Position = new Vector3(1280 / 2, 720 / 2, 0);
+                a.Position = new Vector3(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2, 0);
                 AudioEmitter e = new AudioEmitter();
                 e.Position = new Vector3(position + game.worldRef, 0);
                 game.soundBank.PlayCue("scourgeDeath", a, e);
@@ -411,11 +411,11 @@ namespace SplodeFramework
             {
                 if (game.lowGrav == false)
                 {
-                    velocity.Y += 1.2f;
+                    velocity.Y += DinoSplode.GRAVITY;
                 }
                 else
                 {
-                    velocity.Y += 0.65f;
+                    velocity.Y += DinoSplode.LOWGRAVITY;
                 }
             }
             // Verlet-style step: the next position comes from the current and previous positions

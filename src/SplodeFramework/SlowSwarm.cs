@@ -169,12 +169,12 @@ namespace SplodeFramework
             if (game.lowGrav == false)
             {
 
-                velocity.Y += 1.2f;//gravity
+                velocity.Y += DinoSplode.GRAVITY;
 
             }
             else
             {
-                velocity.Y += 0.65f;
+                velocity.Y += DinoSplode.LOWGRAVITY;
             }
             // Verlet-style step: new = pos + (pos - prev) * factor + velocity, with FR as the
             // horizontal carry-over.
@@ -250,7 +250,7 @@ namespace SplodeFramework
             {
                 // While attached, world position is pinned to the screen centre (640, 360) minus
                 // 64 each way, plus a small random offset.
-                position = new Vector2(1280 / 2, 720 / 2) - new Vector2(64, 64) - game.worldRef + attachedOffset;
+                position = new Vector2(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2) - new Vector2(64, 64) - game.worldRef + attachedOffset;
             }
             collision[0] = position + new Vector2(0, 32);
             collision[1] = collision[0] + new Vector2(64, 0);
@@ -302,11 +302,11 @@ namespace SplodeFramework
             }
             // Direction is chosen relative to the screen centre (x = 640), where the player is
             // drawn.
-            if (position.X + game.worldRef.X > 1280 / 2 + ViewDistance)
+            if (position.X + game.worldRef.X > DinoSplode.SCREEN_WIDTH / 2 + ViewDistance)
             {
                 currentDirection = (Direction.Left);
             }
-            else if (position.X + game.worldRef.X < 1280 / 2 - ViewDistance)
+            else if (position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH / 2 - ViewDistance)
             {
                 currentDirection = (Direction.Right);
             }
@@ -317,8 +317,8 @@ namespace SplodeFramework
             }
 
             //attack range
-            if ((Math.Abs(position.X + game.worldRef.X - 1280 / 2) < attackDistance) &&
-                (Math.Abs(position.Y + game.worldRef.Y - (720 / 2)) < attackHeight))
+            if ((Math.Abs(position.X + game.worldRef.X - DinoSplode.SCREEN_WIDTH / 2) < attackDistance) &&
+                (Math.Abs(position.Y + game.worldRef.Y - (DinoSplode.SCREEN_HEIGHT / 2)) < attackHeight))
             {
                 // Seeded from the clock; the class's shared randomizer is not used here.
                 Random theInitialRandomizer = new Random();

@@ -187,30 +187,30 @@ namespace SplodeFramework
                 // C# % keeps the sign of the dividend, so the offset stays within (-1280, 1280)
                 // and (-720, 720) but can be negative. For example, worldRef.X = -3000 gives
                 // -187.5, and worldRef.X = 30000 gives 1875 % 1280 = 595.
-                skyLocation.X = game.worldRef.X / 16.0f % 1280.0f;
-                skyLocation.Y = game.worldRef.Y / 16.0f % 720.0f;
+                skyLocation.X = game.worldRef.X / 16.0f % DinoSplode.SCREEN_WIDTH;
+                skyLocation.Y = game.worldRef.Y / 16.0f % DinoSplode.SCREEN_HEIGHT;
 
                 game.SpriteBatch.Draw(skyTexture_back, skyLocation, null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 // These diagonal copies, together with the sign-dependent copies below, tile the
                 // 1280x720 screen so that no gap opens on the side the layer has scrolled away
                 // from.
-                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 // When the offset is exactly 0 the screen is already covered, so no horizontal
                 // neighbour is drawn.
                 if (skyLocation.X < 0)
-                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.X > 0)
-                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.Y < 0)
-                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.Y > 0)
-                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_back, new Vector2(skyLocation.X, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
             }
 
             if (skyTexture_horizon != null)
@@ -232,48 +232,48 @@ namespace SplodeFramework
 
             if (skyTexture_mid != null)
             {
-                skyLocation.X = game.worldRef.X / 4.0f % 1280.0f;
-                skyLocation.Y = game.worldRef.Y / 4.0f % 720.0f;
+                skyLocation.X = game.worldRef.X / 4.0f % DinoSplode.SCREEN_WIDTH;
+                skyLocation.Y = game.worldRef.Y / 4.0f % DinoSplode.SCREEN_HEIGHT;
 
                 game.SpriteBatch.Draw(skyTexture_mid, skyLocation, null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
-                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.X < 0)
-                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.X > 0)
-                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.Y < 0)
-                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.Y > 0)
-                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_mid, new Vector2(skyLocation.X, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
             }
 
             if (skyTexture_front != null)
             {
-                skyLocation.X = game.worldRef.X / 2.0f % 1280.0f;
-                skyLocation.Y = game.worldRef.Y / 2.0f % 720.0f;
+                skyLocation.X = game.worldRef.X / 2.0f % DinoSplode.SCREEN_WIDTH;
+                skyLocation.Y = game.worldRef.Y / 2.0f % DinoSplode.SCREEN_HEIGHT;
 
                 game.SpriteBatch.Draw(skyTexture_front, skyLocation, null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
-                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
-                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.X < 0)
-                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X + DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.X > 0)
-                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - 1280.0f, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X - DinoSplode.SCREEN_WIDTH, skyLocation.Y), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
 
                 if (skyLocation.Y < 0)
-                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X, skyLocation.Y + 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X, skyLocation.Y + DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
                 else if (skyLocation.Y > 0)
-                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X, skyLocation.Y - 720.0f), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
+                    game.SpriteBatch.Draw(skyTexture_front, new Vector2(skyLocation.X, skyLocation.Y - DinoSplode.SCREEN_HEIGHT), null, Color.White, 0, Vector2.Zero, 2, SpriteEffects.None, 0);
             }
 
             game.SpriteBatch.End();
@@ -313,8 +313,8 @@ namespace SplodeFramework
             decl = VertexPositionTexture.VertexDeclaration;
             // These sizes match the orthographic projection set up in LoadGround and the 1280 and
             // 720 bounds used when culling excavators.
-            groundTargetPrimary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
-            groundTargetSecondary = new RenderTarget2D(game.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            groundTargetPrimary = new RenderTarget2D(game.GraphicsDevice, DinoSplode.SCREEN_WIDTH, DinoSplode.SCREEN_HEIGHT, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
+            groundTargetSecondary = new RenderTarget2D(game.GraphicsDevice, DinoSplode.SCREEN_WIDTH, DinoSplode.SCREEN_HEIGHT, false, SurfaceFormat.Color, DepthFormat.None, 0, RenderTargetUsage.PreserveContents);
         }
 
         public void LoadGround(string filename)
@@ -337,7 +337,7 @@ namespace SplodeFramework
 
             // Top is 0 and bottom is 720, so Y grows downward as in SpriteBatch, and vertex
             // positions can be given in screen pixels.
-            Matrix projection = Matrix.CreateOrthographicOffCenter(0, 1280, 720, 0, 1.0f, 50.0f);
+            Matrix projection = Matrix.CreateOrthographicOffCenter(0, DinoSplode.SCREEN_WIDTH, DinoSplode.SCREEN_HEIGHT, 0, 1.0f, 50.0f);
             Matrix view = Matrix.CreateLookAt(new Vector3(0, 0, 5), new Vector3(0, 0, 0), new Vector3(0, 1.0f, 0));
 
             drawEffect.World = Matrix.Identity;
@@ -443,7 +443,7 @@ namespace SplodeFramework
             for (int i = 0; i < game.excavatorList2.Count; i++)
             {
                 // Culling test in screen space, where Width and Height count 64-pixel cells.
-                if (game.excavatorList2[i].X + game.excavatorList2[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList2[i].X + game.worldRef.X < 1280 && game.excavatorList2[i].Y + game.worldRef.Y > -game.excavatorList2[i].Height * 64 && game.excavatorList2[i].Y + game.worldRef.Y < 720)
+                if (game.excavatorList2[i].X + game.excavatorList2[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList2[i].X + game.worldRef.X < DinoSplode.SCREEN_WIDTH && game.excavatorList2[i].Y + game.worldRef.Y > -game.excavatorList2[i].Height * 64 && game.excavatorList2[i].Y + game.worldRef.Y < DinoSplode.SCREEN_HEIGHT)
                 {
                     // The rectangle starts one pixel up and left and is one pixel larger, so
                     // neighbouring cuts overlap by a pixel.
@@ -473,7 +473,7 @@ namespace SplodeFramework
             // The primary ground is cut with excavatorList2 and the secondary with excavatorList1.
             for (int i = 0; i < game.excavatorList1.Count; i++)
             {
-                if (game.excavatorList1[i].X + game.excavatorList1[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList1[i].X + game.worldRef.X < 1280 && game.excavatorList1[i].Y + game.worldRef.Y > -game.excavatorList1[i].Height * 64 && game.excavatorList1[i].Y + game.worldRef.Y < 720)
+                if (game.excavatorList1[i].X + game.excavatorList1[i].Width * 64 + game.worldRef.X > 0 && game.excavatorList1[i].X + game.worldRef.X < DinoSplode.SCREEN_WIDTH && game.excavatorList1[i].Y + game.worldRef.Y > -game.excavatorList1[i].Height * 64 && game.excavatorList1[i].Y + game.worldRef.Y < DinoSplode.SCREEN_HEIGHT)
                 {
                     game.SpriteBatch.Draw(excavator, new Rectangle((int)(game.excavatorList1[i].X + game.worldRef.X) - 1, (int)(game.excavatorList1[i].Y + game.worldRef.Y) - 1, (game.excavatorList1[i].Width * 64) + 1, (game.excavatorList1[i].Height * 64) + 1), Color.White);
                 }

@@ -40,11 +40,11 @@ namespace SplodeFramework
         {
             if (!game.lowGrav)
             {
-                Velocity.Y += 1.2f;
+                Velocity.Y += DinoSplode.GRAVITY;
             }
             else
             {
-                Velocity.Y += .65f;
+                Velocity.Y += DinoSplode.LOWGRAVITY;
             }
 
             // Factors above 1 add extra carried-over motion; with 2, a previous step of 3 px down

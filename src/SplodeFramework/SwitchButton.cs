@@ -60,7 +60,7 @@ namespace SplodeFramework
             {
                 // The screen centre of a 1280x720 view stands for the player here, since the
                 // camera keeps the player centred.
-                if (Vector2.Distance(new Vector2(1280 / 2, 720 / 2), Position + game.worldRef) < 64)
+                if (Vector2.Distance(new Vector2(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2), Position + game.worldRef) < 64)
                 {
                     Activate();
                     return;
@@ -89,7 +89,7 @@ namespace SplodeFramework
                 bool Switch = false;
                 // The button releases only when the player is more than 64 away and no rigid body
                 // is within range. Any body in range returns early and keeps it pressed.
-                if (Vector2.Distance(new Vector2(1280 / 2, 720 / 2), Position + game.worldRef) > 64)
+                if (Vector2.Distance(new Vector2(DinoSplode.SCREEN_WIDTH / 2, DinoSplode.SCREEN_HEIGHT / 2), Position + game.worldRef) > 64)
                 {
                     Switch = true;
                 }
@@ -134,7 +134,7 @@ namespace SplodeFramework
         {
             // The 64 margin on the left and top keeps a partly visible 64-pixel sprite counted as
             // on screen.
-            if (Position.X + game.worldRef.X > 0 - 64 && Position.X + game.worldRef.X < 1280 && Position.Y + game.worldRef.Y > 0 - 64 && Position.Y + game.worldRef.Y < 720)
+            if (Position.X + game.worldRef.X > 0 - 64 && Position.X + game.worldRef.X < DinoSplode.SCREEN_WIDTH && Position.Y + game.worldRef.Y > 0 - 64 && Position.Y + game.worldRef.Y < DinoSplode.SCREEN_HEIGHT)
             {
                 return true;
             }

@@ -48,7 +48,7 @@ namespace SplodeFramework
         {
             // Visible when any part of the block's 64-pixel span falls within the 1280-pixel
             // screen width.
-            if (collisionBox[1].X + game.worldRef.X > 0 && collisionBox[0].X + game.worldRef.X < 1280)
+            if (collisionBox[1].X + game.worldRef.X > 0 && collisionBox[0].X + game.worldRef.X < DinoSplode.SCREEN_WIDTH)
             {
                 return true;
             }
