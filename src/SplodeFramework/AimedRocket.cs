@@ -28,7 +28,7 @@ namespace SplodeFramework
             projectile.RotationalVelocity = 0f;
             // Atan2 gives the heading of the velocity. The extra 180° turns the sprite around, so
             // the rocket texture art faces opposite to +X.
-            projectile.Rotation = ((float)Math.Atan2((double)velocity.Y, (double)velocity.X)) + MathHelper.ToRadians(180);
+            projectile.Rotation = (float)Math.Atan2(velocity.Y, velocity.X) + MathHelper.ToRadians(180);
 
             return projectile;
         }

@@ -71,15 +71,15 @@ namespace SplodeFramework
 
                 if (ectype.colour.R != 255)
                 {
-                    ectype.colour.R += (byte) (5);
+                    ectype.colour.R += 5;
                 }
                 if (ectype.colour.B != 255)
                 {
-                    ectype.colour.B += (byte) (5);
+                    ectype.colour.B += 5;
                 }
                 if (ectype.colour.G != 255)
                 {
-                    ectype.colour.G += (byte) (5);
+                    ectype.colour.G += 5;
                 }
             }
 

@@ -20,7 +20,7 @@ namespace SplodeFramework
 
         public override void Draw()
         {
-            game.SpriteBatch.Draw(game.NWslope128tall, new Vector2((float)collision.X, (float)collision.Y) - new Vector2((float)bufferPixels) + game.worldRef, Color.White);
+            game.SpriteBatch.Draw(game.NWslope128tall, new Vector2(collision.X, collision.Y) - new Vector2(bufferPixels) + game.worldRef, Color.White);
         }
     }
 }

@@ -139,7 +139,7 @@ namespace SplodeFramework
             {
                 for (int j = 0; j < groundEdit.GetLength(1); j++)
                 {
-                    tilePosition = new Vector2((float)i, (float)j);
+                    tilePosition = new Vector2(i, j);
                     tempColor = groundEdit[i, j];
                     // Alpha is forced to opaque so painted alpha cannot stop a match against the
                     // opaque named colors.
@@ -290,11 +290,11 @@ namespace SplodeFramework
 
             // This tracks the largest block Y, which is saved below as the Y of the extra
             // "Boundary" block at X 0.
-            int hightestLevel = 0;
+            int highestLevel = 0;
             for (int i = 0; i < blockList.Count; i++)
             {
                 Block curBlock = blockList[i];
-                hightestLevel = Math.Max((int)curBlock.Collision.Y, hightestLevel);
+                highestLevel = Math.Max((int)curBlock.Collision.Y, highestLevel);
                 // The type tests are exact-name checks in order. A block matching none of them is
                 // not saved.
                 if (curBlock is Block64)
@@ -354,7 +354,7 @@ namespace SplodeFramework
                     currentLevel.Blocks.Add(new BlockInfo((int)curBlock.Collision.X, (int)curBlock.Collision.Y, "BlockNW128tall"));
                 }
             }
-            currentLevel.Blocks.Add(new BlockInfo(0, hightestLevel, "Boundary"));
+            currentLevel.Blocks.Add(new BlockInfo(0, highestLevel, "Boundary"));
             // Unlike the blocks, blockers are saved by Position.
             for (int i = 0; i < blockerList.Count; i++)
             {
@@ -573,9 +573,9 @@ namespace SplodeFramework
                         myFile = File.Open(container.Path + "/UserLevels/" + currentEdit + ".xml", FileMode.OpenOrCreate, FileAccess.Write);
                     }
 
-                    XmlSerializer xmlSeralizer = new XmlSerializer(typeof(Level));
+                    XmlSerializer serializer = new XmlSerializer(typeof(Level));
 
-                    xmlSeralizer.Serialize(myFile, currentLevel);
+                    serializer.Serialize(myFile, currentLevel);
 
                     myFile.Close();
                 }

@@ -1601,7 +1601,7 @@ namespace SplodeFramework
                         // The toolbox width adds up to 8*128 + 64*5 + 20*4 + 9 = 1433, for 8
                         // panels. Resetting the mouse window handle re-attaches mouse input to the
                         // game window.
-                        toolBox = new ToolBox(new Vector2(10, ((float)WORLD_HEIGHT - 90.0f) / 2.25f), new Rectangle(0, 0, 8 * 128 + 64 * 5 + 20 * 4 + 9, 128), 8, this);
+                        toolBox = new ToolBox(new Vector2(10, (WORLD_HEIGHT - 90.0f) / 2.25f), new Rectangle(0, 0, 8 * 128 + 64 * 5 + 20 * 4 + 9, 128), 8, this);
                         Mouse.SetPosition(SCREEN_WIDTH / 2, SCREEN_HEIGHT / 2);
                         Mouse.WindowHandle = IntPtr.Zero;
                         Mouse.WindowHandle = Window.Handle;

@@ -25,7 +25,6 @@ namespace SplodeFramework
             // Projects both outlines onto candidate axes and returns the axis of least penetration
             // with its overlap. collision1 is always shifted by worldRef. The returned Axis points
             // from shape 1 toward shape 2. On a miss, Axis and Overlap are both zero.
-            CollisionInfo returnInfo;
             //used in the collision calculations, gets wiped any time collisions are checked!
             edge = Vector2.Zero;
             axis = Vector2.Zero;
@@ -316,8 +315,7 @@ namespace SplodeFramework
             tempCollisionInfo.Overlap = minOverlap;
             // Friction is passed through unchanged, and only when the shapes meet.
             tempCollisionInfo.Friction = friction;
-            returnInfo = tempCollisionInfo;
-            return returnInfo;
+            return tempCollisionInfo;
         }
         //easy little vibration function
         public void TimedVibration(int time, float lowMotor, float highMotor)
@@ -508,8 +506,8 @@ namespace SplodeFramework
                     // XMLto2DArray builds the same path from the name, so the two must stay in
                     // agreement.
                     FileStream FileLevel = File.Create(container.Path+"/UserLevels/" + name + ".xml");
-                    XmlSerializer Serializer1 = new XmlSerializer(typeof(Level));
-                    Serializer1.Serialize(FileLevel, newLevel);
+                    XmlSerializer serializer = new XmlSerializer(typeof(Level));
+                    serializer.Serialize(FileLevel, newLevel);
                     FileLevel.Close();
                 }
                 // Editor state changes only after the file is written. On any exception the
@@ -745,7 +743,7 @@ namespace SplodeFramework
                     theGround.LoadGround(ArtSet.arctic.ToString());
                     theSky.LoadSky(ArtSet.arctic.ToString());
                     thePlayer = new Player(new Vector2(640, 360), this);
-                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color((byte)255, (byte)255, (byte)255), this, lightEffect);
+                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color(255, 255, 255), this, lightEffect);
                     // Paths follow Environment/<set>/<set>_<name>, so each art set folder needs
                     // every one of these assets; a missing one makes Content.Load throw.
                     grass64 = Content.Load<Texture2D>("Environment/" + ArtSet.arctic.ToString() + "/" + ArtSet.arctic.ToString() + "_grassWave");
@@ -776,7 +774,7 @@ namespace SplodeFramework
                     theGround.LoadGround(ArtSet.generic.ToString());
                     theSky.LoadSky(ArtSet.generic.ToString());
                     thePlayer = new Player(new Vector2(640, 360), this);
-                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color((byte)255, (byte)255, (byte)255), this, lightEffect);
+                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color(255, 255, 255), this, lightEffect);
                     grass64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_grassWave");
                     sand64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_lava64");
                     water64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_water64");
@@ -804,7 +802,7 @@ namespace SplodeFramework
                     theGround.LoadGround(ArtSet.mountain.ToString());
                     theSky.LoadSky(ArtSet.mountain.ToString());
                     thePlayer = new Player(new Vector2(640, 360), this);
-                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color((byte)255, (byte)255, (byte)255), this, lightEffect);
+                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color(255, 255, 255), this, lightEffect);
                     grass64 = Content.Load<Texture2D>("Environment/" + ArtSet.mountain.ToString() + "/" + ArtSet.mountain.ToString() + "_grassWave");
                     sand64 = Content.Load<Texture2D>("Environment/" + ArtSet.mountain.ToString() + "/" + ArtSet.mountain.ToString() + "_lava64");
                     water64 = Content.Load<Texture2D>("Environment/" + ArtSet.mountain.ToString() + "/" + ArtSet.mountain.ToString() + "_water64");
@@ -832,7 +830,7 @@ namespace SplodeFramework
                     theGround.LoadGround(ArtSet.generic.ToString());
                     theSky.LoadSky(ArtSet.generic.ToString());
                     thePlayer = new Player(new Vector2(640, 360), this);
-                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color((byte)255, (byte)255, (byte)255), this, lightEffect);
+                    theSun = new Light(new Vector2(640, -10000), false, 0, new Color(255, 255, 255), this, lightEffect);
                     grass64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_grassWave");
                     sand64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_lava64");
                     water64 = Content.Load<Texture2D>("Environment/" + ArtSet.generic.ToString() + "/" + ArtSet.generic.ToString() + "_water64");
@@ -1028,7 +1026,7 @@ namespace SplodeFramework
                         {
                             Directory.CreateDirectory(container.Path+"/Savegames");
                         }
-                        FileStream FileStorage1 = File.Open(container.Path + "/Savegames/savegame.xml", FileMode.Create, FileAccess.Write);
+                        FileStream myStream = File.Open(container.Path + "/Savegames/savegame.xml", FileMode.Create, FileAccess.Write);
                         // Starting character: level 1 in world 1, 100 max health, 25 XP to the
                         // next level, everything else zero.
                         newGame.acidDamage=0;
@@ -1043,8 +1041,8 @@ namespace SplodeFramework
                         newGame.World=1;
                         newGame.xpBeforeLeveling=25;
                         XmlSerializer Serializer = new XmlSerializer(typeof(SaveGame));
-                        Serializer.Serialize(FileStorage1, newGame);
-                        FileStorage1.Close();
+                        Serializer.Serialize(myStream, newGame);
+                        myStream.Close();
                     }
                     }
                         catch (Exception e)

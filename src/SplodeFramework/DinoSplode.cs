@@ -592,7 +592,7 @@ namespace SplodeFramework
             MediaPlayer.IsRepeating = true;
 
             // Music volume starts at half; this is separate from soundLevel, which starts at 5.
-            MediaPlayer.Volume = (float)(.5f); // set it at 50% to begin with
+            MediaPlayer.Volume = .5f; // set it at 50% to begin with
 
             // lastCheckpoint is never null from here on; it starts as a Start checkpoint at the
             // origin until the level sets a real one.

@@ -410,9 +410,9 @@ namespace SplodeFramework
                         ectype.colour.G = 240;
 
                         if (ectype.colour.R != 0)
-                            ectype.colour.R = (byte)0;
+                            ectype.colour.R = 0;
                         if (ectype.colour.B != 0)
-                            ectype.colour.B = (byte)0;
+                            ectype.colour.B = 0;
 
                        
                         
@@ -474,13 +474,13 @@ namespace SplodeFramework
             // minus prevPosition. On X the carried speed is damped by friction: with friction
             // 0.925, x=100, prev=90 and no impulse, the new x is 1.85*100 - 0.85*90 = 108.5, a
             // step of 8.5 instead of 10. Y uses a factor of 2, so vertical motion is not damped.
-            float temp1 = (2 * friction);
-            float temp2 = 2;
+            float drag = (2 * friction);
+            float elasticity = 2;
 
             // These are per-frame caps on movement: 75 horizontally and 50 vertically.
             Vector2 maxVelocity = new Vector2(75, 50);
-            Vector2 temp3 = new Vector2(0, 0);
-            Vector2 temp = new Vector2();
+            Vector2 newPosition = new Vector2(0, 0);
+            Vector2 displacement = new Vector2();
 
             // Freeze and slow scale only this frame's horizontal impulse, not the carried motion.
             // The divisor shrinks as the effect ages: a freeze goes from /5 down to /2, and from
@@ -525,43 +525,42 @@ namespace SplodeFramework
                 }
             }
 
-            // temp holds the displacement for this frame, meaning the new position minus the
-            // current one.
-            temp.X = temp1 * position.X - (temp1 - 1) * prevPosition.X + Velocity.X - position.X;
-            temp.Y = temp2 * position.Y - (temp2 - 1) * prevPosition.Y + Velocity.Y - position.Y;
+            // displacement is this frame's step, meaning the new position minus the current one.
+            displacement.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - position.X;
+            displacement.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - position.Y;
 
             // If the displacement goes past the cap, the excess is subtracted, which clamps the
             // step to exactly ±maxVelocity. For example, a displacement of 60 on Y becomes 50.
-            if (temp.Y > maxVelocity.Y)
+            if (displacement.Y > maxVelocity.Y)
             {
-                temp3.Y = temp2 * position.Y - (temp2 - 1) * prevPosition.Y + Velocity.Y - (temp.Y - maxVelocity.Y);
+                newPosition.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - (displacement.Y - maxVelocity.Y);
             }
-            else if (temp.Y < -maxVelocity.Y)
+            else if (displacement.Y < -maxVelocity.Y)
             {
-                temp3.Y = temp2 * position.Y - (temp2 - 1) * prevPosition.Y + Velocity.Y - (temp.Y + maxVelocity.Y);
+                newPosition.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - (displacement.Y + maxVelocity.Y);
             }
             else
             {
-                temp3.Y = temp2 * position.Y - (temp2 - 1) * prevPosition.Y + Velocity.Y;
+                newPosition.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y;
             }
 
-            if (temp.X > maxVelocity.X)
+            if (displacement.X > maxVelocity.X)
             {
-                temp3.X = temp1 * position.X - (temp1 - 1) * prevPosition.X + Velocity.X - (temp.X - maxVelocity.X);
+                newPosition.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - (displacement.X - maxVelocity.X);
             }
-            else if (temp.X < -maxVelocity.X)
+            else if (displacement.X < -maxVelocity.X)
             {
-                temp3.X = temp1 * position.X - (temp1 - 1) * prevPosition.X + Velocity.X - (temp.X + maxVelocity.X);
+                newPosition.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - (displacement.X + maxVelocity.X);
             }
             else
             {
-                temp3.X = temp1 * position.X - (temp1 - 1) * prevPosition.X + Velocity.X;
+                newPosition.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X;
             }
 
             // velocity is a one-frame impulse. It is cleared after use, so gravity and behaviour
             // must add to it again every frame.
             prevPosition = position;
-            position = temp3;
+            position = newPosition;
             velocity.X = 0;
             velocity.Y = 0;
 
@@ -725,19 +724,19 @@ namespace SplodeFramework
                 if (ectype.jointSpriteGroupList[i].texture1 != null)
                     game.gibList.Add(new Gib(ectype.jointSpriteGroupList[i].texture1,
                                              position + new Vector2(-(ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.X, (ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.Y),
-                                             new Vector2((float)(ectype.archetype.random.Next() % 25 - 12), (float)(ectype.archetype.random.Next() % 25 - 25)),
+                                             new Vector2(ectype.archetype.random.Next() % 25 - 12, ectype.archetype.random.Next() % 25 - 25),
                                              ectype.archetype.random, game));
 
                 if (ectype.jointSpriteGroupList[i].texture2 != null)
                     game.gibList.Add(new Gib(ectype.jointSpriteGroupList[i].texture2,
                                              position + new Vector2(-(ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.X, (ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.Y),
-                                             new Vector2((float)(ectype.archetype.random.Next() % 25 - 12), (float)(ectype.archetype.random.Next() % 25 - 25)),
+                                             new Vector2(ectype.archetype.random.Next() % 25 - 12, ectype.archetype.random.Next() % 25 - 25),
                                              ectype.archetype.random, game));
 
                 if (ectype.jointSpriteGroupList[i].texture3 != null)
                     game.gibList.Add(new Gib(ectype.jointSpriteGroupList[i].texture3,
                                              position + new Vector2(-(ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.X, (ectype.archetype.animationList[ectype.currentAnimation].frameList[ectype.currentFrame].jointInfoList[i]).position.Y),
-                                             new Vector2((float)(ectype.archetype.random.Next() % 25 - 12), (float)(ectype.archetype.random.Next() % 25 - 25)),
+                                             new Vector2(ectype.archetype.random.Next() % 25 - 12, ectype.archetype.random.Next() % 25 - 25),
                                              ectype.archetype.random, game));
             }
 

@@ -54,16 +54,16 @@ namespace SplodeFramework
             direction = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
 
             // Initial Speed
-            float speed = (float)DinoSplode.RandomBetween(minInitialSpeed, maxInitialSpeed);
+            float speed = DinoSplode.RandomBetween(minInitialSpeed, maxInitialSpeed);
 
-            float acceleration = (float)DinoSplode.RandomBetween(minAcceleration, maxAcceleration);
+            float acceleration = DinoSplode.RandomBetween(minAcceleration, maxAcceleration);
             // Lifetime
-            float lifetime = (float)DinoSplode.RandomBetween(minLifetime, maxLifetime);
+            float lifetime = DinoSplode.RandomBetween(minLifetime, maxLifetime);
 
             // Scale
-            float scale = (float)DinoSplode.RandomBetween(minScale, maxScale);
-            float scaleSpeed = (float)DinoSplode.RandomBetween(minScaleSpeed, maxScaleSpeed);
-            float rotationSpeed = (float)DinoSplode.RandomBetween(minRotationSpeed, maxRotationSpeed);
+            float scale = DinoSplode.RandomBetween(minScale, maxScale);
+            float scaleSpeed = DinoSplode.RandomBetween(minScaleSpeed, maxScaleSpeed);
+            float rotationSpeed = DinoSplode.RandomBetween(minRotationSpeed, maxRotationSpeed);
             p.Initialize(where, speed * direction, acceleration * direction, lifetime, scale, scaleSpeed, angle, rotationSpeed);
             // Replaces the zero acceleration with a constant drag equal to velocity over lifetime.
             // Speed reaches zero at about the moment the spark expires: at 1200 px/s over 1.5 s

@@ -25,8 +25,7 @@ namespace SplodeFramework
         public override Projectile CreateProjectile(Vector2 startPosition, float scale, Vector2 velocity, int _power)
         {
 
-            Projectile projectile = base.CreateProjectile(startPosition, scale, velocity, _power);
-            return projectile;
+            return base.CreateProjectile(startPosition, scale, velocity, _power);
         }
 
         public override void Draw()

@@ -30,7 +30,7 @@ namespace SplodeFramework
 
             p.RotationalVelocity = 0;
             // Points the sprite along velocity, since atan2(y, x) gives the heading angle.
-            p.Rotation = (float)Math.Atan2((double)(velocity.Y), (double)(velocity.X));
+            p.Rotation = (float)Math.Atan2(velocity.Y, velocity.X);
             // vectT is velocity rotated 90 degrees and gives the beam its width. The beam is 5
             // times the velocity length wide and 2048 times it long, so velocity should be a unit
             // vector.

@@ -220,16 +220,11 @@ namespace SplodeFramework
                 // The barrage sets the attack back to AimedRocket, and later single shots below
                 // 66% keep using it.
                 currentAttack = new AimedRocket(game);
-                Projectile thePro = new Projectile(Vector2.Zero, Vector2.Zero, null, game, 1.0f);
-                Projectile proOne = new Projectile(Vector2.Zero, Vector2.Zero, null, game, 1.0f);
-                Projectile proTwo = new Projectile(Vector2.Zero, Vector2.Zero, null, game, 1.0f);
-                Projectile proThree = new Projectile(Vector2.Zero, Vector2.Zero, null, game, 1.0f);
-                Projectile proFour = new Projectile(Vector2.Zero, Vector2.Zero, null, game, 1.0f);
-                thePro = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
-                proOne = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
-                proTwo = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
-                proThree = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
-                proFour = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
+                Projectile thePro = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
+                Projectile proOne = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
+                Projectile proTwo = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
+                Projectile proThree = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
+                Projectile proFour = currentAttack.CreateProjectile(position + new Vector2(-128, -32), 1.0f, direction, damage);
                 thePro.tag = theTag;
                 proOne.tag = theTag;
                 proTwo.tag = theTag;

@@ -108,7 +108,7 @@ namespace SplodeFramework
                 }
                 else if (ectype.currentAnimation != (int)CurrentAnimation.Walk && ectype.currentFrame == 0)
                 {
-                    ectype.currentFrame = (byte)0;
+                    ectype.currentFrame = 0;
                     ectype.currentAnimation = (int)CurrentAnimation.Walk;
                 }
                 // This box sits 48 above position, unlike the world-offset box built in the

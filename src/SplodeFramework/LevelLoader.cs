@@ -124,10 +124,9 @@ namespace SplodeFramework
                 game.levelIntroPosition = new Vector2(640, 50);
             }
 
-            String FilePath = "";
             // Bundled levels are read from Content/Levels under the title folder. A missing file
             // makes the FileStream constructor throw.
-            FilePath = Path.Combine(StorageContainer.TitleLocation, "Content/Levels/" + filename + ".xml");
+            String FilePath = Path.Combine(StorageContainer.TitleLocation, "Content/Levels/" + filename + ".xml");
 
             using FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
             XmlSerializer LevelDeserializer = new XmlSerializer(typeof(XMLTypes.Level));
@@ -1601,12 +1600,11 @@ namespace SplodeFramework
             game.levelIntroTimer = 200;
             game.levelIntroPosition = new Vector2(640, 50);
 
-            String FilePath = "";
             // The container is disposed when the block ends, so the file is read and closed inside
             // it.
             using (StorageContainer container = game.device.OpenContainer("SplodeFramework"))
             {
-                FilePath = Path.Combine(container.Path, "UserLevels/") + filename + ".xml";
+                String FilePath = Path.Combine(container.Path, "UserLevels/") + filename + ".xml";
 
                 using FileStream SaveFile = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                 XmlSerializer LevelDeserializer = new XmlSerializer(typeof(XMLTypes.Level));

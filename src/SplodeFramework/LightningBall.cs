@@ -33,8 +33,7 @@ namespace SplodeFramework
         /// </summary>
         public override Projectile CreateProjectile(Vector2 startPosition, float scale, Vector2 velocity, int _power)
         {
-            Projectile p = base.CreateProjectile(startPosition, scale, velocity, _power);
-            return p;
+            return base.CreateProjectile(startPosition, scale, velocity, _power);
         }
 
         public override void Draw()

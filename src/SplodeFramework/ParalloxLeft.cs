@@ -273,7 +273,7 @@ namespace SplodeFramework
             // lasts only through the barrage.
             if (usingSpecial == false)
             {
-                ectype.colour = new Color((byte)255, (byte)255, (byte)255);
+                ectype.colour = new Color(255, 255, 255);
             }
 
             if (isDead == true)
@@ -283,7 +283,7 @@ namespace SplodeFramework
                 poisonedCounter = 0;
                 poisonSmokeCounter = 0;
 
-                ectype.colour = new Color((byte)255, (byte)255, (byte)255);
+                ectype.colour = new Color(255, 255, 255);
             }
 
             if (activated == false)

@@ -290,7 +290,7 @@ namespace SplodeFramework
                         poisonedCounter >= 420 && poisonedCounter <= 440 || poisonedCounter >= 540 && poisonedCounter <= 560)
                     {
                         // The arm takes a seventh of the player's acid damage per tick.
-                        health -= (float)(game.thePlayer.AcidDOTDamage / 7f);
+                        health -= game.thePlayer.AcidDOTDamage / 7f;
                         poisonSmokeCounter++;
                         
                         if (health <= 0)

@@ -124,13 +124,13 @@ namespace SplodeFramework
                         float ratio = (dist - springArray[i].restLength) / dist;
                         if (massArray[springArray[i].StartNode].Anchor == false)
                         {
-                            massArray[springArray[i].StartNode].Position.X += (float)(SupVertex.X * (0.5f) * ratio);
-                            massArray[springArray[i].StartNode].Position.Y += (float)(SupVertex.Y * (0.5f) * ratio);
+                            massArray[springArray[i].StartNode].Position.X += SupVertex.X * (0.5f) * ratio;
+                            massArray[springArray[i].StartNode].Position.Y += SupVertex.Y * (0.5f) * ratio;
                         }
                         if (massArray[springArray[i].EndNode].Anchor == false)
                         {
-                            massArray[springArray[i].EndNode].Position.X -= (float)(SupVertex.X * (0.5f) * ratio);
-                            massArray[springArray[i].EndNode].Position.Y -= (float)(SupVertex.Y * (0.5f) * ratio);
+                            massArray[springArray[i].EndNode].Position.X -= SupVertex.X * (0.5f) * ratio;
+                            massArray[springArray[i].EndNode].Position.Y -= SupVertex.Y * (0.5f) * ratio;
                         }
                     }
                     // The link pushes the ends toward rest length by K*(dist - rest) along the
@@ -141,7 +141,7 @@ namespace SplodeFramework
                         float diffY = (massArray[springArray[i].StartNode].Position.Y - massArray[springArray[i].EndNode].Position.Y) / dist;
                         // For example, K 0.1, dist 30 and rest 22 give scalar -0.8, so start moves
                         // 0.8 toward end and end moves 0.8 toward start.
-                        float scalar = (float)-((float)springArray[i].K * (dist - (float)springArray[i].restLength));
+                        float scalar = -(springArray[i].K * (dist - springArray[i].restLength));
                         springArray[i].Force.X = diffX * scalar;
                         springArray[i].Force.Y = diffY * scalar;
                         massArray[springArray[i].StartNode].Position += springArray[i].Force;

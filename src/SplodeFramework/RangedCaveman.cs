@@ -94,8 +94,8 @@ namespace SplodeFramework {
                     this.velocity.X = 0;
                     // The throw animation is restarted only on entry, so it is not reset every
                     // frame while the caveman stays in range.
-                    if (this.ectype.currentAnimation != (byte)CurrentAnimation.Throw) {
-                        this.ectype.currentAnimation = (byte)CurrentAnimation.Throw;
+                    if (this.ectype.currentAnimation != (int)CurrentAnimation.Throw) {
+                        this.ectype.currentAnimation = (int)CurrentAnimation.Throw;
                         this.ectype.currentFrame = 0;
                     }
                     // The projectile leaves only when the throw animation sits on its last frame
@@ -104,16 +104,16 @@ namespace SplodeFramework {
                     if (this.ectype.currentFrame == this.ectype.archetype.animationList[this.ectype.currentAnimation].frameList.Count - 1) {
                         if (this.attackCounter >= 60) {
                             this.ectype.currentFrame = 0;
-                            this.ectype.currentAnimation = (byte)CurrentAnimation.Idle;
+                            this.ectype.currentAnimation = (int)CurrentAnimation.Idle;
                             this.attackCounter = 0;
                             AttackPlayer();
                         }
                     }
                 }
-                else if (this.ectype.currentAnimation != (byte)CurrentAnimation.Walk) {
+                else if (this.ectype.currentAnimation != (int)CurrentAnimation.Walk) {
                     if(this.ectype.currentFrame == 0) {
                         this.ectype.currentFrame = 0;
-                        this.ectype.currentAnimation = (byte)CurrentAnimation.Idle;
+                        this.ectype.currentAnimation = (int)CurrentAnimation.Idle;
                     }
                 }
 
@@ -126,7 +126,7 @@ namespace SplodeFramework {
             }
             else
             {
-                this.ectype.currentAnimation = (byte)CurrentAnimation.Death;
+                this.ectype.currentAnimation = (int)CurrentAnimation.Death;
             }
         }
 
@@ -223,7 +223,7 @@ namespace SplodeFramework {
         /// </summary>
         public override void AttackPlayer() {
             float attackSpeed = 0;
-            this.ectype.currentAnimation = (byte)CurrentAnimation.Throw;
+            this.ectype.currentAnimation = (int)CurrentAnimation.Throw;
             this.ectype.currentFrame = 0;
             attackSpeed = 15;
             Microsoft.Xna.Framework.Vector2 aimPoint = new Microsoft.Xna.Framework.Vector2(640, 360) - (this.position + this.game.worldRef);

@@ -177,10 +177,10 @@ namespace SplodeFramework
                     poisonedCounter = 0;
                     poisonSmokeCounter = 0;
 
-                    ectype.colour = new Color((byte)255, (byte)255, (byte)255);
+                    ectype.colour = new Color(255, 255, 255);
                 }
 
-                ectype.colour = new Color((byte)255, (byte)255, (byte)255);
+                ectype.colour = new Color(255, 255, 255);
                 // Melee fires only on contact, while no laser is firing, before the laser counter
                 // is due and outside the flamethrower animation.
                 if (game.CheckCollision(this.collision, game.thePlayer.Collision, 0, true).Overlap != 0 && firingLaser == false && laserAttackTimer < laserAttackSpeed && ectype.currentAnimation != 3) //attack player
@@ -426,26 +426,26 @@ namespace SplodeFramework
             Vector2 maxVelocity = new Vector2(75, 50);
             Vector2 newPosition = new Vector2(0, 0);
 
-            Vector2 drirection;
-            drirection.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - position.X;
-            drirection.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - position.Y;
-            if (drirection.Y > maxVelocity.Y)
+            Vector2 displacement;
+            displacement.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - position.X;
+            displacement.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - position.Y;
+            if (displacement.Y > maxVelocity.Y)
             {
-                newPosition.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - (drirection.Y - maxVelocity.Y);
+                newPosition.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - (displacement.Y - maxVelocity.Y);
             }
-            else if (drirection.Y < -maxVelocity.Y)
+            else if (displacement.Y < -maxVelocity.Y)
             {
-                newPosition.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - (drirection.Y + maxVelocity.Y);
+                newPosition.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y - (displacement.Y + maxVelocity.Y);
             }
             else
                 newPosition.Y = (elasticity * position.Y) - ((elasticity - 1) * prevPosition.Y) + Velocity.Y;
-            if (drirection.X > maxVelocity.X)
+            if (displacement.X > maxVelocity.X)
             {
-                newPosition.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - (drirection.X - maxVelocity.X);
+                newPosition.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - (displacement.X - maxVelocity.X);
             }
-            else if (drirection.X < -maxVelocity.X)
+            else if (displacement.X < -maxVelocity.X)
             {
-                newPosition.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - (drirection.X + maxVelocity.X);
+                newPosition.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X - (displacement.X + maxVelocity.X);
             }
             else
                 newPosition.X = (drag * position.X) - ((drag - 1) * prevPosition.X) + Velocity.X;

@@ -64,7 +64,7 @@ namespace SplodeFramework
         // pixels below the last and centred on x = 640.
         if (slideText[currentSlide].Length >= 64)
         {
-          for (int i = 0; i < Math.Ceiling((double)slideText[currentSlide].Length / (double)64); i++)
+          for (int i = 0; i < Math.Ceiling((double)slideText[currentSlide].Length / 64); i++)
           {
             // The last line takes whatever is left. A 150-character caption gives ceil(150/64) = 3
             // lines of 64, 64 and 22 characters.

@@ -221,7 +221,7 @@ namespace SplodeFramework
                 // The horizon line stays at currentLevel.Horizon when worldRef.Y equals it, and
                 // moves 1/8 as far as the camera otherwise. For example, with Horizon = 500 and
                 // worldRef.Y = -100, the result is 500 - 600/8 = 425.
-                skyLocation.Y = (float)game.currentLevel.Horizon - ((float)game.currentLevel.Horizon - game.worldRef.Y) / 8.0f;
+                skyLocation.Y = game.currentLevel.Horizon - (game.currentLevel.Horizon - game.worldRef.Y) / 8.0f;
 
                 // The origin sits at the bottom-left of the texture, so skyLocation.Y is where the
                 // bottom edge of the horizon art lands, at 4x scale.
@@ -305,7 +305,7 @@ namespace SplodeFramework
 
         VertexDeclaration decl;
 
-        List<int> temp = new List<int>();
+        List<int> visibleExcavators = new List<int>();
 
         public Ground(DinoSplode game)
         {
@@ -388,9 +388,9 @@ namespace SplodeFramework
         /// </summary>
         public void RenderGround()
         {
-            // temp collects the indices of excavatorList2 entries visible this frame, so the
-            // secondary pass can reuse them below.
-            temp.Clear();
+            // visibleExcavators collects the indices of excavatorList2 entries visible this frame,
+            // so the secondary pass can reuse them below.
+            visibleExcavators.Clear();
             drawEffect.Texture = groundTexturePrimary;
 
             #region Update Vertex Positions
@@ -448,7 +448,7 @@ namespace SplodeFramework
                     // The rectangle starts one pixel up and left and is one pixel larger, so
                     // neighbouring cuts overlap by a pixel.
                     game.SpriteBatch.Draw(excavator, new Rectangle((int)(game.excavatorList2[i].X + game.worldRef.X) - 1, (int)(game.excavatorList2[i].Y + game.worldRef.Y) - 1, (game.excavatorList2[i].Width * 64) + 1, (game.excavatorList2[i].Height * 64) + 1), Color.White);
-                    temp.Add(i);
+                    visibleExcavators.Add(i);
                 }
             }
 
@@ -481,9 +481,9 @@ namespace SplodeFramework
 
             // The visible excavatorList2 cuts are also applied to the secondary layer, with the Y
             // value shifted by +1 before the cast.
-            for (int i = 0; i < temp.Count; i++)
+            for (int i = 0; i < visibleExcavators.Count; i++)
             {
-                game.SpriteBatch.Draw(excavator, new Rectangle((int)(game.excavatorList2[temp[i]].X + game.worldRef.X) - 1, (int)(game.excavatorList2[temp[i]].Y + game.worldRef.Y + 1) - 1, (game.excavatorList2[temp[i]].Width * 64) + 1, (game.excavatorList2[temp[i]].Height * 64) + 1), Color.White);
+                game.SpriteBatch.Draw(excavator, new Rectangle((int)(game.excavatorList2[visibleExcavators[i]].X + game.worldRef.X) - 1, (int)(game.excavatorList2[visibleExcavators[i]].Y + game.worldRef.Y + 1) - 1, (game.excavatorList2[visibleExcavators[i]].Width * 64) + 1, (game.excavatorList2[visibleExcavators[i]].Height * 64) + 1), Color.White);
             }
 
             game.SpriteBatch.End();
