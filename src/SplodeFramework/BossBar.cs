@@ -48,10 +48,10 @@ namespace SplodeFramework
             game.SpriteBatch.Draw(status, // texture
                                 new Rectangle((int)(Position.X + 42), // x axis position
                                               (int)(Position.Y + 72), // y axis position
-                                              (int)(displayValue * (width / (float)maxValue)), // width
+                                              (int)(displayValue * (width / maxValue)), // width
                                               (int)height), // height
                                 new Rectangle(0, 0, // position inside source rec, draw all area source rec
-                                              (int)(displayValue * (((float)status.Width / (float)maxValue))),
+                                              (int)(displayValue * ((status.Width / maxValue))),
                                               status.Height),
                                     Color.White * totalOpacity);
 

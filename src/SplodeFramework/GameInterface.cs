@@ -102,7 +102,7 @@ namespace SplodeFramework
 
                 // The rings nest from outer to inner, one per quarter of max health. Each inner
                 // ring grows across its quarter and then stays full size.
-                float HealthFracTo = (float)game.thePlayer.MaxHealth / 4f;
+                float HealthFracTo = game.thePlayer.MaxHealth / 4f;
                 float LerpUpTo;
                 if (game.thePlayer.Health > HealthFracTo * 3)
                 {

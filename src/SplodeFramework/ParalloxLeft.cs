@@ -127,20 +127,20 @@ namespace SplodeFramework
                     iceCounter++;
                     Vector2 difference = game.thePlayer.cameraLockedPosition - (position + game.worldRef); //work out the player is this way a little etc
                     difference.Normalize();
-                    // Next(1, 3) gives a speed of 1 or 2. The later offset (a, a) of 1 to 9 on
+                    // Next(1, 3) gives a speed of 1 or 2. The later (offset, offset) of 1 to 9 on
                     // both axes often outweighs this aim.
                     travelSpeed = randomizer.Next(1, 3);
                     difference *= travelSpeed;
 
                     // r is a fresh Random each update, so nearby seeds can give it repeating
                     // values; only the last draw is kept.
-                    int a = r.Next(1, 10);
-                    a = r.Next(1, 10);
-                    a = r.Next(1, 10);
-                    a = r.Next(1, 10);
+                    int offset = r.Next(1, 10);
+                    offset = r.Next(1, 10);
+                    offset = r.Next(1, 10);
+                    offset = r.Next(1, 10);
                     // Scale runs from 0.1 up to just under 1.1.
-                    double c = randomizer.NextDouble() + 0.1;
-                    Projectile p = iceAttack.CreateProjectile(position + new Vector2(20,-262), (float)c, difference + new Vector2(a,a), damage / 10); //add direction etc to projectile
+                    double scale = randomizer.NextDouble() + 0.1;
+                    Projectile p = iceAttack.CreateProjectile(position + new Vector2(20,-262), (float)scale, difference + new Vector2(offset,offset), damage / 10); //add direction etc to projectile
                     game.enemyProjectileList.Add(p);
                 }
                                                                                 //acid projectile
@@ -158,12 +158,12 @@ namespace SplodeFramework
                     travelSpeed = randomizer.Next(5, 8); //generate speed
                     difference *= travelSpeed; //multiply by speed
 
-                    int a = r.Next(1, 20);
-                    a = r.Next(1, 20);
-                    a = r.Next(1, 20);
-                    a = r.Next(1, 20); //random numbers to randomize shot a little
-                    double c = randomizer.NextDouble() + 0.1; //random scale on projectile
-                    Projectile p = acidAttack.CreateProjectile(position + new Vector2(20, -262), (float)c, difference + new Vector2(a, a), damage / 10); //add to manager
+                    int offset = r.Next(1, 20);
+                    offset = r.Next(1, 20);
+                    offset = r.Next(1, 20);
+                    offset = r.Next(1, 20); //random numbers to randomize shot a little
+                    double scale = randomizer.NextDouble() + 0.1; //random scale on projectile
+                    Projectile p = acidAttack.CreateProjectile(position + new Vector2(20, -262), (float)scale, difference + new Vector2(offset, offset), damage / 10); //add to manager
                     game.enemyProjectileList.Add(p);
                 }
 

@@ -107,7 +107,7 @@ namespace SplodeFramework
             // shots the arm moves to the recovery animation.
             if (ectype.currentAnimation == 4 && ectype.currentFrame == 59)
             {
-                Random passover = new Random();
+                Random r = new Random();
                 specialTimer++;
                 if (currentElement == Element.Fire)
                 {
@@ -117,12 +117,12 @@ namespace SplodeFramework
                     dir *= travelSpeed;
                     // Only the last draw is used; the scatter is 1-29 pixels per frame on each
                     // axis.
-                    int offset = passover.Next(1, 30);
-                    offset = passover.Next(1, 30);
-                    offset = passover.Next(1, 30);
-                    offset = passover.Next(1, 30);
-                    double direction = randomizer.NextDouble() + 0.1;
-                    Projectile theProjectile = fireAttack.CreateProjectile(position + new Vector2(0, -242), (float)direction, dir + new Vector2(-offset, offset), damage / 12);
+                    int offset = r.Next(1, 30);
+                    offset = r.Next(1, 30);
+                    offset = r.Next(1, 30);
+                    offset = r.Next(1, 30);
+                    double scale = randomizer.NextDouble() + 0.1;
+                    Projectile theProjectile = fireAttack.CreateProjectile(position + new Vector2(0, -242), (float)scale, dir + new Vector2(-offset, offset), damage / 12);
                     theProjectile.tag = 0;
                     game.enemyProjectileList.Add(theProjectile);
                 }
@@ -139,12 +139,12 @@ namespace SplodeFramework
                     dir.Normalize();
                     travelSpeed = randomizer.Next(5, 15);
                     dir *= travelSpeed;
-                    int offset = passover.Next(1, 20);
-                    offset = passover.Next(1, 20);
-                    offset = passover.Next(1, 20);
-                    offset = passover.Next(1, 20);
-                    double direction = randomizer.NextDouble() + 0.1;
-                    Projectile theProjectile = lightningAttack.CreateProjectile(position + new Vector2(0, -242), (float)direction, dir + new Vector2(offset, offset), damage / 10);
+                    int offset = r.Next(1, 20);
+                    offset = r.Next(1, 20);
+                    offset = r.Next(1, 20);
+                    offset = r.Next(1, 20);
+                    double scale = randomizer.NextDouble() + 0.1;
+                    Projectile theProjectile = lightningAttack.CreateProjectile(position + new Vector2(0, -242), (float)scale, dir + new Vector2(offset, offset), damage / 10);
                     game.enemyProjectileList.Add(theProjectile);
                 }
                 if (specialTimer >= specialTimeMax)
