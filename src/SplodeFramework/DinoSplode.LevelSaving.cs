@@ -33,13 +33,13 @@ namespace SplodeFramework
         /// </summary>
         public void SaveCustomLevel()
         {
-            Vector2 Temp = currentLevel.Dimensions;
+            Vector2 dimensions = currentLevel.Dimensions;
             string tempName = currentLevel.Name;
             // A fresh Level drops whatever the previous record held, so everything saved below
             // comes from the editor's current state.
             currentLevel = new Level();
             currentLevel.Name = tempName;
-            currentLevel.Dimensions = Temp;
+            currentLevel.Dimensions = dimensions;
             currentLevel.musicIntro = "ArcticIntro";
             currentLevel.musicLoop = "ArcticLoop";
             currentLevel.worldID = 999;

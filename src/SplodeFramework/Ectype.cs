@@ -416,11 +416,11 @@ namespace SplodeFramework
         }
         // A group is added even when every layer is null, keeping indexes in line with the joint
         // list.
-        JointSpriteGroup iter = new JointSpriteGroup();
-        iter.texture1 = selectedTexture1;
-        iter.texture2 = selectedTexture2;
-        iter.texture3 = selectedTexture3;
-        jointSpriteGroupList.Add(iter);
+        JointSpriteGroup spriteGroup = new JointSpriteGroup();
+        spriteGroup.texture1 = selectedTexture1;
+        spriteGroup.texture2 = selectedTexture2;
+        spriteGroup.texture3 = selectedTexture3;
+        jointSpriteGroupList.Add(spriteGroup);
       }
     }
 

@@ -64,32 +64,32 @@ namespace SplodeFramework
                     else
                         HardCap = new Vector2(25, 25);
                     Position = new Vector2(0, 0);
-                    Vector2 Temp = new Vector2(0, 0);
-                    // Temp is the displacement this step would produce: pos - prev + velocity. For
-                    // example, pos 100, prev 90 and velocity 1.2 give Temp 11.2.
-                    Temp.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - massArray[i].Position.X;
-                    Temp.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - massArray[i].Position.Y;
-                    // Clamp each axis's displacement to ±HardCap. With a cap of 25, a Temp of 40
-                    // takes the mass from pos 100 to 125, not 140.
-                    if (Temp.Y > HardCap.Y)
+                    Vector2 displacement = new Vector2(0, 0);
+                    // displacement is the step this update would produce: pos - prev + velocity.
+                    // For example, pos 100, prev 90 and velocity 1.2 give a displacement of 11.2.
+                    displacement.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - massArray[i].Position.X;
+                    displacement.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - massArray[i].Position.Y;
+                    // Clamp each axis's displacement to ±HardCap. With a cap of 25, a displacement
+                    // of 40 takes the mass from pos 100 to 125, not 140.
+                    if (displacement.Y > HardCap.Y)
                     {
-                        Position.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - (Temp.Y - HardCap.Y);
+                        Position.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - (displacement.Y - HardCap.Y);
                     }
-                    else if (Temp.Y < -HardCap.Y)
+                    else if (displacement.Y < -HardCap.Y)
                     {
-                        Position.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - (Temp.Y + HardCap.Y);
+                        Position.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y - (displacement.Y + HardCap.Y);
                     }
                     else
                     {
                         Position.Y = timeStepComponent * massArray[i].Position.Y - (frictionCoef - 1.0f) * massArray[i].prevPosition.Y + massArray[i].Velocity.Y;
                     }
-                    if (Temp.X > HardCap.X)
+                    if (displacement.X > HardCap.X)
                     {
-                        Position.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - (Temp.X - HardCap.X);
+                        Position.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - (displacement.X - HardCap.X);
                     }
-                    else if (Temp.X < -HardCap.X)
+                    else if (displacement.X < -HardCap.X)
                     {
-                        Position.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - (Temp.X + HardCap.X);
+                        Position.X = timeStepComponent * massArray[i].Position.X - (frictionCoef - 1.0f) * massArray[i].prevPosition.X + massArray[i].Velocity.X - (displacement.X + HardCap.X);
                     }
                     else
                     {

@@ -176,10 +176,10 @@ namespace SplodeFramework
             {
                 velocity.Y += DinoSplode.LOWGRAVITY;
             }
-            // Verlet-style step: new = pos + (pos - prev) * factor + velocity, with FR as the
+            // Verlet-style step: new = pos + (pos - prev) * factor + velocity, with drag as the
             // horizontal carry-over.
-            float FR = 2 * friction;
-            float AC = 2;
+            float drag = 2 * friction;
+            float elasticity = 2;
             float MaxExtentX = 75;
             float MaxExtentY = 50;
             Vector2 tempPos = new Vector2(0, 0);
@@ -207,36 +207,36 @@ namespace SplodeFramework
                 }
             }
 
-            extent.X = FR * position.X - (FR - 1) * prevPosition.X + Velocity.X - position.X;
-            extent.Y = AC * position.Y - (AC - 1) * prevPosition.Y + Velocity.Y - position.Y;
+            extent.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - position.X;
+            extent.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - position.Y;
 
             // Caps the per-frame move at 50 vertically and 75 horizontally by subtracting the
             // excess; for example an extent of 80 in Y moves 50.
             if (extent.Y > MaxExtentY)
             {
-                tempPos.Y = AC * position.Y - (AC - 1) * prevPosition.Y + Velocity.Y - (extent.Y - MaxExtentY);
+                tempPos.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - (extent.Y - MaxExtentY);
             }
             else if (extent.Y < -MaxExtentY)
             {
-                tempPos.Y = AC * position.Y - (AC - 1) * prevPosition.Y + Velocity.Y - (extent.Y + MaxExtentY);
+                tempPos.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y - (extent.Y + MaxExtentY);
             }
             else
             {
-                tempPos.Y = AC * position.Y - (AC - 1) * prevPosition.Y + Velocity.Y;
+                tempPos.Y = elasticity * position.Y - (elasticity - 1) * prevPosition.Y + Velocity.Y;
             }
 
 
             if (extent.X > MaxExtentX)
             {
-                tempPos.X = FR * position.X - (FR - 1) * prevPosition.X + Velocity.X - (extent.X - MaxExtentX);
+                tempPos.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - (extent.X - MaxExtentX);
             }
             else if (extent.X < -MaxExtentX)
             {
-                tempPos.X = FR * position.X - (FR - 1) * prevPosition.X + Velocity.X - (extent.X + MaxExtentX);
+                tempPos.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X - (extent.X + MaxExtentX);
             }
             else
             {
-                tempPos.X = FR * position.X - (FR - 1) * prevPosition.X + Velocity.X;
+                tempPos.X = drag * position.X - (drag - 1) * prevPosition.X + Velocity.X;
             }
 
             prevPosition = position;
